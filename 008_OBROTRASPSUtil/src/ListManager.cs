@@ -1,0 +1,16 @@
+namespace OBROTRA.SPSUtil
+{
+  /// <summary>
+  /// Holds no state or members; the constructor does nothing.
+  /// </summary>
+  class ListManager
+  {
+    public ListManager()
+    {
+
+    }
+
+
+  }
+
+}

@@ -1,0 +1,28 @@
+namespace OBROTRA.Windows.Forms
+{
+    partial class OBROTRAXtraFormBase
+    {
+        private System.ComponentModel.IContainer components = null;
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            this.SuspendLayout();
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.ClientSize = new System.Drawing.Size(267, 163);
+            this.Name = "OBROTRAXtraFormBase";
+            this.Text = "OBROTRAXtraFormBase";
+            this.Load += new System.EventHandler(this.OBROTRAXtraFormBase_Load);
+            this.ResumeLayout(false);
+        }
+    }
+}

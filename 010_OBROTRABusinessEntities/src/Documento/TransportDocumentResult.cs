@@ -1,0 +1,33 @@
+using OBROTRA.BusinessObjects.Document;
+using OBROTRA.Util.Enums.Workflows;
+using OBROTRA.Util.Enums;
+using OBROTRA.BusinessObjects.CommercialEntities;
+using OBROTRA.BusinessObjects.Invoice.Helpers;
+using OBROTRA.Util;
+using OBROTRA.Util.Logs;
+using OBROTRA.Util.Communication.WebServices;
+using OBROTRA.DataAccess.Utilities;
+using OBROTRA.BusinessObjects.Document.PrimaveraDocuments;
+using OBROTRA.Business.PrimaveraWebService;
+
+namespace OBROTRA.BusinessEntities.Documento
+{
+    /// <summary>
+    /// Holds the reply of a transport-document submission; the fault fields and the return fields
+    /// are kept side by side.
+    /// </summary>
+    public class TransportDocumentResult
+    {
+        /// <summary>
+        /// The property name is used as written; renaming it breaks any code bound to it.
+        /// </summary>
+        public string ReturntMessage { set; get; }
+        public string returnCode { set; get; }
+        public string DocumentNumber { set; get; }
+        public string faultCode { set; get; }
+        public string faultString { set; get; }
+        public string remetenteNome { set; get; }
+        public string remetenteNIF { set; get; }
+        public string ATDocCodeId { set; get; }
+    }
+}

@@ -1,0 +1,42 @@
+using Microsoft.Practices.EnterpriseLibrary.Data;
+using OBROTRA.Util;
+using System.Data;
+using System.Data.Common;
+
+namespace OBROTRA.DataAccess.KLCaseAgreementFeasibility
+{
+    public class KLCaseAgreementFeasibilityDataAccess : BaseDataAccess
+    {
+        #region Propriedades
+
+        /// <summary>
+        /// Instância do banco
+        /// </summary>
+        private static Database _dbOBROTRA = ConnectionManager.GetInstance().DBKSIInstance();
+        
+        #endregion
+
+		#region GetAll
+
+        /// <summary>
+  		/// GetAll
+        /// </summary>
+        /// <returns></returns>
+        public static DataSet GetAll()
+        {
+            return GetAll(_dbOBROTRA);
+        }
+		
+		/// <summary>
+        /// GetAll
+        /// </summary>
+        /// <param name="db"></param>
+        public static DataSet GetAll(Database db)
+        {
+            DbCommand cmd = db.GetStoredProcCommand("spKLCaseAgreementFeasibilityGetAll");
+            return SQLExecuteDataSet(db, cmd);
+        }
+		
+		#endregion
+    }
+}
