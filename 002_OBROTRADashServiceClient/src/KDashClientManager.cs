@@ -1,5 +1,4 @@
 using System;
-using OBROTRA.DashService.KDashServiceReference;
 using OBROTRA.DashService;
 using OBROTRA.Util;
 using OBROTRA.Util.Enums;

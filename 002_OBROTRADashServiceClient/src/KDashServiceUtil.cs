@@ -6,7 +6,9 @@ namespace OBROTRA.DashService.Client
     using OBROTRA.BusinessEntities.Utilizador;
     using OBROTRA.BusinessObjects.User;
     using OBROTRA.DashService.Client.Forms;
-    using OBROTRA.DashService.Client.KDashServiceClient;
+    using OBROTRA.Util.ReportUsageService;
+    using KDashServiceClient = OBROTRA.Util.ReportUsageService;
+    using AppContext = OBROTRA.Util.AppContext;
     using OBROTRA.Util;
     using OBROTRA.Util.Enums;
     using OBROTRA.Windows.Facade;
@@ -895,7 +897,7 @@ namespace OBROTRA.DashService.Client
             }
             // The crash report is sent asynchronously from a worker thread. The worker does not
             // wait for the result.
-            myService.appCrashAsync(sUserName, sClienteName, sException, screenShot, sCpuUsage, sAvaliableMemory);
+            myService.appCrashAsync(sClienteName, sUserName, sException, screenShot, sCpuUsage, sAvaliableMemory);
         }
         #endregion
 

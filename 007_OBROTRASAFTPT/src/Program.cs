@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using OBROTRA.AppUtils;
 using OBROTRA.Util;
 using System.Collections;
 using OBROTRA.SAFTPT.Forms;

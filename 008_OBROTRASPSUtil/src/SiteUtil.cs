@@ -9,10 +9,8 @@ using System.Security.Principal;
 
 using SP = Microsoft.SharePoint;
 
-using OBROTRA.Utilities;
 using OBROTRA.BusinessObjects.Folder;
 using OBROTRA.BusinessObjects.WorkFlow;
-using OBROTRA.BusinessObjects.Queries;
 
 namespace OBROTRA.SPSUtil
 {

@@ -3,7 +3,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using OBROTRA.WindowsV3.Forms;
+using OBROTRA.Windows.Forms;
 
 namespace RenraTor
 {

@@ -7,10 +7,8 @@ using OBROTRA.Util.Enums;
 using System;
 using System.Linq;
 using System.Windows.Forms;
-using OBROTRA.WindowsV3.Forms;
+using OBROTRA.Windows.Forms;
 using OBROTRA.DataAccess.Documento;
-using OBROTRA.DataAccess.DataBase;
-using OBROTRA.BusinessEntities.Util;
 
 namespace RenraTor
 {
@@ -829,7 +827,7 @@ namespace RenraTor
             if (FileManager.FicheiroExiste(Environment.CurrentDirectory + @"\kamaegest.ini"))
             {
                 OBROTRA.Windows.Facade.WinApplicationContext.GetInstance().ReadFileIni(
-                    "FensatiaGest.ini");
+                    "kamaegest.ini");
                 Application.DoEvents();
                 OBROTRA.Windows.Facade.WinApplicationContext.GetInstance().WriteKGConnStrings(Application.ExecutablePath + ".config");
                 Application.DoEvents();

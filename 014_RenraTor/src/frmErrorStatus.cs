@@ -4,12 +4,10 @@ using System.Net;
 using System.Windows.Forms;
 using System.ComponentModel;
 using OBROTRA.Windows.Facade;
-using OBROTRA.Entity.EntityObject;
 using OBROTRA.Util;
 using Infragistics.Win;
 using Infragistics.Win.Misc;
 using OBROTRA.Windows.Forms;
-using OBROTRA.WindowsV3.Forms;
 using System.Net.Mail;
 using OBROTRA.DataAccess.Documento;
 

@@ -362,8 +362,7 @@ namespace GaldeVio
 
             try
             {
-                X509Certificate2 x509Certificate = new X509Certificate2();
-                x509Certificate.Import(publicKeyLocation);
+                X509Certificate2 x509Certificate = new X509Certificate2(publicKeyLocation);
                
                 string strKey = x509Certificate.PublicKey.Key.ToXmlString(false);
                 // Produces a timestamp like "2011-03-27T10:15:30.25Z": hundredths of a second and
@@ -462,10 +461,9 @@ namespace GaldeVio
                     reqFP.Headers.Add("SOAPAction", "http://servicos.portaldasfinancas.gov.pt/faturas/RegisterInvoice");
                     
 
-                    X509Certificate2 cert = new X509Certificate2();
                     // The client certificate is reloaded on every attempt. Its password is decoded
                     // from stored configuration.
-                    cert.Import(pathCert, password, X509KeyStorageFlags.DefaultKeySet);
+                    X509Certificate2 cert = new X509Certificate2(pathCert, password, X509KeyStorageFlags.DefaultKeySet);
                     reqFP.ClientCertificates.Add(cert);
                     #endregion
 

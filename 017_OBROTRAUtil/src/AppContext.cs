@@ -8,6 +8,11 @@ namespace OBROTRA.Util
         public Enums.EnumAplication AppType;
         public string BuildVersion;
         public string BuildDate;
+        public string BuildYear;
+
+        public AppContext()
+        {
+        }
 
         public AppContext(string appName, Enums.EnumAplication AppType)
         {

@@ -1,7 +1,5 @@
 using System;
 using System.Data.SqlClient;
-using OBROTRA.Security.Principal;
-using OBROTRA.Security;
 using OBROTRA.Util.Enums;
 
 namespace OBROTRA.Util

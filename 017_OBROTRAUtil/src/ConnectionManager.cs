@@ -1002,6 +1002,12 @@ namespace OBROTRA.Util
                 mKSIDB = value;
             }
         }
+        /// <summary>The OBROTRA database name under its other name (the same field as OBROTRADataBase).</summary>
+        public string ZenleNor
+        {
+            get { return OBROTRADataBase; }
+            set { OBROTRADataBase = value; }
+        }
         public string KAlertsDataBase
         {
             get
@@ -1146,7 +1152,7 @@ namespace OBROTRA.Util
         {
             // A registered name always wins. With bOnlyFromEnumerator, an unregistered connection
             // gives null. Otherwise a fixed configuration name or a named-instance method is used,
-            // and unmapped values give null.
+            // and any other value uses the connection string of its own name.
             if (myDatabases.ContainsKey(connection))
             {
                 return DBInstance(myDatabases[connection].ToString());
@@ -1176,6 +1182,10 @@ namespace OBROTRA.Util
                     case Enums.EnumConnection.KConsoleDB:
                         return DBInstance("KCONSOLE");
                     case Enums.EnumConnection.FensatiaGestMaster:
+                    case Enums.EnumConnection.Master:
+                    case Enums.EnumConnection.KGMaster:
+                    case Enums.EnumConnection.Products:
+                    case Enums.EnumConnection.KG_ENCRYPTION:
                         return DBInstance("FensatiaGestMaster");
                     case Enums.EnumConnection.KSMS:
                         return DBInstance("KSMS");
@@ -1184,7 +1194,8 @@ namespace OBROTRA.Util
                     case Enums.EnumConnection.KImport:
                         return DBInstance("KImport");
                     default:
-                        return null;
+                        // Any other name is the connection string of that name (null when none).
+                        return DBInstance(connection.ToString());
                 }
             }
         }

@@ -1862,6 +1862,23 @@ namespace OBROTRA.Util
             TranslateControls(Controls, FormName, null);
         }
 
+        /// <summary>
+        /// Gives each control's caption the resource "FormName_ControlName" (its Tag first, when set), and walks its
+        /// children. Controls of the types in lstControls hold data rather than captions and are left as they are,
+        /// as are the controls named in skipNames.
+        /// </summary>
+        public static void TranslateControls(Control.ControlCollection Controls, string FormName, ICollection<string> skipNames)
+        {
+            foreach (Control control in Controls)
+            {
+                if (lstControls.Contains(control.GetType().FullName) || (skipNames != null && skipNames.Contains(control.Name)))
+                    continue;
+                if (!string.IsNullOrEmpty(control.Text) && !string.IsNullOrEmpty(control.Name))
+                    control.Text = TranslateControlText(FormName + OBROTRA_PARAMETERS_UNION_VALUE + control.Name, control.Text, control.Tag);
+                TranslateControls(control.Controls, FormName, skipNames);
+            }
+        }
+
         public static string TranslateControlText(string sKeyName, string sText)
         {
             return TranslateControlText(sKeyName, sText, null);

@@ -8,6 +8,7 @@ using OBROTRA.Util;
 
 using OBROTRA.BusinessEntities.PinKL;
 using OBROTRA.BusinessEntities.Pin;
+using PinData = OBROTRA.BusinessEntities.Pin.PinData;
 
 namespace OBROTRA.BusinessComponents.License
 {

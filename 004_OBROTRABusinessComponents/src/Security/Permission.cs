@@ -1,5 +1,4 @@
 using OBROTRA.Util.Enums;
-using OBROTRA.BusinessEntities.Seguranca;
 
 
 namespace OBROTRA.BusinessComponents.Security

@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using OBROTRA.SAFTPT.Classes;
 using OBROTRA.Util;
 using OBROTRA.SAFTPT.Classes.SAFT_1_02;
+using ItemChoiceType = OBROTRA.SAFTPT.Classes.SAFT_1_02.ItemChoiceType5;
 using OBROTRA.Util.Enums;
 
 namespace OBROTRA.SAFTPT.Forms
@@ -39,7 +40,7 @@ namespace OBROTRA.SAFTPT.Forms
                         // The return code "0" and the fixed description are stored for each
                         // document the authority accepted. A failed insert adds a report entry but
                         // does not stop the loop.
-                        if (this.ProcessResultDocMovementUpdate(docTransporte, docInfo.ATDocCodeID, "0", "OK (Comunicado por SAFT)") == EnumStatusCode.FinishedWithError)
+                        if (this.ProcessResultDocMovementUpdate(docTransporte, docInfo.ATDocCodeID, "0", "OK (Comunicado por SAFT)") == EnumStatusCode.Error)
                         {
                             ReportMessage objReportMessage = new ReportMessage();
                             objReportMessage.Order = drTask.TaskID;
@@ -51,7 +52,7 @@ namespace OBROTRA.SAFTPT.Forms
                             objReportMessage.Local += docTransporte.Item;
                             this.lstReportMessage.Add(objReportMessage);
 
-                            enumResult = EnumStatusCode.FinishedWithError;
+                            enumResult = EnumStatusCode.Error;
                             iError += 1;
                         }
                         else
@@ -60,8 +61,8 @@ namespace OBROTRA.SAFTPT.Forms
                             // Once one document has failed, the result stays FinishedWithError
                             // even if later documents succeed. With an empty DocumentInfo the
                             // result stays at default(EnumStatusCode).
-                            if (enumResult != EnumStatusCode.FinishedWithError)
-                                enumResult = EnumStatusCode.Sucess;
+                            if (enumResult != EnumStatusCode.Error)
+                                enumResult = EnumStatusCode.Success;
                         }
                     }
                     else
@@ -73,7 +74,7 @@ namespace OBROTRA.SAFTPT.Forms
                         objReportMessage.Local += "Código AT: " + docInfo.ATDocCodeID;
                         this.lstReportMessage.Add(objReportMessage);
 
-                        enumResult = EnumStatusCode.FinishedWithError;
+                        enumResult = EnumStatusCode.Error;
                         iError += 1;
                     }
 
@@ -86,7 +87,7 @@ namespace OBROTRA.SAFTPT.Forms
             }
             catch (Exception exc)
             {
-                enumResult = EnumStatusCode.FinishedWithError;
+                enumResult = EnumStatusCode.Error;
                 sTaskReportMessage = "Erro ao importar códigos: " + exc.Message;
             }
 
@@ -195,7 +196,7 @@ namespace OBROTRA.SAFTPT.Forms
             Application.DoEvents();
 
             // Warnings go into the report for every task except TaskID 6.
-            if (enumResult == EnumStatusCode.FinishedWithWarning && drTask.TaskID != 6)
+            if (enumResult == EnumStatusCode.Warning && drTask.TaskID != 6)
             {
                 // Especial Attention
                 ReportMessage objReportMessage = new ReportMessage();
@@ -211,19 +212,19 @@ namespace OBROTRA.SAFTPT.Forms
 
         private EnumStatusCode ProcessSetTaskStart(DataSetTasks.DTTasksRow drTask)
         {
-            drTask.Status = GetStatusMessage(EnumStatusCode.Working);
-            drTask.StatusCode = EnumStatusCode.Working.GetHashCode();
+            drTask.Status = GetStatusMessage(EnumStatusCode.Running);
+            drTask.StatusCode = EnumStatusCode.Running.GetHashCode();
             Application.DoEvents();
 
             sTaskReportMessage = "";
-            EnumStatusCode enumResult = EnumStatusCode.Sucess;
+            EnumStatusCode enumResult = EnumStatusCode.Success;
 
             return enumResult;
         }
 
         private EnumStatusCode ProcessResultLoadAuditFile()
         {
-            EnumStatusCode enumResult = EnumStatusCode.FinishedWithError;
+            EnumStatusCode enumResult = EnumStatusCode.Error;
 
             // This is reset first so that a failed load cannot leave the previous file in place
             // for the later checks.
@@ -239,7 +240,7 @@ namespace OBROTRA.SAFTPT.Forms
                 else
                 {
                     fileMovementGoods = XMLUtils.AuditFileDeserialize0102(sFilePath);
-                    if (fileMovementGoods != null) enumResult = EnumStatusCode.Sucess;
+                    if (fileMovementGoods != null) enumResult = EnumStatusCode.Success;
                     else
                     {
                         sTaskReportMessage = "Não foi possível carregar o ficheiro de documentos de transporte ou está vazio.";
@@ -248,7 +249,7 @@ namespace OBROTRA.SAFTPT.Forms
             }
             catch (Exception exc)
             {
-                enumResult = EnumStatusCode.FinishedWithError;
+                enumResult = EnumStatusCode.Error;
                 sTaskReportMessage = "Erro ao carregar o ficheiro com os documentos de transporte: " + exc.Message;
             }
 
@@ -257,7 +258,7 @@ namespace OBROTRA.SAFTPT.Forms
 
         private EnumStatusCode ProcessResultCheckNIF()
         {
-            EnumStatusCode enumResult = EnumStatusCode.FinishedWithError;
+            EnumStatusCode enumResult = EnumStatusCode.Error;
 
             if (fileMovementGoods == null)
             {
@@ -269,7 +270,7 @@ namespace OBROTRA.SAFTPT.Forms
             }
             else
             {
-                enumResult = EnumStatusCode.Sucess;
+                enumResult = EnumStatusCode.Success;
             }
 
             return enumResult;
@@ -277,7 +278,7 @@ namespace OBROTRA.SAFTPT.Forms
 
         private EnumStatusCode ProcessResultLoadSAFTResponse()
         {
-            EnumStatusCode enumResult = EnumStatusCode.FinishedWithError;
+            EnumStatusCode enumResult = EnumStatusCode.Error;
 
             // This is reset so that a failed load leaves no reply from an earlier run.
             this.fileResponse = null;
@@ -292,7 +293,7 @@ namespace OBROTRA.SAFTPT.Forms
                 else
                 {
                     fileResponse = XMLUtils.ResponseFileDeserialize0102(sFilePath);
-                    if (fileResponse != null) enumResult = EnumStatusCode.Sucess;
+                    if (fileResponse != null) enumResult = EnumStatusCode.Success;
                     else
                     {
                         sTaskReportMessage = "Não foi possível carregar o ficheiro de resposta.";
@@ -301,7 +302,7 @@ namespace OBROTRA.SAFTPT.Forms
             }
             catch (Exception exc)
             {
-                enumResult = EnumStatusCode.FinishedWithError;
+                enumResult = EnumStatusCode.Error;
                 sTaskReportMessage = "Erro ao carregar o ficheiro de resposta: " + exc.Message;
             }
 
@@ -310,7 +311,7 @@ namespace OBROTRA.SAFTPT.Forms
 
         private EnumStatusCode ProcessResultResponseMatchAuditFile(out int iResponsesSuccess, out int iResponsesError)
         {
-            EnumStatusCode enumResult = EnumStatusCode.FinishedWithError;
+            EnumStatusCode enumResult = EnumStatusCode.Error;
             iResponsesSuccess = 0;
             iResponsesError = 0;
 
@@ -353,7 +354,7 @@ namespace OBROTRA.SAFTPT.Forms
                 else
                 {
                     sTaskReportMessage = "Existem " + iDocumentNumberMovementOfGoods.ToString() + " documentos de transporte a tratar.";
-                    enumResult = EnumStatusCode.Sucess;
+                    enumResult = EnumStatusCode.Success;
                 }
             }
 

@@ -8,7 +8,6 @@ using OBROTRA.DashService.Client;
 using OBROTRA.Util;
 using OBROTRA.Util.Enums;
 using OBROTRA.Windows.Forms;
-using OBROTRA.Windows.Utils;
 using Process=System.Diagnostics.Process;
 using System.Collections.Generic;
 

@@ -7,28 +7,20 @@ using System.Windows.Forms;
 using System.Xml;
 
 using OBROTRA.Util;
-using OBROTRA.Utility;
 using OBROTRA.Util.Enums;
 using OBROTRA.Windows.Forms;
 using OBROTRA.BusinessEntities;
 using OBROTRA.BusinessComponents;
-using OBROTRA.BusinessComponents.Classes;
 using OBROTRA.ExceptionHandling;
-using OBROTRA.Interfaces.Enums;
 using OBROTRA.SAFTPT.Classes;
 
 using System.Security.Cryptography;
 using System.Drawing;
 
-using KDashServiceClient;
-using OBROTRA.Utility.Crypto;
-using OBROTRA.Utility.SharedMemory;
-using OBROTRA.UserProcess;
-using OBROTRA.Security.Classes;
 using System.Diagnostics;
 using OBROTRA.SAFTPT.Classes.SAFT_1_02;
+using ItemChoiceType = OBROTRA.SAFTPT.Classes.SAFT_1_02.ItemChoiceType5;
 using System.IO;
-using OBROTRA.BusinessEntities.BusinessProxies;
 using System.Collections;
 
 namespace OBROTRA.SAFTPT.Forms
@@ -685,7 +677,7 @@ namespace OBROTRA.SAFTPT.Forms
             oTask.Action = sAction;
             // New tasks start Idle with empty text fields, so the grid and the error filter never
             // read null values.
-            oTask.StatusCode = EnumStatusCode.Idle.GetHashCode();
+            oTask.StatusCode = EnumStatusCode.Pending.GetHashCode();
             oTask.Status = "";
             oTask.Message = "";
             oTask.TaskID = idTask;
@@ -704,7 +696,7 @@ namespace OBROTRA.SAFTPT.Forms
         {
             // Tasks 1-4 run in order and stop at the first Error; their output (audit file,
             // response, counts) is needed by the next task.
-            EnumStatusCode enumStatus = EnumStatusCode.Idle;
+            EnumStatusCode enumStatus = EnumStatusCode.Pending;
             int iCompleted = 0;
             int iCountResponse = 0, iCountResponseError = 0;
             foreach (OBROTRA.SAFTPT.Classes.DataSetTasks.DTTasksRow oTask in dtTasks.Rows)
@@ -841,7 +833,7 @@ namespace OBROTRA.SAFTPT.Forms
         /// </summary>
         private EnumStatusCode ProcessResultError(OBROTRA.SAFTPT.Classes.DataSetTasks.DTTasksRow drTask)
         {
-            EnumStatusCode eSc = EnumStatusCode.Idle;
+            EnumStatusCode eSc = EnumStatusCode.Pending;
             int iCountOk = 0,
                 iCountNok = 0; 
 

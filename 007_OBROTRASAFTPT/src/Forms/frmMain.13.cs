@@ -8,7 +8,6 @@ using System.Data.OleDb;
 using OBROTRA.Windows.Forms;
 using OBROTRA.Util;
 using OBROTRA.BusinessComponents;
-using OBROTRA.BusinessComponents.Util;
 using OBROTRA.ExceptionHandling;
 using Microsoft.Win32;
 using Infragistics.Win.UltraWinGrid;

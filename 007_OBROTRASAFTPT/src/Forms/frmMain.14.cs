@@ -4,17 +4,10 @@ using System.Text;
 using System.Windows.Forms;
 
 using OBROTRA.Windows.Forms;
-using OBROTRA.SAFTPT.KDash;
 using Infragistics.Win.UltraWinGrid;
-using OBROTRA.OBROTRANet;
 using OBROTRA.SAFTPT.Properties;
 using System.Xml.Serialization;
-using OBROTRA.SAFTPT.Business;
-using OBROTRA.SAFTPT.Model;
 using System.Data;
-using OBROTRA.Windows.Forms.WizzardPage;
-using OBROTRA.OBROTRANet.Model.SAFTPT;
-using OBROTRA.Windows.Forms.WebBrowser;
 
 namespace OBROTRA.SAFTPT.Forms {
 	public partial class frmMain : FormWizardBase {

@@ -8,13 +8,10 @@ using System.Xml.Linq;
 
 using OBROTRA.Util;
 using OBROTRA.Util.Enums;
-using OBROTRA.Util.Web;
 using OBROTRA.BusinessEntities;
 using OBROTRA.Windows.Forms;
-using OBROTRA.Windows.Controls;
 using OBROTRA.ExceptionHandling;
 using OBROTRA.BusinessComponents;
-using OBROTRA.SecurityManager;
 using OBROTRA.SAFTPT.Classes;
 using SAFT_1_02 = OBROTRA.SAFTPT.Classes.SAFT_1_02;
 using SAFT_1_03 = OBROTRA.SAFTPT.Classes.SAFT_1_03;
@@ -172,7 +169,7 @@ namespace OBROTRA.SAFTPT.Forms
                     XMLUtils.AuditFileSerialize(audit, sFile);
                 }
 
-                iRet = EnumStatusCode.OK;
+                iRet = EnumStatusCode.Success;
             }
             catch (Exception ex)
             {
@@ -313,7 +310,7 @@ namespace OBROTRA.SAFTPT.Forms
                         sTaskReportMessage = "Para o periodo indicado não foram obtidos documentos comercias, só é obrigatório a submeter o SAFT nos periodos em que ocorre faturação.";
                         // Cancelled is distinct from Error: for a period with no invoicing there
                         // is nothing to submit.
-                        return EnumStatusCode.Cancelled;
+                        return EnumStatusCode.Warning;
                     }
                     source = null;
                 }
@@ -343,7 +340,7 @@ namespace OBROTRA.SAFTPT.Forms
                     XMLUtils.AuditFileSerialize0102(audit, sFile);
                 }
 
-                iRet = EnumStatusCode.OK;
+                iRet = EnumStatusCode.Success;
             }
             catch (Exception ex)
             {
@@ -541,7 +538,7 @@ namespace OBROTRA.SAFTPT.Forms
                 if (ExtractType == EnumExtractType.Periodic && invoicesCountDocs == 0)
                 {
                     sTaskReportMessage = "Para o periodo indicado não foram obtidos documentos comercias nem recibos, só é obrigatório a submeter o SAFT nos periodos em que ocorre faturação.";
-                    return EnumStatusCode.Cancelled;
+                    return EnumStatusCode.Warning;
                 }
 
                 strLastOperation = "AuditFile";
@@ -551,7 +548,7 @@ namespace OBROTRA.SAFTPT.Forms
                     XMLUtils.AuditFileSerialize0103(audit, sFile);
                 }
 
-                iRet = EnumStatusCode.OK;
+                iRet = EnumStatusCode.Success;
             }
             catch (Exception ex)
             {
@@ -575,7 +572,7 @@ namespace OBROTRA.SAFTPT.Forms
         /// </summary>
         private EnumStatusCode ValidateXML(String sFileName)
         {
-            EnumStatusCode iRet = EnumStatusCode.OK;
+            EnumStatusCode iRet = EnumStatusCode.Success;
             // Cleared up front so an earlier report does not survive a clean validation.
             sTaskReportMessage = "";
 

@@ -7,8 +7,6 @@ using OBROTRA.SAFTPT.Classes;
 
 using OBROTRA.Util;
 using OBROTRA.Windows.Forms;
-using OBROTRA.Windows.Forms.Util;
-using OBROTRA.Win32Utilities;
 using OBROTRA.Util.Enums;
 using OBROTRA.BusinessEntities;
 
@@ -36,7 +34,7 @@ namespace OBROTRA.SAFTPT.Forms
             // so no final file is written and sFinalFile is left as it was.
             if (ExtractType == EnumExtractType.Periodic && invoicesCountDocs == 0)
             {
-                return EnumStatusCode.ExecSuccess;
+                return EnumStatusCode.Success;
             }
 
             Cursor = Cursors.WaitCursor;
@@ -53,7 +51,7 @@ namespace OBROTRA.SAFTPT.Forms
                 else
                 {
                     sTaskReportMessage = "Ocorreu um erro ao criar o ficheiro final.";
-                    return EnumStatusCode.ExecFailed;
+                    return EnumStatusCode.Error;
                 }
                 
 
@@ -80,18 +78,18 @@ namespace OBROTRA.SAFTPT.Forms
                 // hTMPFiles, so the copy has to run before that step.
                 if (FileManager.CopyFile(sResultFile, sFinalFile))
                 {
-                    eRetVal = EnumStatusCode.ExecSuccess;
+                    eRetVal = EnumStatusCode.Success;
                     sTaskReportMessage = ""; 
                 }
                 else
                 {
                     sTaskReportMessage = "Ocorreu um erro ao criar o ficheiro final.";
-                    eRetVal = EnumStatusCode.ExecFailed;
+                    eRetVal = EnumStatusCode.Error;
                 }
             }
             catch (Exception ex)
             {
-                eRetVal = EnumStatusCode.ExecFailed;
+                eRetVal = EnumStatusCode.Error;
                 sTaskReportMessage = "Ocorreu um erro ao criar o ficheiro final: " + ex.Message;
             }
             finally
@@ -117,7 +115,7 @@ namespace OBROTRA.SAFTPT.Forms
                 // aErrorList rather than as an exception.
                 if (FileManager.DeleteFiles(hTMPFiles, true, ref aErrorList))
                 {
-                    eRetVal = EnumStatusCode.ExecSuccess;
+                    eRetVal = EnumStatusCode.Success;
                     sTaskReportMessage = "";
                 }
                 else
@@ -132,14 +130,14 @@ namespace OBROTRA.SAFTPT.Forms
                     sTaskReportMessage = oSB.ToString();
                     // Leftover temporary files are reported as a warning, not a failure, because
                     // the final file already exists by then.
-                    eRetVal = EnumStatusCode.ExecWarning;
+                    eRetVal = EnumStatusCode.Warning;
                 }
             }
             catch (Exception ex)
             {
                 // An exception here is also only a warning, matching the per-file error path
                 // above.
-                eRetVal = EnumStatusCode.ExecWarning;
+                eRetVal = EnumStatusCode.Warning;
                 sTaskReportMessage = "Ocorreu um erro ao remover o ficheiros temporários: " + ex.Message;
             }
             finally
@@ -163,13 +161,13 @@ namespace OBROTRA.SAFTPT.Forms
                 // value placed into the SQL becomes part of the statement itself.
                 sSQL = ReplaceSQLParameters(sSQL);
                 BaseBusinessRules.SQLExecuteNonQuery(sSQL, EnumConnection.MainDB);
-                eRetVal = EnumStatusCode.ExecSuccess;
+                eRetVal = EnumStatusCode.Success;
             }
             catch (Exception ex)
             {
                 // A failed update is a warning and does not fail the export. sTaskReportMessage is
                 // not cleared on success, so an earlier message can remain.
-                eRetVal = EnumStatusCode.ExecWarning;
+                eRetVal = EnumStatusCode.Warning;
                 sTaskReportMessage = "Erro ao actualizar dados. (" + ex.Message + ")";
             }
             return eRetVal;
@@ -257,18 +255,18 @@ namespace OBROTRA.SAFTPT.Forms
                     // The serializer writes to sFileName; other sections are expected to go to
                     // their own files and be combined later.
                     XMLUtils.HeaderSerialize(oAuditFileHeader, sFileName);
-                    eReturnValue = EnumStatusCode.ExecSuccess;
+                    eReturnValue = EnumStatusCode.Success;
                 }
                 else
                 {
                     // A missing table fails the header and names the table in the report message.
-                    eReturnValue = EnumStatusCode.ExecFailed;
+                    eReturnValue = EnumStatusCode.Error;
                     sTaskReportMessage = "Não foi encontrada a Tabela de dados " + sTable + ".";
                 }
             }
             catch (Exception ex)
             {
-                eReturnValue = EnumStatusCode.ExecFailed;
+                eReturnValue = EnumStatusCode.Error;
                 sTaskReportMessage = "Erro ao construir xml com os dados. (" + ex.Message + ")";
             }
             return eReturnValue;
@@ -343,17 +341,17 @@ namespace OBROTRA.SAFTPT.Forms
                     Application.DoEvents();
 
                     XMLUtils.HeaderSerialize0102(oAuditFileHeader, sFileName);
-                    eReturnValue = EnumStatusCode.ExecSuccess;
+                    eReturnValue = EnumStatusCode.Success;
                 }
                 else
                 {
-                    eReturnValue = EnumStatusCode.ExecFailed;
+                    eReturnValue = EnumStatusCode.Error;
                     sTaskReportMessage = "Não foi encontrada a Tabela de dados " + sTable + ".";
                 }
             }
             catch (Exception ex)
             {
-                eReturnValue = EnumStatusCode.ExecFailed;
+                eReturnValue = EnumStatusCode.Error;
                 sTaskReportMessage = "Erro ao construir xml com os dados. (" + ex.Message + ")";
             }
             return eReturnValue;
@@ -431,17 +429,17 @@ namespace OBROTRA.SAFTPT.Forms
                     Application.DoEvents();
 
                     XMLUtils.HeaderSerialize0103(oAuditFileHeader, sFileName);
-                    eReturnValue = EnumStatusCode.ExecSuccess;
+                    eReturnValue = EnumStatusCode.Success;
                 }
                 else
                 {
-                    eReturnValue = EnumStatusCode.ExecFailed;
+                    eReturnValue = EnumStatusCode.Error;
                     sTaskReportMessage = "Não foi encontrada a Tabela de dados " + sTable + ".";
                 }
             }
             catch (Exception ex)
             {
-                eReturnValue = EnumStatusCode.ExecFailed;
+                eReturnValue = EnumStatusCode.Error;
                 sTaskReportMessage = "Erro ao construir xml com os dados. (" + ex.Message + ")";
             }
             return eReturnValue;
@@ -550,17 +548,17 @@ namespace OBROTRA.SAFTPT.Forms
                     }
 
                     XMLUtils.CustomerSerialize(aCustomer, sFileName);
-                    eReturnValue = EnumStatusCode.ExecSuccess;
+                    eReturnValue = EnumStatusCode.Success;
                 }
                 else
                 {
-                    eReturnValue = EnumStatusCode.ExecFailed;
+                    eReturnValue = EnumStatusCode.Error;
                     sTaskReportMessage = "Não foi encontrada a Tabela de dados " + sTable + ".";
                 }
             }
             catch (Exception ex)
             {
-                eReturnValue = EnumStatusCode.ExecFailed;
+                eReturnValue = EnumStatusCode.Error;
                 sTaskReportMessage = "Erro ao construir xml com os dados. (" + ex.Message + ")";
             }
             return eReturnValue;
@@ -656,17 +654,17 @@ namespace OBROTRA.SAFTPT.Forms
                     }
 
                     XMLUtils.CustomerSerialize0102(aCustomer, sFileName);
-                    eReturnValue = EnumStatusCode.ExecSuccess;
+                    eReturnValue = EnumStatusCode.Success;
                 }
                 else
                 {
-                    eReturnValue = EnumStatusCode.ExecFailed;
+                    eReturnValue = EnumStatusCode.Error;
                     sTaskReportMessage = "Não foi encontrada a Tabela de dados " + sTable + ".";
                 }
             }
             catch (Exception ex)
             {
-                eReturnValue = EnumStatusCode.ExecFailed;
+                eReturnValue = EnumStatusCode.Error;
                 sTaskReportMessage = "Erro ao construir xml com os dados. (" + ex.Message + ")";
             }
             return eReturnValue;
@@ -763,17 +761,17 @@ namespace OBROTRA.SAFTPT.Forms
                     }
 
                     XMLUtils.CustomerSerialize0103(aCustomer, sFileName);
-                    eReturnValue = EnumStatusCode.ExecSuccess;
+                    eReturnValue = EnumStatusCode.Success;
                 }
                 else
                 {
-                    eReturnValue = EnumStatusCode.ExecFailed;
+                    eReturnValue = EnumStatusCode.Error;
                     sTaskReportMessage = "Não foi encontrada a Tabela de dados " + sTable + ".";
                 }
             }
             catch (Exception ex)
             {
-                eReturnValue = EnumStatusCode.ExecFailed;
+                eReturnValue = EnumStatusCode.Error;
                 sTaskReportMessage = "Erro ao construir xml com os dados. (" + ex.Message + ")";
             }
             return eReturnValue;
@@ -865,17 +863,17 @@ namespace OBROTRA.SAFTPT.Forms
                     }
 
                     XMLUtils.SupplierSerialize(aSupplier, sFileName);
-                    eReturnValue = EnumStatusCode.ExecSuccess;
+                    eReturnValue = EnumStatusCode.Success;
                 }
                 else
                 {
-                    eReturnValue = EnumStatusCode.ExecFailed;
+                    eReturnValue = EnumStatusCode.Error;
                     sTaskReportMessage = "Não foi encontrada a Tabela de dados " + sTable + ".";
                 }
             }
             catch (Exception ex)
             {
-                eReturnValue = EnumStatusCode.ExecFailed;
+                eReturnValue = EnumStatusCode.Error;
                 sTaskReportMessage = "Erro ao construir xml com os dados. (" + ex.Message + ")";
             }
             return eReturnValue;

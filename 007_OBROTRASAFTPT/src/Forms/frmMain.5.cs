@@ -4,11 +4,8 @@ using System.Windows.Forms;
 using System.Data;
 using OBROTRA.Util.Enums;
 using OBROTRA.Windows.Forms;
-using ZenteRos = OBROTRA.Util.Utils;
 using OBROTRA.Util;
-using OBROTRA.PT.Classes;
 
-using OBROTRA.SAFTPT.Forms.Adapters;
 using OBROTRA.SAFTPT.Classes;
 
 namespace OBROTRA.SAFTPT.Forms
@@ -105,18 +102,18 @@ namespace OBROTRA.SAFTPT.Forms
                     // jumps to the catch, so no file is written by this call for a partly built
                     // list.
                     SAFTPT.Classes.XMLUtils.SupplierSerialize0102(vSupplier, sFileName);
-                    iReturn = EnumStatusCode.stcSuccess;
+                    iReturn = EnumStatusCode.Success;
                 }
                 else
                 {
-                    iReturn = EnumStatusCode.stcError;
+                    iReturn = EnumStatusCode.Error;
                     // A missing table is reported by name and no file is written.
                     sTaskReportMessage = "Não foi encontrada a Tabela de dados " + sTable + ".";
                 }
             }
             catch (Exception ex)
             {
-                iReturn = EnumStatusCode.stcError;
+                iReturn = EnumStatusCode.Error;
                 // The exception text is appended so the user sees which conversion failed. For
                 // example, an unknown enum name or a malformed number is reported here.
                 sTaskReportMessage = "Erro ao construir xml com os dados. ("+ex.Message+")";
@@ -204,17 +201,17 @@ namespace OBROTRA.SAFTPT.Forms
                         Application.DoEvents();
                     }
                     SAFTPT.Classes.XMLUtils.SupplierSerialize0103(vSupplier, sFileName);
-                    iReturn = EnumStatusCode.stcSuccess;
+                    iReturn = EnumStatusCode.Success;
                 }
                 else
                 {
-                    iReturn = EnumStatusCode.stcError;
+                    iReturn = EnumStatusCode.Error;
                     sTaskReportMessage = "Não foi encontrada a Tabela de dados " + sTable + ".";
                 }
             }
             catch (Exception ex)
             {
-                iReturn = EnumStatusCode.stcError;
+                iReturn = EnumStatusCode.Error;
                 sTaskReportMessage = "Erro ao construir xml com os dados. (" + ex.Message + ")";
             }
             return iReturn;
@@ -227,18 +224,18 @@ namespace OBROTRA.SAFTPT.Forms
             {
                 if (dsTmp.Tables.Contains(sTable))
                 {
-                    DataTable T = DBUtils.GetDistinctValues(dsTmp.Tables[sTable].DefaultView, "Description");
-                    iReturn = EnumStatusCode.stcSuccess;
+                    var T = DBUtils.GetDistinctValues(dsTmp.Tables[sTable].DefaultView, "Description");
+                    iReturn = EnumStatusCode.Success;
                 }
                 else
                 {
-                    iReturn = EnumStatusCode.stcError;
+                    iReturn = EnumStatusCode.Error;
                     sTaskReportMessage = "Não foi encontrada a Tabela de dados " + sTable + ".";
                 }
             }
             catch (Exception ex)
             {
-                iReturn = EnumStatusCode.stcError;
+                iReturn = EnumStatusCode.Error;
                 sTaskReportMessage = "Erro ao construir xml com os dados. (" + ex.Message + ")";
             }
             return iReturn;
@@ -288,17 +285,17 @@ namespace OBROTRA.SAFTPT.Forms
                     // The export always has exactly one tax table, whatever the row count.
                     vTax[0] = newTax;
                     OBROTRA.SAFTPT.Classes.XMLUtils.TaxSerialize(vTax, sFileName);
-                    iReturn = EnumStatusCode.stcSuccess;
+                    iReturn = EnumStatusCode.Success;
                 }
                 else
                 {
-                    iReturn = EnumStatusCode.stcError;
+                    iReturn = EnumStatusCode.Error;
                     sTaskReportMessage = "Não foi encontrada a Tabela de dados " + sTable + ".";
                 }
             }
             catch (Exception ex)
             {
-                iReturn = EnumStatusCode.stcError;
+                iReturn = EnumStatusCode.Error;
                 sTaskReportMessage = "Erro ao construir xml com os dados. (" + ex.Message + ")";
             }
             return iReturn;
@@ -335,17 +332,17 @@ namespace OBROTRA.SAFTPT.Forms
                     newTax.TaxTableEntry = vEntry;
                     vTax[0] = newTax;
                     SAFTPT.Classes.XMLUtils.TaxSerialize0102(vTax, sFileName);
-                    iReturn = EnumStatusCode.stcSuccess;
+                    iReturn = EnumStatusCode.Success;
                 }
                 else
                 {
-                    iReturn = EnumStatusCode.stcError;
+                    iReturn = EnumStatusCode.Error;
                     sTaskReportMessage = "Não foi encontrada a Tabela de dados " + sTable + ".";
                 }
             }
             catch (Exception ex)
             {
-                iReturn = EnumStatusCode.stcError;
+                iReturn = EnumStatusCode.Error;
                 sTaskReportMessage = "Erro ao construir xml com os dados. (" + ex.Message + ")";
             }
             return iReturn;
@@ -384,17 +381,17 @@ namespace OBROTRA.SAFTPT.Forms
                     newTax.TaxTableEntry = vEntry;
                     vTax[0] = newTax;
                     SAFTPT.Classes.XMLUtils.TaxSerialize0103(vTax, sFileName);
-                    iReturn = EnumStatusCode.stcSuccess;
+                    iReturn = EnumStatusCode.Success;
                 }
                 else
                 {
-                    iReturn = EnumStatusCode.stcError;
+                    iReturn = EnumStatusCode.Error;
                     sTaskReportMessage = "Não foi encontrada a Tabela de dados " + sTable + ".";
                 }
             }
             catch (Exception ex)
             {
-                iReturn = EnumStatusCode.stcError;
+                iReturn = EnumStatusCode.Error;
                 sTaskReportMessage = "Erro ao construir xml com os dados. (" + ex.Message + ")";
             }
             return iReturn;
@@ -427,17 +424,17 @@ namespace OBROTRA.SAFTPT.Forms
                         Application.DoEvents();
                     }
                     OBROTRA.SAFTPT.Classes.XMLUtils.ProductSerialize(vProduct, sFileName);
-                    iReturn = EnumStatusCode.stcSuccess;
+                    iReturn = EnumStatusCode.Success;
                 }
                 else
                 {
-                    iReturn = EnumStatusCode.stcError;
+                    iReturn = EnumStatusCode.Error;
                     sTaskReportMessage = "Não foi encontrada a Tabela de dados " + sTable + ".";
                 }
             }
             catch (Exception ex)
             {
-                iReturn = EnumStatusCode.stcError;
+                iReturn = EnumStatusCode.Error;
                 sTaskReportMessage = "Erro ao construir xml com os dados. (" + ex.Message + ")";
             }
             return iReturn;
@@ -469,17 +466,17 @@ namespace OBROTRA.SAFTPT.Forms
                         Application.DoEvents();
                     }
                     SAFTPT.Classes.XMLUtils.ProductSerialize0102(vProduct, sFileName);
-                    iReturn = EnumStatusCode.stcSuccess;
+                    iReturn = EnumStatusCode.Success;
                 }
                 else
                 {
-                    iReturn = EnumStatusCode.stcError;
+                    iReturn = EnumStatusCode.Error;
                     sTaskReportMessage = "Não foi encontrada a Tabela de dados " + sTable + ".";
                 }
             }
             catch (Exception ex)
             {
-                iReturn = EnumStatusCode.stcError;
+                iReturn = EnumStatusCode.Error;
                 sTaskReportMessage = "Erro ao construir xml com os dados. (" + ex.Message + ")";
             }
             return iReturn;
@@ -511,17 +508,17 @@ namespace OBROTRA.SAFTPT.Forms
                         Application.DoEvents();
                     }
                     SAFTPT.Classes.XMLUtils.ProductSerialize0103(vProduct, sFileName);
-                    iReturn = EnumStatusCode.stcSuccess;
+                    iReturn = EnumStatusCode.Success;
                 }
                 else
                 {
-                    iReturn = EnumStatusCode.stcError;
+                    iReturn = EnumStatusCode.Error;
                     sTaskReportMessage = "Não foi encontrada a Tabela de dados " + sTable + ".";
                 }
             }
             catch (Exception ex)
             {
-                iReturn = EnumStatusCode.stcError;
+                iReturn = EnumStatusCode.Error;
                 sTaskReportMessage = "Erro ao construir xml com os dados. (" + ex.Message + ")";
             }
             return iReturn;
@@ -537,17 +534,17 @@ namespace OBROTRA.SAFTPT.Forms
             {
                 if (dsTmp.Tables.Contains(sTable))
                 {
-                    iReturn = EnumStatusCode.stcSuccess;
+                    iReturn = EnumStatusCode.Success;
                 }
                 else
                 {
-                    iReturn = EnumStatusCode.stcError;
+                    iReturn = EnumStatusCode.Error;
                     sTaskReportMessage = "Não foi encontrada a Tabela de dados " + sTable + ".";
                 }
             }
             catch (Exception ex)
             {
-                iReturn = EnumStatusCode.stcError;
+                iReturn = EnumStatusCode.Error;
                 sTaskReportMessage = "Erro ao construir xml com os dados. (" + ex.Message + ")";
             }
             return iReturn;

@@ -6,17 +6,9 @@ using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinGrid.ExcelExport;
 using OBROTRA.Util;
 using OBROTRA.Util.Enums;
-using OBROTRA.BusinessEntities.General.SchedulerEntities;
-using OBROTRA.BusinessEntities.SV.MasterFilesEntities;
-using OBROTRA.BusinessEntities.SV.MenusEntities;
-using OBROTRA.BusinessEntities.SV.ConnectionsEntities;
-using OBROTRA.BusinessComponents.SV.ConnectionsComponents;
-using OBROTRA.BusinessComponents.SV.MasterFilesComponents;
-using OBROTRA.BusinessComponents.SV.MenusComponents;
-using OBROTRA.BusinessComponents.SV.PermissionsComponents;
-using OBROTRA.UserProcess.SV.CommonProcess;
 using OBROTRA.ExceptionHandling;
 using OBROTRA.SAFTPT.Classes;
+using SAFT_1_02 = OBROTRA.SAFTPT.Classes.SAFT_1_02;
 
 namespace OBROTRA.SAFTPT.Forms
 {
@@ -271,7 +263,7 @@ namespace OBROTRA.SAFTPT.Forms
                     // any row therefore produces no file.
                     XMLUtils.SalesInvoiceSerialize(fisDocs, sFileName);
 
-                    return EnumStatusCode.StatusTaskSuccess;
+                    return EnumStatusCode.Success;
                 }
                 else
                 {
@@ -279,7 +271,7 @@ namespace OBROTRA.SAFTPT.Forms
                     // file.
                     sTaskReportMessage = "Não foi encontrada a Tabela de dados " + sTable + ".";
 
-                    return EnumStatusCode.StatusTaskError;
+                    return EnumStatusCode.Error;
                 }
             }
             catch (Exception ex)
@@ -288,7 +280,7 @@ namespace OBROTRA.SAFTPT.Forms
                 // in the report text.
                 sTaskReportMessage = "Erro ao construir xml com os dados. (" + ex.Message + ")";
 
-                return EnumStatusCode.StatusTaskError;
+                return EnumStatusCode.Error;
             }
         }
 
@@ -653,20 +645,20 @@ namespace OBROTRA.SAFTPT.Forms
                     // SalesInvoiceSerialize instead.
                     XMLUtils.SourceDocumentsSerialize0102(fisDocs, sFileName);
 
-                    return EnumStatusCode.StatusTaskSuccess;
+                    return EnumStatusCode.Success;
                 }
                 else
                 {
                     sTaskReportMessage = "Não foi encontrada a Tabela de dados " + sTable + ".";
 
-                    return EnumStatusCode.StatusTaskError;
+                    return EnumStatusCode.Error;
                 }
             }
             catch (Exception ex)
             {
                 sTaskReportMessage = "Erro ao construir xml com os dados. (" + ex.Message + ")";
 
-                return EnumStatusCode.StatusTaskError;
+                return EnumStatusCode.Error;
             }
         }
 

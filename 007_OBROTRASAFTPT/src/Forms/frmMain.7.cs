@@ -8,14 +8,8 @@ using System.Resources;
 using System.Security.Cryptography;
 
 using OBROTRA;
-using OBROTRA.Interfaces;
 using OBROTRA.Util.Enums;
-using OBROTRA.Util.Interfaces;
 using OBROTRA.BusinessEntities;
-using OBROTRA.Security;
-using OBROTRA.Security.Enums;
-using OBROTRA.Security.Interfaces;
-using OBROTRA.Util.Extensions;
 using OBROTRA.SAFTPT.Classes;
 
 using Infragistics.Win.UltraWinGrid;
@@ -394,7 +388,7 @@ namespace OBROTRA.SAFTPT.Forms
                     // The file is written only after every document has been built. Any earlier
                     // exception means no file is produced by this call.
                     XMLUtils.SourceDocumentsSerialize0103(sd, sFileName);
-                    nsRet = EnumStatusCode.Complete;
+                    nsRet = EnumStatusCode.Success;
                 }
                 else
                 {
@@ -642,7 +636,7 @@ namespace OBROTRA.SAFTPT.Forms
                     sd.MovementOfGoods = smog;
 
                     XMLUtils.SourceDocumentsSerialize0102(sd, sFileName);
-                    nsRet = EnumStatusCode.Complete;
+                    nsRet = EnumStatusCode.Success;
                 }
                 else
                 {

@@ -1,16 +1,19 @@
 using System;
 using System.Data;
 using System.Windows.Forms;
-using OBROTRA.Windows.Forms.Classes;
 using OBROTRA.BusinessEntities;
 using OBROTRA.Util.Enums;
-using OBROTRA.Util.Classe;
 using OBROTRA.Util;
 using OBROTRA.Windows.Forms;
 using System.Data.SqlClient;
-using OBROTRA.Util.Structs;
 using OBROTRA.SAFTPT.Classes;
 using OBROTRA.SAFTPT.Classes.SAFT_1_02;
+using SourceDocuments = OBROTRA.SAFTPT.Classes.SAFT_1_02.SourceDocuments;
+using OrderReferences = OBROTRA.SAFTPT.Classes.SAFT_1_02.OrderReferences;
+using Tax = OBROTRA.SAFTPT.Classes.SAFT_1_02.Tax;
+using TaxType = OBROTRA.SAFTPT.Classes.SAFT_1_02.TaxType;
+using ItemChoiceType = OBROTRA.SAFTPT.Classes.SAFT_1_02.ItemChoiceType;
+using Currency = OBROTRA.SAFTPT.Classes.SAFT_1_02.Currency;
 using Saft0103 = OBROTRA.SAFTPT.Classes.SAFT_1_03;
 
 namespace OBROTRA.SAFTPT.Forms
@@ -278,19 +281,19 @@ namespace OBROTRA.SAFTPT.Forms
                     //
                     XMLUtils.SourceDocumentsSerialize0103(oSourceDocuments, sFileName);
 
-                    return EnumStatusCode.StatusOk;
+                    return EnumStatusCode.Success;
                 }
                 else
                 {
                     // A missing header table is reported as failure, and no file is written.
                     sTaskReportMessage = "Não foi encontrada a Tabela de dados " + sTable + ".";
-                    return EnumStatusCode.StatusNok;
+                    return EnumStatusCode.Error;
                 }
             }
             catch (Exception exc)
             {
                 sTaskReportMessage = "Erro ao construir xml com os dados. (" + exc.Message + ")";
-                return EnumStatusCode.StatusNok;
+                return EnumStatusCode.Error;
             }
         }
 
@@ -496,18 +499,18 @@ namespace OBROTRA.SAFTPT.Forms
                     //
                     XMLUtils.SourceDocumentsSerialize0102(oSourceDocuments, sFileName);
 
-                    return EnumStatusCode.StatusOk;
+                    return EnumStatusCode.Success;
                 }
                 else
                 {
                     sTaskReportMessage = "Não foi encontrada a Tabela de dados " + sTable + ".";
-                    return EnumStatusCode.StatusNok;
+                    return EnumStatusCode.Error;
                 }
             }
             catch (Exception exc)
             {
                 sTaskReportMessage = "Erro ao construir xml com os dados. (" + exc.Message + ")";
-                return EnumStatusCode.StatusNok;
+                return EnumStatusCode.Error;
             }
         }
     }

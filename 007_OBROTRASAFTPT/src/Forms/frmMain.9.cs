@@ -9,6 +9,12 @@ using OBROTRA.Windows.Forms;
 
 using OBROTRA.SAFTPT.Classes;
 using OBROTRA.SAFTPT.Classes.SAFT_1_03;
+using SourceDocuments = OBROTRA.SAFTPT.Classes.SAFT_1_03.SourceDocuments;
+using OrderReferences = OBROTRA.SAFTPT.Classes.SAFT_1_03.OrderReferences;
+using Tax = OBROTRA.SAFTPT.Classes.SAFT_1_03.Tax;
+using Currency = OBROTRA.SAFTPT.Classes.SAFT_1_03.Currency;
+using PaymentMechanism = OBROTRA.SAFTPT.Classes.SAFT_1_03.PaymentMechanism;
+using ItemChoiceType = OBROTRA.SAFTPT.Classes.SAFT_1_03.ItemChoiceType;
 
 namespace OBROTRA.SAFTPT.Forms
 {
@@ -507,7 +513,7 @@ namespace OBROTRA.SAFTPT.Forms
                 case EnumStatusCode.Error:
                     SetFinalStepError(EnumWizardErro.CreateFile);
                     break;
-                case EnumStatusCode.WarningWithLog:
+                case EnumStatusCode.Warning:
                     message = "Assistente concluído";
 
                     // For a processed response file, a warning means some submitted documents got
@@ -527,7 +533,7 @@ namespace OBROTRA.SAFTPT.Forms
                     {
                         // Only tasks that ended with WarningWithLog are listed as alerts to the
                         // user.
-                        DataView dvMessageLogerrors = new DataView(this.dtTasks, "StatusCode=" + ((int)EnumStatusCode.WarningWithLog).ToString(), null, DataViewRowState.CurrentRows);
+                        DataView dvMessageLogerrors = new DataView(this.dtTasks, "StatusCode=" + ((int)EnumStatusCode.Warning).ToString(), null, DataViewRowState.CurrentRows);
 
                         // With no invoices in a periodic extract, no file is reported. The message
                         // lists alerts only if some exist.

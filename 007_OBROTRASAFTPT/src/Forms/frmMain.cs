@@ -1,8 +1,9 @@
 using OBROTRA.Windows.Forms;
 using OBROTRA.Util;
 using OBROTRA.SAFTPT.Classes;
-using OBROTRA.SAFTPT.Classes.DataSetTasks;
+using static OBROTRA.SAFTPT.Classes.DataSetTasks;
 using OBROTRA.SAFTPT.Classes.SAFT_1_02;
+using AuditFile = OBROTRA.SAFTPT.Classes.SAFT_1_02.AuditFile;
 
 using System;
 using System.Data;
@@ -14,9 +15,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 
-using Infragistics.Documents.Excel;
 using Infragistics.Win;
-using Infragistics.Win.UltraWinMaskedEdit;
 using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.UltraWinGrid;
 

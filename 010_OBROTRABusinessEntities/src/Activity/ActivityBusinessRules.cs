@@ -3,7 +3,6 @@ using System.Data;
 using System.Diagnostics;
 
 using OBROTRA.BusinessObjects;
-using OBROTRA.BusinessObjects.Activity;
 using OBROTRA.DataAccess.Activity;
 #endregion
 

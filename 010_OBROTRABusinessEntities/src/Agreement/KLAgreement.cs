@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 
 using OBROTRA.BusinessObjects.Agreement;
-using OBROTRA.BusinessObjects.Layout;
 using OBROTRA.DataAccess.Agreement;
 using OBROTRA.Util;
 using OBROTRA.Util.Enums;

@@ -9,7 +9,6 @@ using OBROTRA.Util.Enums;
 using OBROTRA.Util;
 
 using OBROTRA.BusinessObjects.Agreement;
-using OBROTRA.BusinessObjects.Layout;
 using OBROTRA.BusinessObjects.Invoice;
 
 namespace OBROTRA.BusinessEntities.Agreement

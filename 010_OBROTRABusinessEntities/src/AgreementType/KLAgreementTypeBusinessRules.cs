@@ -1,10 +1,8 @@
 #region Includes
 using System.Data;
 
-using OBROTRASecurity;
 using OBROTRA.Util;
 using OBROTRA.BusinessObjects;
-using OBROTRA.BusinessObjects.AgreementType;
 
 using OBROTRA.DataAccess.AgreementType;
 #endregion

@@ -3,7 +3,6 @@
 using OBROTRA.DataAccess.Application;
 
 using OBROTRA.BusinessObjects;
-using OBROTRA.BusinessObjects.Application;
 using OBROTRA.BusinessObjects.Entity;
 #endregion
 

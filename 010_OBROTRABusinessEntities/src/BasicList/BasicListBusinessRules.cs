@@ -1,7 +1,6 @@
 using System.Data;
 using OBROTRA.Util;
 using OBROTRA.BusinessObjects;
-using OBROTRASecurity;
 using System.Data.Common;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 

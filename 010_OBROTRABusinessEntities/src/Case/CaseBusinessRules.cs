@@ -8,7 +8,6 @@ using OBROTRA.Util;
 using OBROTRA.BusinessObjects.Case;
 using OBROTRA.DataAccess.Case;
 using OBROTRA.Util.Enums;
-using OBROTRA.BusinessEntities.Platform;
 using OBROTRA.BusinessEntities.File;
 using OBROTRA.BusinessEntities.Folder;
 using OBROTRA.BusinessEntities.Processo;

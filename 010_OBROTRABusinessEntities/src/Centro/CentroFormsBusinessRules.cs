@@ -4,7 +4,6 @@ using System.Data;
 using System.Globalization;
 
 using OBROTRA.BusinessObjects;
-using OBROTRA.BusinessObjects.Centro;
 using OBROTRA.DataAccess.Centro;
 using OBROTRA.DataAccess;
 using OBROTRA.Util;

@@ -1,6 +1,5 @@
 using System;
 using OBROTRA.BusinessObjects;
-using OBROTRA.BusinessObjects.Cliente;
 using OBROTRA.Util;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using OBROTRA.DataAccess.Cliente;

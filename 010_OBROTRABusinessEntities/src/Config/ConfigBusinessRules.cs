@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.Sql;
 using System.Collections;
 using OBROTRA.BusinessObjects;
-using OBROTRA.BusinessObjects.Config;
 using OBROTRA.DataAccess;
 using OBROTRA.DataAccess.Config;
 using OBROTRA.Util;

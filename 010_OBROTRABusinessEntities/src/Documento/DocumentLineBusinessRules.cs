@@ -4,6 +4,7 @@ using System.Text;
 using System.Data;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using OBROTRA.Util;
+using Enums = OBROTRA.Util.Enums;
 using System.Data.Common;
 
 namespace OBROTRA.BusinessEntities.Documento

@@ -5,6 +5,7 @@ using OBROTRA.DataAccess.Documento;
 using OBROTRA.BusinessObjects.Document;
 using System.Collections.Generic;
 using OBROTRA.Util;
+using Enums = OBROTRA.Util.Enums;
 
 namespace OBROTRA.BusinessEntities.Documento
 {

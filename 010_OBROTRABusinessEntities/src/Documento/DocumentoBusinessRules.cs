@@ -9,7 +9,6 @@ using OBROTRA.Util.Enums;
 using OBROTRA.DataAccess.Documento;
 using OBROTRA.BusinessEntities;
 using OBROTRA.BusinessEntities.Opcoes;
-using OBROTRA.BusinessEntities.DocumentType;
 
 namespace OBROTRA.BusinessEntities.Documento
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.Data;
 using OBROTRA.BusinessObjects.Document;
-using OBROTRA.DataAccess.Utilities;
 using OBROTRA.DataAccess.Documento;
 
 namespace OBROTRA.BusinessEntities.Documento

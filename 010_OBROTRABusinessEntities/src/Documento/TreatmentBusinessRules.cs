@@ -1,6 +1,4 @@
 using System.Data;
-using OBROTRA.BusinessObjects.CommercialEntities;
-using OBROTRA.DataAccess.EntidadeComercial;
 using OBROTRA.Util;
 using OBROTRA.DataAccess.Document;
 

@@ -1,6 +1,4 @@
 using System;
-using OBROTRA.Internal;
-using OBROTRA.CertBilling;
 using OBROTRA.Util;
 
 namespace OBROTRA.BusinessEntities.Dossier

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
-using OBROTRA.BusinessObjects.CommercialEntities;
 using OBROTRA.Util;
 using OBROTRA.BusinessEntities.Entidades;
-using OBROTRA.BusinessObjects.ManageDB;
 using OBROTRA.BusinessObjects.Suggestion;
 
 namespace OBROTRA.BusinessEntities.Dossier
@@ -26,7 +24,7 @@ namespace OBROTRA.BusinessEntities.Dossier
 
         public void loadSuggestions()
         {
-            suggestions = Folder.FolderBusinessRules.LoadFolderIntRefSuggestions();
+            suggestions = OBROTRA.BusinessEntities.Folder.FolderBusinessRules.LoadFolderIntRefSuggestions();
             // Keeps a separate copy of the loaded entries so later edits to the suggestions list
             // do not change it.
             originalSuggestions = new List<string>();
@@ -38,7 +36,7 @@ namespace OBROTRA.BusinessEntities.Dossier
 
         public List<objKLFolderIntRefSuggestion> LoadKLFolderIntRefSuggestion()
         {
-            return Folder.FolderBusinessRules.LoadKLFolderIntRefSuggestion();
+            return OBROTRA.BusinessEntities.Folder.FolderBusinessRules.LoadKLFolderIntRefSuggestion();
         }
 
 

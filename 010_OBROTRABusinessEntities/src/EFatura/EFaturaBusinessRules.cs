@@ -1,5 +1,4 @@
 using System.Data;
-using OBROTRA.BusinessObjects.CommercialEntities;
 using OBROTRA.DataAccess.EFatura;
 using OBROTRA.Util;
 

@@ -3,7 +3,7 @@ using System.Data;
 using System.Data.Common;
 using System.Collections.Generic;
 using OBROTRA.Util;
-using OBROTRA.Tools;
+using Enums = OBROTRA.Util.Enums;
 using OBROTRA.DataAccess.Empresa;
 
 namespace OBROTRA.BusinessEntities.Empresa

@@ -1,14 +1,6 @@
 using OBROTRA.BusinessObjects.Document;
-using OBROTRA.Util.Enums.Workflows;
 using OBROTRA.Util.Enums;
-using OBROTRA.BusinessObjects.CommercialEntities;
-using OBROTRA.BusinessObjects.Invoice.Helpers;
 using OBROTRA.Util;
-using OBROTRA.Util.Logs;
-using OBROTRA.Util.Communication.WebServices;
-using OBROTRA.DataAccess.Utilities;
-using OBROTRA.BusinessObjects.Document.PrimaveraDocuments;
-using OBROTRA.Business.PrimaveraWebService;
 
 namespace OBROTRA.BusinessEntities.Empresa
 {

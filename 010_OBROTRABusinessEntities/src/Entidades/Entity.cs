@@ -6,7 +6,6 @@ using OBROTRA.Util.Enums;
 using OBROTRA.Util;
 using OBROTRA.BusinessObjects.Entity;
 using OBROTRA.BusinessObjects.File;
-using OBROTRA.BusinessObjects.Condominio;
 using OBROTRA.BusinessEntities.Opcoes;
 
 namespace OBROTRA.BusinessEntities.Entidades

@@ -1554,7 +1554,7 @@ namespace OBROTRA.BusinessEntities.Entidades
         /// <returns>Data Source</returns>
         public static object HKLGetAllTeamByFolder(int iIDKLFolder)
         {
-            DataSet ds = EntityDataAccess.HKLGetAllTeamByFolder(iIDKLFolder);
+            DataSet ds = (DataSet)EntityDataAccess.HKLGetAllTeamByFolder(iIDKLFolder);
 
             return ds;
         }

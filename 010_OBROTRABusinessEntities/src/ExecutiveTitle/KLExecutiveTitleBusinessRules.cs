@@ -72,7 +72,7 @@ namespace OBROTRA.BusinessEntities.ExecutiveTitle
                     KLEpisodeBusinessRules.LoadKLEpisodeEntities(myKLExecutiveTitle.KLEpisode);
 
                     // This replaces the empty payment created by the constructor.
-                    myKLExecutiveTitle.Payment = PaymentBusinessRules.GetPaymentByIDKLExecutiveTitle(myKLExecutiveTitle.IDKLExecutiveTitle);
+                    myKLExecutiveTitle.Payment = PaymentBusinessRules.GetPaymentByIDKLExecutiveTitle(myKLExecutiveTitle.IDKLExecutiveTitle, null);
 
                 }
             return myKLExecutiveTitle;
@@ -99,7 +99,7 @@ namespace OBROTRA.BusinessEntities.ExecutiveTitle
 
             // Save Payment
             myExecutiveTitle.Payment.IDKLExecutiveTitle = myExecutiveTitle.IDKLExecutiveTitle;
-            PaymentBusinessRules.SavePayment(myExecutiveTitle.Payment, idUser);
+            PaymentBusinessRules.SavePayment(myExecutiveTitle.Payment, idUser, null);
 
             // The title ID is read back through the payment, where it was copied just above.
             return myExecutiveTitle.Payment.IDKLExecutiveTitle;

@@ -4,7 +4,6 @@ using System.Data.Common;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using OBROTRA.DataAccess;
 using OBROTRA.BusinessObjects;
-using OBROTRA.Exceptions;
 using OBROTRA.BusinessObjects.File;
 using OBROTRA.DataAccess.File;
 using OBROTRA.Util;

@@ -11,6 +11,7 @@ namespace OBROTRA.BusinessEntities.Folder
     using OBROTRA.DataAccess.Folder;
     using OBROTRA.Util;
     using OBROTRA.Util.Enums;
+    using Enums = OBROTRA.Util.Enums;
     using OBROTRA.BusinessObjects.Case;
     using OBROTRA.BusinessEntities.Case;
 
@@ -744,7 +745,7 @@ namespace OBROTRA.BusinessEntities.Folder
 
                 while (Reader.Read())
                 {
-                    Team oTeam = new Team();
+                    OBROTRA.BusinessObjects.Folder.Team oTeam = new OBROTRA.BusinessObjects.Folder.Team();
 
                     if (!Reader.IsDBNull(Reader.GetOrdinal("IDEntity")))
                     {

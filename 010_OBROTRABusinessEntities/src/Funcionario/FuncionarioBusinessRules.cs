@@ -2,7 +2,6 @@ using System.Data;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Data.SqlClient;
 using OBROTRA.BusinessObjects;
-using OBROTRA.Exceptions;
 using OBROTRA.Util;
 using OBROTRA.DataAccess.Funcionario;
 using OBROTRA.DataAccess;

@@ -21,7 +21,7 @@ namespace OBROTRA.BusinessEntities.KReportDesigner
         /// The database is resolved on each access, so each call takes the connection string that
         /// is current at that moment.
         /// </summary>
-        private static Database _dbKG { get { return ConnectionManager.GetInstance().GetDatabase((int)EnumConnection.KnowledgeGarden); } }
+        private static Database _dbKG { get { return ConnectionManager.GetInstance().GetDatabase(EnumConnection.KnowledgeGarden); } }
         #endregion
 
 

@@ -1,4 +1,3 @@
-using OBROTRA.BusinessObjects.License;
 using OBROTRA.DataAccess.License;
 
 namespace OBROTRA.BusinessEntities.License

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using OBROTRA.DataAccess.Lote;
-using OBROTRA.Utils;
 using OBROTRA.BusinessEntities.Lote;
 
 namespace OBROTRA.BusinessEntities.Lote

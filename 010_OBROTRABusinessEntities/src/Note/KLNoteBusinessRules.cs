@@ -1,7 +1,6 @@
 using System.Data;
 
 using OBROTRA.Util;
-using OBROTRA.SharedClasses;
 using OBROTRA.DataAccess.Note;
 
 using OBROTRA.BusinessObjects;

@@ -134,7 +134,7 @@ namespace OBROTRA.BusinessEntities.Option
             List<objOptionTeamObjectives> OptionTeamObjectives,
             List<Terms> Terms,
 
-            List<Holiday> Holidays,
+            List<OBROTRA.BusinessObjects.Holiday.Holiday> Holidays,
             int idUser
             )
         {
@@ -255,7 +255,7 @@ namespace OBROTRA.BusinessEntities.Option
             }
             #endregion
             #region Holidays
-            foreach (Holiday c in Holidays)
+            foreach (OBROTRA.BusinessObjects.Holiday.Holiday c in Holidays)
             {
                 if (c.OperationDB == (int)OBROTRA.Util.Enums.EnumOperationDB.Save)
                 {

@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Collections;
 using OBROTRA.DataAccess.PKI;
-using OBROTRA.Exceptions;
 using OBROTRA.Util.Enums;
 using OBROTRA.Util;
 

@@ -5,8 +5,6 @@ using OBROTRA.Util;
 using OBROTRA.DataAccess.PinKL;
 using BridaNor;
 using OBROTRA.Util.Enums;
-using OBROTRA.Util.Exceptions;
-using OBROTRA.SPSUtil.Office.Excel;
 
 namespace OBROTRA.BusinessEntities.PinKL
 {

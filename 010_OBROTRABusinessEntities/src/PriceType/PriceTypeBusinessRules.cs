@@ -1,6 +1,5 @@
 using System.Data;
 using OBROTRA.DataAccess.PriceType;
-using OBROTRA.Exceptions;
 
 namespace OBROTRA.BusinessEntities.PriceType
 {

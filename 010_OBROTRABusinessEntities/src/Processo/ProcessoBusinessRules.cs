@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using OBROTRA.DataAccess.Processo;
 using System.Data;
-using OBROTRA.DataAccess.Utils;
 using OBROTRA.Util;
 
 namespace OBROTRA.BusinessEntities.Processo

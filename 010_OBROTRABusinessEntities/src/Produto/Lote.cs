@@ -1,5 +1,4 @@
 using System;
-using OBROTRA.DataAccess.Utils;
 using OBROTRA.Util;
 using OBROTRA.DataAccess.Produto;
 

@@ -1,8 +1,5 @@
 using OBROTRA.Util.Enums;
-using KSISPS.Util;
 using OBROTRA.DataAccess.Processo;
-using OBROTRA.DataAccess.Sales;
-using OBROTRA.BusinessObjects.Processo;
 using OBROTRA.BusinessObjects.Reminder;
 
 namespace OBROTRA.BusinessEntities.Reminder

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using OBROTRA.BusinessObjects.Reminder;
-using KSISPS.Util;
 
 namespace OBROTRA.BusinessEntities.Reminder
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using OBROTRA.BusinessEntities.Expense;
 using OBROTRA.Util;
-using OBROTRA.SP;
 using OBROTRA.BusinessObjects.WorkFlow;
 using OBROTRA.BusinessEntities.Honorario;
 using OBROTRA.BusinessObjects.File;

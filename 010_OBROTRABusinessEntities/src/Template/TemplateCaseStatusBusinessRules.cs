@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using OBROTRA.SP;
 using OBROTRA.Util;
 using OBROTRA.DataAccess.Template;
 using OBROTRA.BusinessObjects.Template;

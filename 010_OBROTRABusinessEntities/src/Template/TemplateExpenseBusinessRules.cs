@@ -2,7 +2,6 @@ using System.Text;
 using OBROTRA.DataAccess.Template;
 using System.Data;
 using OBROTRA.BusinessObjects.Template;
-using OBROTRA.SP;
 using OBROTRA.Util;
 using System.ComponentModel;
 

@@ -1,10 +1,7 @@
 using OBROTRA.BusinessObjects.WorkFlow;
 using OBROTRA.DataAccess.WorkFlow;
-using OBROTRA.BusinessObjects.ResultMessages;
 
 using OBROTRA.BusinessObjects.WordReport;
-using OBROTRA.DataAccess.WordReport;
-using KSISPSUtil;
 
 namespace OBROTRA.BusinessEntities.WordReport
 {

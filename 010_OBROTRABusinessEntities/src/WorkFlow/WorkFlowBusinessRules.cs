@@ -8,8 +8,6 @@ namespace OBROTRA.BusinessEntities.WorkFlow
     using OBROTRA.Util.Enums;
     using OBROTRA.BusinessObjects;
     using OBROTRA.BusinessObjects.WorkFlow;
-    using OBROTRA.BusinessObjects.ProblemManager;
-    using OBROTRA.BusinessObjects.StockManagement;
     using OBROTRA.BusinessEntities;
     using OBROTRA.DataAccess;
     using OBROTRA.DataAccess.WorkFlow;

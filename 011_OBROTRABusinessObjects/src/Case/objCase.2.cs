@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
-using OBROTRA.BusinessObjects.Print;
 using OBROTRA.BusinessObjects.Folder;
 using OBROTRA.Util.Enums;
 

@@ -13,6 +13,8 @@ namespace OBROTRA.BusinessObjects.Currency
         public string Acronym {get;set;}
         public string Format {get;set;}
         public int DecimalPlace {get;set;}
+        public int DecimalPlaceSave {get;set;}
+        public bool EuroZone {get;set;}
         public string  Symbol {get;set;}
         public bool IsDefault {get;set;}
         public string InputMask {get;set;}

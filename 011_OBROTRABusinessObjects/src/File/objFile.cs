@@ -131,7 +131,7 @@ namespace OBROTRA.BusinessObjects.File
             FileIcon, CheckOut, Deleted, IDFileControl, CheckOutByUser, CheckOutDate, MachineName, FileFullPath, IsModel, IsAutoFill,
             IDFileModelStatus, Extension, sModifiedByUser, sCreatedByUser, FileType,
 
-            IDFileCategory, Keywords, Category, Classification
+            IDFileCategory, Keywords, Category, Classification, FileTypeName
 
         }
     }

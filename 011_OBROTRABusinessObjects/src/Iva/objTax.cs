@@ -17,5 +17,14 @@ namespace OBROTRA.BusinessObjects.Iva
         public string Descricao { get; set; }
         public string Observacoes { get; set; }
         public int Incluido { get; set; }
+        /// <summary>
+        /// The Obs column, read into Observacoes.
+        /// </summary>
+        public string Obs { get { return Observacoes; } set { Observacoes = value; } }
+        public string IVATipo { get; set; }
+        public bool IsDefault { get; set; }
+        public int IDIVATipo { get; set; }
+        public int IDIVARegiao { get; set; }
+        public bool Activo { get; set; }
     }
 }

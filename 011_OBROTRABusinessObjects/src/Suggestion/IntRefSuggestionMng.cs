@@ -2,12 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using OBROTRA.BusinessObjects.Enums;
 using OBROTRA.Util;
 
 using OBROTRA.Util.Enums;
 
-using OBROTRA.Resources;
 
 namespace OBROTRA.BusinessObjects.Suggestion
 {

@@ -1,5 +1,4 @@
 using System;
-using OBROTRA.Utils;
 using System.ComponentModel;
 
 namespace OBROTRA.BusinessObjects.Template

@@ -1,4 +1,3 @@
-using OBROTRA.Utils;
 
 using System.Data.Linq.Mapping;
 

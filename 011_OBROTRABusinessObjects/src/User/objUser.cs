@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using OBROTRA.Utils;
 
 using System.Data.Linq;
 using System.Data.Linq.Mapping;

@@ -30,7 +30,8 @@ namespace OBROTRA.BusinessObjects.WorkFlow
             IsDefault = 3,
             ReasonRequired = 4,
             IsTerminator = 5,
-            Key = 6
+            Key = 6,
+            KeyRes = 7
         };
     }
 }

@@ -2,7 +2,6 @@ using System.Data;
 using System.Data.Common;
 using System.Data.SqlClient;
 using OBROTRA.BusinessObjects;
-using OBROTRA.Exceptions;
 using OBROTRA.Util;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 

@@ -6,7 +6,6 @@ using System.Data.Common;
 using System.Data.SqlClient;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 
-using OBROTRA.Interfaces;
 using OBROTRA.DataAccess.Case;
 using OBROTRA.BusinessObjects.Case;
 using OBROTRA.Util.Enums;

@@ -7,7 +7,6 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 //My objects
 using OBROTRA.BusinessObjects;
 using OBROTRA.BusinessObjects.Case;
-using OBROTRA.Utils;
 using System.Collections;
 
 namespace OBROTRA.DataAccess.Case

@@ -9,7 +9,6 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 using Microsoft.Practices.EnterpriseLibrary.Data.Sql;
 using OBROTRA.Util;
 using OBROTRA.BusinessObjects.Case;
-using OBROTRA.BusinessObjects.CaseParty;
 using OBROTRA.DataAccess.File;
 using OBROTRA.BusinessObjects.File;
 

@@ -4,7 +4,6 @@ using System.Data.SqlClient;
 using System.Data.Linq;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 
-using OBROTRA.BusinessObjects.Mobile;
 using OBROTRA.Util;
 using System.Data.Common;
 using OBROTRA.Util.Enums;

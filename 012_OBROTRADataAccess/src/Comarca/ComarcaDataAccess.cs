@@ -3,9 +3,7 @@ using System.Data.SqlClient;
 using System.Data.Linq;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 
-using OBROTRA.BusinessObjects.Comarca;
 using OBROTRA.BusinessObjects.Entity;
-using OBROTRA.BusinessObjects.Encarregado;
 using OBROTRA.Util;
 
 namespace OBROTRA.DataAccess.Comarca

@@ -4,9 +4,6 @@ using System.Data.SqlClient;
 using System.Data.Linq;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 
-using OBROTRA.BusinessObjects.Config;
-using OBROTRA.BusinessObjects.BaseEnum;
-using OBROTRA.BusinessObjects.Configurator;
 using OBROTRA.Util;
 
 namespace OBROTRA.DataAccess.Config

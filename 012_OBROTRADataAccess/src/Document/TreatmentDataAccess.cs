@@ -6,7 +6,6 @@ using System.Data.SqlClient;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 
 using OBROTRA.Util;
-using OBROTRA.Exceptions;
 using OBROTRA.Util.Enums;
 #endregion
 namespace OBROTRA.DataAccess.Document

@@ -3,10 +3,7 @@ using System.Linq;
 using Microsoft.Practices.EnterpriseLibrary.Data; 
 using System.Data.Common; 
 using System.Data; 
-using OBROTRABusinessObjects; 
 using OBROTRA.Util;
-using OBROTRABusinessObjects.Conta;
-using OBROTRABusinessObjects.Documento; 
 
 
 namespace OBROTRA.DataAccess.Documento

@@ -10,8 +10,6 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 
 using OBROTRA.DataAccess;
 using OBROTRA.BusinessObjects.Document;
-using OBROTRA.BusinessObjects.FinanceAccount;
-using OBROTRA.BusinessObjects.Sys;
 using OBROTRA.Util.Enums;
 using OBROTRA.Util;
 

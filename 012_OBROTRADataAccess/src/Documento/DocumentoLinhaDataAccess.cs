@@ -4,7 +4,6 @@ using System.Data.Common;
 using System.Data.SqlClient;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using OBROTRA.BusinessObjects;
-using OBROTRA.BusinessObjects.Util;
 using System.Linq;
 
 namespace OBROTRA.DataAccess.Documento

@@ -6,11 +6,8 @@ using System.Data.SqlClient;
 using System.Data.Common;
 
 using OBROTRA.BusinessObjects;
-using OBROTRA.BusinessObjects.BusinessObjects.DAO.Dossier;
-using OBROTRA.BusinessObjects.DAO.Address;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using OBROTRA.Util;
-using OBROTRA.Exceptions;
 using OBROTRA.Util.Enums;
 
 #endregion

@@ -4,7 +4,6 @@ using System.Data.SqlClient;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 
 using OBROTRA.Util;
-using OBROTRA.Exceptions;
 using OBROTRA.Util.Enums;
 
 namespace OBROTRA.DataAccess.EFatura

@@ -5,6 +5,7 @@ using System.Data.SqlClient;
 using System.Linq;
 using System.Text;
 using OBROTRA.Util;
+using Enums = OBROTRA.Util.Enums;
 
 namespace OBROTRA.DataAccess.Email
 {

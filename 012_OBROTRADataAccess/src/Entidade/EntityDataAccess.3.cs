@@ -5,7 +5,6 @@ using System.Data.Common;
 
 using Microsoft.Practices.EnterpriseLibrary.Data;
 
-using OBROTRA.Utils;
 using OBROTRA.BusinessObjects;
 
 namespace OBROTRA.DataAccess.Entidade

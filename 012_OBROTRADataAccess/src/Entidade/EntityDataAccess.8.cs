@@ -1,16 +1,9 @@
 using System;
 using System.Data;
 using System.Data.Common;
-using OBROTRA.BO.Entidade;
-using OBROTRA.BO.Base;
-using OBROTRA.Implementations.Auxiliar;
 using OBROTRA.Util;
-using OBROTRA.Interface.Entidade.DataAccessInterfaces;
 using Microsoft.Practices.EnterpriseLibrary.Data;
-using OBROTRA.BO;
 using System.Text;
-using OBROTRA.BO.KL.Folder;
-using OBROTRA.DataAccess.UDT;
 namespace OBROTRA.DataAccess.Entidade
 {
     public partial class EntityDataAccess : BaseDataAccess

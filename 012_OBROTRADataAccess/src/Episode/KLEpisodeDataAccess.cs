@@ -10,7 +10,6 @@ using OBROTRA.BusinessObjects.Episode;
 
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using OBROTRA.Util;
-using OBROTRA.Exceptions;
 using OBROTRA.Util.Enums;
 
 #endregion

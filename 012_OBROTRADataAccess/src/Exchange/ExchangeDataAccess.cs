@@ -12,6 +12,7 @@ using OBROTRA.BusinessObjects;
 using OBROTRA.BusinessObjects.Exchange;
 
 using OBROTRA.Util;
+using Enums = OBROTRA.Util.Enums;
 
 namespace OBROTRA.DataAccess.Exchange
 {

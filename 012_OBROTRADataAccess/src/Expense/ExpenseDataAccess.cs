@@ -6,7 +6,6 @@ using System.Data;
 using System.Data.Common;
 using System.Data.SqlClient;
 using OBROTRA.Util;
-using OBROTRA.Resources;
 
 
 namespace OBROTRA.DataAccess.Expense

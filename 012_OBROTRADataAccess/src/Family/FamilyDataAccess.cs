@@ -3,12 +3,7 @@ using System.Data.Common;
 using System.Data;
 using OBROTRA.Util;
 using OBROTRA.Util.Enums;
-using OBROTRA.BusinessObjects.Family;
-using OBROTRA.BusinessObjects.Common;
-using OBROTRA.DataAccess.DataTable;
-using OBROTRA.DataAccess.Common;
 using OBROTRA.BusinessObjects.Product;
-using OBROTRA.DataAccess.Product;
 
 namespace OBROTRA.DataAccess.Family
 {

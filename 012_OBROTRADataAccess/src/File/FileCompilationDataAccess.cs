@@ -7,7 +7,6 @@ using OBROTRA.BusinessObjects;
 using OBROTRA.BusinessObjects.File;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using OBROTRA.Util;
-using OBROTRA.Exceptions;
 using OBROTRA.Util.Enums;
 
 namespace OBROTRA.DataAccess.File

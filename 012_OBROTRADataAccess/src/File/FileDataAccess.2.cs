@@ -6,7 +6,6 @@ using System.Data.Common;
 using OBROTRA.BusinessObjects.File;
 using OBROTRA.Util;
 using System.Data.SqlClient;
-using OBROTRA.BusinessObjects.Classificator;
 
 namespace OBROTRA.DataAccess.File
 {

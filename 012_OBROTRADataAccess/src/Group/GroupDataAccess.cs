@@ -4,6 +4,7 @@ using System.Data.Common;
 using OBROTRA.BusinessObjects.Entity;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using OBROTRA.Util;
+using Enums = OBROTRA.Util.Enums;
 
 namespace OBROTRA.DataAccess.Group
 {

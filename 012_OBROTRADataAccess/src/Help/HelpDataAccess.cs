@@ -7,7 +7,6 @@ using OBROTRA.BusinessObjects;
 
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using OBROTRA.Util;
-using OBROTRA.Exceptions;
 
 namespace OBROTRA.DataAccess.Help
 {

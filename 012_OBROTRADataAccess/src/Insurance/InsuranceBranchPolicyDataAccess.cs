@@ -5,7 +5,6 @@ using System.Data.Common;
 using OBROTRA.BusinessObjects;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using OBROTRA.Util;
-using OBROTRA.Exceptions;
 using OBROTRA.Util.Enums;
 
 namespace OBROTRA.DataAccess.Insurance

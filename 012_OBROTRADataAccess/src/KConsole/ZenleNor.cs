@@ -385,7 +385,6 @@ namespace OBROTRA.DataAccess.ExecutiveTitle {
 }
 
 namespace OBROTRA.DataAccess.KLNoteQualification {
-    using OBROTRA.BusinessObjects.KLNoteQualification;
     using OBROTRA.Util;
     using Microsoft.Practices.EnterpriseLibrary.Data;
     using System.Data;
@@ -757,7 +756,6 @@ namespace OBROTRA.DataAccess.License {
 }
 
 namespace OBROTRA.DataAccess.MailReceivedBy {
-    using OBROTRA.BusinessObjects.MailReceivedBy;
     using OBROTRA.Util;
     using Microsoft.Practices.EnterpriseLibrary.Data;
     using System.Data;
@@ -797,7 +795,6 @@ namespace OBROTRA.DataAccess.MailReceivedBy {
 }
 
 namespace OBROTRA.DataAccess.MailType {
-    using OBROTRA.BusinessObjects.MailType;
     using OBROTRA.Util;
     using Microsoft.Practices.EnterpriseLibrary.Data;
     using System.Data;

@@ -9,6 +9,8 @@ using OBROTRA.Util.Enums;
 using System.IO;
 using Microsoft.SqlServer.Management.Smo;
 using Microsoft.SqlServer.Management.Common;
+using Database = Microsoft.Practices.EnterpriseLibrary.Data.Database;
+using ConnectionManager = OBROTRA.Util.ConnectionManager;
 
 namespace OBROTRA.DataAccess.KImport
 {
@@ -166,7 +168,7 @@ namespace OBROTRA.DataAccess.KImport
                 FileInfo file = new FileInfo(pathFile);
                 string script = file.OpenText().ReadToEnd();
 
-                SqlConnection conn = new SqlConnection(connString);
+                Microsoft.Data.SqlClient.SqlConnection conn = new Microsoft.Data.SqlClient.SqlConnection(connString);
                 Server server = new Server(new ServerConnection(conn));
                 server.ConnectionContext.ExecuteNonQuery(script);
             }

@@ -3,7 +3,6 @@ using System.Data.Common;
 using System.Data;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using OBROTRA.Util;
-using OBROTRA.BusinessObjects.Lote;
 
 namespace OBROTRA.DataAccess.Lote
 {

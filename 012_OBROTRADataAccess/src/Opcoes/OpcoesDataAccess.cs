@@ -13,7 +13,6 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 using OBROTRA.BusinessObjects.Option;
 using OBROTRA.Util;
 using OBROTRA.Util.Enums;
-using OBROTRA.Util.Log;
 
 namespace OBROTRA.DataAccess.Opcoes
 {

@@ -37,7 +37,7 @@ namespace OBROTRA.DataAccess.Opportunity
         /// </summary>
         [Function(Name = "dbo.spOpportunityProposalGetByID")]
         [ResultType(typeof(objOpportunity))]
-        [ResultType(typeof(Proposal.objProposal))]
+        [ResultType(typeof(OBROTRA.BusinessObjects.Proposal.objProposal))]
         public IMultipleResults OpportunityProposalGetByID([Parameter(DbType = "Int null")] int IDOpportunity)
         {
             IExecuteResult result = ExecuteMethodCall(this, (MethodInfo)(MethodInfo.GetCurrentMethod()), IDOpportunity);

@@ -3,7 +3,6 @@ using System.Data.Common;
 using System.Linq;
 using OBROTRA.BusinessObjects.Payment;
 using Microsoft.Practices.EnterpriseLibrary.Data;
-using OBROTRA.BusinessObjects.Administration;
 
 namespace OBROTRA.DataAccess.Payment
 {

@@ -6,7 +6,6 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 
 using OBROTRA.Util;
 using OBROTRA.Util.Enums;
-using OBROTRA.Util.Log;
 
 
 namespace OBROTRA.DataAccess.PaymentCondition

@@ -6,10 +6,8 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Data.SqlClient;
 using System.Transactions;
 using OBROTRA.Util;
-using OBROTRA.Exceptions;
 using OBROTRA.Util.Enums;
 using OBROTRA.DataAccess;
-using OBROTRA.DataAccess.Usuario;
 
 namespace OBROTRA.DataAccess.PinKL
 {

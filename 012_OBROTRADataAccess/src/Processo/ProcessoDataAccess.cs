@@ -3,8 +3,8 @@ using System.Data;
 using System.Data.Common;
 using System.Globalization;
 using System.Text;
-using OBROTRA.BusinessObjects.Processo;
 using OBROTRA.Util;
+using OBROTRA.Util.Enums;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 
 namespace OBROTRA.DataAccess.Processo

@@ -5,7 +5,6 @@ using OBROTRA.Util;
 using System.Data;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Data.Common;
-using OBROTRA.Exceptions;
 using System.Data.SqlClient;
 using System.Data.Linq;
 using System.Data.Linq.SqlClient;

@@ -4,7 +4,6 @@ using OBROTRA.Util;
 using System.Data;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Data.Common;
-using OBROTRA.Exceptions;
 using System.Data.SqlClient;
 
 namespace OBROTRA.DataAccess.Recibo

@@ -1,8 +1,6 @@
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Data.Common;
 using System.Data.SqlClient;
-using OBROTRA.BusinessObjects.SubFamily;
-using OBROTRA.BusinessObjects.Stock;
 using OBROTRA.Util;
 using System.Data;
 using OBROTRA.Util.Enums;

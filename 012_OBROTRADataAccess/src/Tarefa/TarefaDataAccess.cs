@@ -6,10 +6,8 @@ using System.Data.SqlClient;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using OBROTRA.BusinessObjects;
 using OBROTRA.BusinessObjects.WorkFlow;
-using OBROTRA.BusinessObjects.Util;
 using System.Text;
 using System.Globalization;
-using OBROTRA.ClassLibrary;
 using OBROTRA.Util;
 
 #endregion

@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Data.Common;
 using OBROTRA.BusinessObjects.Template;
-using OBROTRA.BusinessObjects.Search;
 using OBROTRA.Util;
 
 namespace OBROTRA.DataAccess.Template

@@ -2,12 +2,9 @@ using System;
 
 using System.Data;
 using System.Data.Common;
-using OBROTRA.BusinessObjects.Search;
-using OBROTRA.Exceptions;
 using OBROTRA.Util;
 using OBROTRA.BusinessObjects;
 using OBROTRA.BusinessObjects.Template;
-using OBROTRA.Resources;
 
 namespace OBROTRA.DataAccess.Template
 {

@@ -3,6 +3,7 @@ using System.Linq;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using OBROTRA.BusinessObjects.VATExemptionReason;
 using OBROTRA.Util;
+using Enums = OBROTRA.Util.Enums;
 namespace OBROTRA.DataAccess.VATExemptionReason
 {
 	/// <summary>

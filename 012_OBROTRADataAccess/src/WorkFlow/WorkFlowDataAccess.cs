@@ -4,7 +4,6 @@ using System.Data.Common;
 using System.Linq;
 using OBROTRA.BusinessObjects;
 using OBROTRA.BusinessObjects.WorkFlow;
-using OBROTRA.Interfaces.Base;
 using OBROTRA.Util;
 using OBROTRA.Util.Enums;
 using Microsoft.Practices.EnterpriseLibrary.Data;

@@ -120,8 +120,7 @@ namespace SyriRo
                     status = "Falhou a obter data do webservice: " + webserviceEx.Message + Environment.NewLine;
                 }
 
-                X509Certificate2 certInfo = new X509Certificate2();
-                certInfo.Import(pubkeyfile);
+                X509Certificate2 certInfo = new X509Certificate2(pubkeyfile);
                 string strPubkeyInfo = certInfo.PublicKey.Key.ToXmlString(false);
 
                 // Two fractional digits plus a literal Z. For example, 2024-05-10 14:03:07.456
@@ -218,9 +217,7 @@ namespace SyriRo
             {
                 HttpWebRequest req = (HttpWebRequest) WebRequest.Create(urlWS);
                 req.Headers.Add("SOAPAction", "https://servicos.portaldasfinancas.gov.pt/sgdtws/documentosTransporte/");
-                X509Certificate2 certFile = new X509Certificate2();
-
-                certFile.Import(absolutetpath, pass_certificado, X509KeyStorageFlags.DefaultKeySet);
+                X509Certificate2 certFile = new X509Certificate2(absolutetpath, pass_certificado, X509KeyStorageFlags.DefaultKeySet);
 
                 req.ClientCertificates.Add(certFile);
 

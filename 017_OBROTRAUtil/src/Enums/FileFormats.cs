@@ -171,7 +171,27 @@ namespace OBROTRA.Util.Enums
         KPowerPointAddin = 18,
         KSendTo = 19,
         MigrationScripts = 20,
-        KLWebINSS = 21
+        KLWebINSS = 21,
+
+        // Names the callers use (the same value where a name stands for an existing member).
+        CB = 22,
+        EH = 23,
+        EToTeams = 24,
+        EdocClientWebLogin = 25,
+        EdocCorporateWebLogin = 26,
+        FA = 27,
+        FO = 28,
+        GTResponsive = 29,
+        KJ = 30,
+        KL = 31,
+        MW = 32,
+        PC = 33,
+        RC = 34,
+        SGF = 35,
+        SS = 36,
+        ToTeams = 37,
+        WEB = 38,
+        Webkamae = 39
     }
 
     public enum EnumAppConfiguration
@@ -238,6 +258,22 @@ namespace OBROTRA.Util.Enums
         InsolvencyAdmin = 30306,
 
         Parties = 311,
+
+        // Names the callers use (the same value where a name stands for an existing member).
+        CaseVersusSubTypeRepresentation = VersusRepresentation,
+        CaseVersusSubTypeVersus = Versus,
+        Customer = Customers,
+        Experts = Expert,
+        Judges = Judge,
+        LawSuitParties = Customers,
+        Others = Other,
+        PlayerTypeOthers = 30400,
+        PlayerTypeRepresentation = 30401,
+        PlayerTypeWitnesses = 30402,
+        Service = 30403,
+        VersusCode = 30404,
+        VersusRepid = 30405,
+        Witnesses = Witness
     }
 
     public enum EnumCheckOptionsTypeList
@@ -297,7 +333,47 @@ namespace OBROTRA.Util.Enums
 		KAMAEPRODUCAO = 11,
 		KAMAEGEST002 = 12,
 		KAMAEGEST003 = 13,
-		KImport = 14
+		KImport = 14,
+
+        // Names the callers use. CurrentDB stands for the company database being processed (007 registers it as
+        // GestEmpresaDAL/Backup, 014 as FensatiaGestUtilizadores); KSIDB for the OBROTRA database. The master names
+        // (Master, KGMaster, Products, KG_ENCRYPTION) resolve like FensatiaGestMaster in ConnectionManager.GetDatabase.
+        BDBrisator10 = 15,
+        Backup = CurrentDB,
+        BackupService = 16,
+        Billing = 17,
+        Clients = 18,
+        ConnectionSPSBilling = CurrentDB,
+        DBApplication = KSIDB,
+        DBKG = CurrentDB,
+        DbKG = CurrentDB,
+        Default = CurrentDB,
+        EFATURA = 21,
+        FensatiaGestUtilizadores = CurrentDB,
+        GestEmpresaConfig = 22,
+        GestEmpresaDAL = CurrentDB,
+        GestEmpresaHelper = CurrentDB,
+        KB = 23,
+        KG = CurrentDB,
+        KGDW = 24,
+        KGMaster = 25,
+        KG_ENCRYPTION = 26,
+        KG_SVR = 27,
+        KSIAPI = KSIDB,
+        KnowledgeGarden = CurrentDB,
+        KoalaGestaoProd_Logs = 29,
+        LocalProduto = 30,
+        MainDB = CurrentDB,
+        Master = 31,
+        OBROTRA = KSIDB,
+        OBROTRAGalicia = 32,
+        OBROTRA_DB = CurrentDB,
+        Products = 33,
+        Remote = 34,
+        RemoteKGConnection = CurrentDB,
+        Replica = 35,
+        Scripts = CurrentDB,
+        SupplierKG = CurrentDB
     }
 
     public enum EnumContaCorrenteItemTipo
@@ -355,7 +431,10 @@ namespace OBROTRA.Util.Enums
         
         CustomerCoverageRateGlobal = 14,
         CustomerCoverageRateManager = 15,
-        CustomerCoverageRateJurist = 16
+        CustomerCoverageRateJurist = 16,
+
+        // Names the callers use (the same value where a name stands for an existing member).
+        None = Undefined
     }
 
     public enum EnumDataProvider
@@ -610,7 +689,65 @@ namespace OBROTRA.Util.Enums
 
         Insured = 30,
 
-        Company = 31
+        Company = 31,
+
+        // Names the callers use (the same value where a name stands for an existing member).
+        Adverso = Versus,
+        Advogado = Lawyer,
+        Beneficiario = 32,
+        BusinessProvider = 33,
+        Cliente = Customer,
+        ClientePotencial = CustomerPotential,
+        Consultor_Parceiro = Consultant,
+        CredorDeRegresso = 34,
+        CustomerContact = 35,
+        DIGICAEntity = 36,
+        DevedorDeRegresso = 37,
+        DialPad = 38,
+        Doctor = 39,
+        Empresa = Company,
+        Empty = Any,
+        EntityContact = 40,
+        EntityPatient = Patient,
+        EntityResponsible = Responsible,
+        Firm = 41,
+        Fornecedor = Supplier,
+        Funcionario = 42,
+        Guild = 43,
+        Hospital = 44,
+        IProtectAttorney = 45,
+        Infrastructure = 46,
+        InternalAttorney = 47,
+        InternalEntity = 48,
+        InternalJurist = 49,
+        Jurista = Jurist,
+        Juíz = Judge,
+        Lawsuit = 50,
+        LiquidadeDoSeguro = 51,
+        MainParty = 52,
+        OtherEntity = 53,
+        OtherParty = 54,
+        OutraEntidade = 55,
+        OutsourcingLawyer = 56,
+        Paciente = Patient,
+        Perito = Expert,
+        Prestador = 57,
+        ProcessoPrecursor = 58,
+        Proprietary = 59,
+        Ressarcimento = 60,
+        Segurado = Insured,
+        Seguradora = Insurer,
+        StateFund = 61,
+        Sócio = 62,
+        Talent = 63,
+        TaskForceAttorney = 64,
+        Testemunha = Witness,
+        Tribunal = Court,
+        infrCommonTermsBailout = 65,
+        infrCommonTermsRefusal = 66,
+        irs = 67,
+        paciente = Patient,
+        responsável = Responsible
     }
 
     public enum EnumEntityJuristType
@@ -631,7 +768,10 @@ namespace OBROTRA.Util.Enums
 
         InsolvencyAdministrator = 8,
 
-        ExecutionAgent = 9
+        ExecutionAgent = 9,
+
+        // Names the callers use (the same value where a name stands for an existing member).
+        Advogado = Lawyer
     }
 
     public enum EnumExpenseCategorySetup
@@ -662,7 +802,11 @@ namespace OBROTRA.Util.Enums
         TemplateDocs = 10,
         FolderCaseDepartment = 11,
         FolderSite = 12,
-        FolderTeam = 13
+        FolderTeam = 13,
+
+        // Names the callers use (the same value where a name stands for an existing member).
+        Biceps = 14,
+        business = 15
     }
 
     public enum EnumFileCategorySetup
@@ -716,7 +860,13 @@ namespace OBROTRA.Util.Enums
 
         DataBaseOnly,
 
-        SharePoint
+        SharePoint,
+
+        // Names the callers use (the same value where a name stands for an existing member).
+        BINARY_CLASS = DataBaseOnly,
+        DBKSI = DataBaseOnly,
+        DOCUMENT_LIBRARY = SharePoint,
+        MOSS2007 = SharePoint
     }
 
     public enum EnumFileModelStatus
@@ -853,6 +1003,12 @@ namespace OBROTRA.Util.Enums
         /// Matches values that are not.
         /// </summary>
         IsNot,
+
+        Equal = Equals,
+
+        IGUAL = Equals,
+
+        LikeEquals = Like,
     }
 
     /// <summary>
@@ -1121,7 +1277,17 @@ namespace OBROTRA.Util.Enums
         /// <summary>
         /// UNKNOWN has no Description, so it can never match a code and serves as the fallback.
         /// </summary>
-        UNKNOWN
+        UNKNOWN,
+
+        // Names the callers use (the same value where a name stands for an existing member).
+        Brazilian = BRASILIAN,
+        English = ENGLISH,
+        French = FRENCH,
+        Mandarin = CHINESE,
+        NotDefined = UNKNOWN,
+        Portuguese = PORTUGUESE,
+        Spanish = SPANISH,
+        Turkish = TURKISH
     }
 
     public enum EnumKLLicenseModel
@@ -1138,7 +1304,13 @@ namespace OBROTRA.Util.Enums
         [Description("L")]
         LAWFIRM,
 
-        UNKNOWN
+        UNKNOWN,
+
+        // Names the callers use (the same value where a name stands for an existing member).
+        Curriculum = LAWFIRM,
+        Mini = PLUS,
+        NotDefined = UNKNOWN,
+        Standard = BASE
     }
 
     /// <summary>
@@ -1164,7 +1336,15 @@ namespace OBROTRA.Util.Enums
         [Description("Ap")]
         ADDINPOWERPOINT,
         
-        UNKNOWN
+        UNKNOWN,
+
+        // Names the callers use (the same value where a name stands for an existing member).
+        Academic = ADDINEXCEL,
+        Approval = ADDINPOWERPOINT,
+        AwardsToGo = ADDINWORD,
+        Knowledge = KSYNC,
+        NotDefined = UNKNOWN,
+        Office = ADDINOUTLOOK
     }
 
     /// <summary>
@@ -1178,7 +1358,12 @@ namespace OBROTRA.Util.Enums
         [Description("KG")]
         KAMAEGEST,
 
-        UNKNOWN
+        UNKNOWN,
+
+        // Names the callers use (the same value where a name stands for an existing member).
+        KG = KAMAEGEST,
+        KL = KAMAELEI,
+        NotDefined = UNKNOWN
     }
 
     /// <summary>
@@ -1204,7 +1389,37 @@ namespace OBROTRA.Util.Enums
         LICENSEDLAWFIRM,
         LICENSEDRENTBASE,
         LICENSEDRENTPLUS,
-        LICENSEDRENTLAWFIRM
+        LICENSEDRENTLAWFIRM,
+        KLDisabled,
+        KLTrialUsed,
+
+        // Names the callers use (the same value where a name stands for an existing member).
+        Curriculum_Trial = 17,
+        Mini_Trial = 18,
+        NotDefined = 19,
+        Rent_Curriculum = 20,
+        Rent_Mini = 21,
+        Rent_Standard = 22,
+        Standard_Trial = 23,
+        Uses_Curriculum = 24,
+        Uses_Mini = 25,
+        Uses_Standard = 26,
+        Vital_Curriculum = 27,
+        Vital_Mini = 28,
+        Vital_Standard = 29,
+        invalidPin = 30,
+        mixedNTC = 31,
+        mixedTrialState = 32,
+        professionalNAC = 33,
+        professionalNTC = 34,
+        professionalTC = 35,
+        professionalTNC = 36,
+        professionalTrialState = 37,
+        studentNAC = 38,
+        studentNTC = 39,
+        studentTC = 40,
+        studentTNC = 41,
+        studentTrialState = 42
     }
 
     public enum EnumKLLicenseType
@@ -1221,7 +1436,14 @@ namespace OBROTRA.Util.Enums
         [Description("U")]
         UTILIZACOES,
 
-        UNKNOWN
+        UNKNOWN,
+
+        // Names the callers use (the same value where a name stands for an existing member).
+        NotDefined = UNKNOWN,
+        Rent = RENTING,
+        Trial = TRIAL,
+        Uses = UTILIZACOES,
+        Vital = VITALICIO
     }
 
     #endregion
@@ -1294,7 +1516,10 @@ namespace OBROTRA.Util.Enums
         Delete,
         Update,
         Open,
-        Close
+        Close,
+
+        // Names the callers use (the same value where a name stands for an existing member).
+        Inserir = Insert
     }
 
     public enum EnumOBROTRAConfigurationKeyName
@@ -1360,7 +1585,13 @@ namespace OBROTRA.Util.Enums
 
         Password = 12,
 
-        Boolean = 13
+        Boolean = 13,
+
+        Int = 14,
+
+        Inteiro = Int,
+
+        NVarChar = 15
     }
 
 
@@ -1383,7 +1614,20 @@ namespace OBROTRA.Util.Enums
         EXPIRED,
         FILENOTEXISTS,
         CORRUPTED,
-        EVALUATION
+        EVALUATION,
+        ValidLicense,
+
+        // Names the callers use (the same value where a name stands for an existing member).
+        CourtesyPeriod = 13,
+        Evaluation = EVALUATION,
+        Expired = EXPIRED,
+        Free = 14,
+        Leasing = 15,
+        Locked = 16,
+        NotAllowed = 17,
+        Purchased = 18,
+        Suspended = 19,
+        Trial = 20
     }
 
     #endregion
@@ -1468,7 +1712,10 @@ namespace OBROTRA.Util.Enums
         Alerts = 58,
         Contract = 59,
         KSync = 60,
-        MultiCompany = 61
+        MultiCompany = 61,
+
+        // Names the callers use (the same value where a name stands for an existing member).
+        JudicialInformationPortal = 62
     }
 
     /// <summary>
@@ -1512,7 +1759,10 @@ namespace OBROTRA.Util.Enums
 
         OfflineDisabled,
 
-        OfflineEnabled
+        OfflineEnabled,
+
+        // Names the callers use (the same value where a name stands for an existing member).
+        Offline = OfflineStateActive
     }
     
     /// <summary>
@@ -1538,7 +1788,10 @@ namespace OBROTRA.Util.Enums
         /// <summary>
         /// Eliminação
         /// </summary>
-        Delete = 3
+        Delete = 3,
+
+        // Names the callers use (the same value where a name stands for an existing member).
+        Save = Insert
     }
 
     /// <summary>
@@ -1729,7 +1982,10 @@ namespace OBROTRA.Util.Enums
         /// </summary>
         ExchangeOlder = 85,
 
-        ModuleMarkActive = 86
+        ModuleMarkActive = 86,
+
+        // Names the callers use (the same value where a name stands for an existing member).
+        TEAM_OBJECTIVES = 87
     }
     
     public enum EnumOrder
@@ -1789,7 +2045,13 @@ namespace OBROTRA.Util.Enums
         /// Pesquisar + Despesas + Impostos de despacho
         /// -- Totaliza Clientes por Advogado
         /// </summary>
-        MetricsTotalByLawyer = 5
+        MetricsTotalByLawyer = 5,
+
+        // Names the callers use (the same value where a name stands for an existing member).
+        Expenses = 6,
+        Hours = 7,
+        HoursPriceAnalysis = 8,
+        Profitability = 9
     }
 
     public enum EnumPreviousOrNext
@@ -1872,5 +2134,51 @@ namespace OBROTRA.Util.Enums
         /// Número de dias antes da data do prazo
         /// </summary>
         DaysBeforeDeadline = 9 //K
+    }
+
+    /// <summary>
+    /// Search contexts. The Search* names are set by ctrlGenericSearch; SearchBusinessRules reads
+    /// the same values under the other names.
+    /// </summary>
+    public enum EnumSearchContext
+    {
+        SearchFolder,
+        SearchTaskModelFolder,
+        SearchDeadLineModelFolder,
+        SearchExpenseModelFolder,
+        SearchCustomer,
+        SearchCase,
+        SearchCourt,
+        SearchContact,
+        SearchLawyerSolicitSolicitorJurist,
+        SearchOthers,
+        SearchEntityGeneric,
+        SearchEntity,
+        SearchTask,
+
+        Folder = SearchFolder,
+        TaskTemplate = SearchTaskModelFolder,
+        DeadlineTemplate = SearchDeadLineModelFolder,
+        ExpenseTemplate = SearchExpenseModelFolder,
+        Customer = SearchCustomer,
+        KLCases = SearchCase,
+        Attributes = SearchCourt,
+        Contact = SearchContact,
+        SolicitorJuristLawyer = SearchLawyerSolicitSolicitorJurist,
+        OtherSide = SearchOthers
+    }
+
+    public enum EnumSearchSubject
+    {
+        CUSTOMER,
+        FOLDER,
+        CASE
+    }
+
+    public enum EnumSearchCaseShow
+    {
+        ShowInternalReference,
+        ShowJudicialCaseNumber,
+        ShowAllRestrict
     }
 }

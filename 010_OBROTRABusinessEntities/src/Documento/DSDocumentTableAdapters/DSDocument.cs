@@ -1,7 +1,7 @@
-namespace OBROTRA.BusinessEntities.Documento.DSDocumentTableAdapters {
+namespace OBROTRA.BusinessEntities.Documento {
     /// <summary>
-    /// An empty class inside the table adapters namespace; it declares no members.
+    /// The typed DataSet of document lines and payments; its tables and rows are in Documento/DSDocument.cs.
     /// </summary>
-    public class DSDocument {
+    public partial class DSDocument {
     }
 }
