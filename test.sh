@@ -8,6 +8,7 @@ command -v mcs >/dev/null || need+=(mono-devel)
 command -v xvfb-run >/dev/null || need+=(xvfb)
 command -v xauth >/dev/null || need+=(xauth)
 command -v mariadbd >/dev/null || command -v mysqld >/dev/null || need+=(mariadb-server)
+command -v openssl >/dev/null || need+=(openssl)
 if [ ${#need[@]} -gt 0 ]; then
   apt-get update -qq && DEBIAN_FRONTEND=noninteractive apt-get install -y -qq "${need[@]}" >/dev/null
 fi

@@ -7,10 +7,8 @@ using System.Windows.Forms;
 using Infragistics.Win.UltraWinTree;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win;
-using DevExpress.XtraTreeList.Nodes;
 using Infragistics.Win.UltraWinEditors;
 using System.Collections.Generic;
-using DevExpress.XtraTreeList;
 using Infragistics.Shared;
 using System.Collections;
 using OBROTRA.ExceptionHandling;
@@ -751,7 +749,7 @@ namespace OBROTRA.UserProcess
                             if (grdLayout.ValueLists.Exists(mapaColumnFormat.ValueList))
                             {
                                 uBand.Columns[mapaColumnFormat.Index].ValueList = grdLayout.ValueLists[mapaColumnFormat.ValueList];
-                                uBand.Columns[mapaColumnFormat.Index].Style = ColumnStyle.DropDownList;
+                                uBand.Columns[mapaColumnFormat.Index].Style = Infragistics.Win.UltraWinGrid.ColumnStyle.DropDownList;
                             }
                         }
                     }

@@ -1,9 +1,5 @@
 using DevExpress.XtraGrid;
-using DevExpress.XtraGrid.Registrator;
-using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
-using DevExpress.XtraGrid.Views.Grid.Drawing;
-using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using Infragistics.Win;
 using Infragistics.Win.Misc;
 using Infragistics.Win.UltraWinEditors;

@@ -2,7 +2,6 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Registrator;
 using DevExpress.XtraEditors.Repository;
-using DevExpress.XtraTreeList.Data;
 using OBROTRA.Util;
 using System;
 using System.ComponentModel;

@@ -3,6 +3,7 @@
 using System;
 using System.ComponentModel;
 using DevExpress.XtraEditors;
+using DevExpress.XtraEditors.Controls;
 
 namespace DevExpress.XtraEditors.Repository
 {
@@ -72,12 +73,34 @@ namespace DevExpress.XtraEditors.Repository
         public override string EditorTypeName => "MemoEdit";
     }
 
+    /// <summary>The lookup's list (DataSource), the columns its popup shows (View) and how it finds the typed text.</summary>
     public class RepositoryItemGridLookUpEdit : RepositoryItemPopupBase
     {
+        private object dataSource;
         public override string EditorTypeName => "GridLookUpEdit";
-        public object DataSource { get; set; }
+        public DevExpress.XtraGrid.Views.Grid.GridView View { get; set; } = new DevExpress.XtraGrid.Views.Grid.GridView();
         public string DisplayMember { get; set; }
         public string ValueMember { get; set; }
         public string NullText { get; set; }
+        public bool ValidateOnEnterKey { get; set; }
+        public bool AutoComplete { get; set; }
+        public bool ImmediatePopup { get; set; }
+        public System.Drawing.Size PopupFormMinSize { get; set; }
+        public TextEditStyles TextEditStyle { get; set; }
+        public PopupFilterMode PopupFilterMode { get; set; }
+        public BestFitMode BestFitMode { get; set; }
+
+        /// <summary>Setting the list fills the view's columns from it when the view has none yet.</summary>
+        public object DataSource
+        {
+            get => dataSource;
+            set
+            {
+                dataSource = value;
+                if (value != null && View.Columns.Count == 0)
+                    foreach (PropertyDescriptor p in System.Windows.Forms.ListBindingHelper.GetListItemProperties(value))
+                        View.Columns.Add(new DevExpress.XtraGrid.Columns.GridColumn { FieldName = p.Name, Caption = p.DisplayName, VisibleIndex = View.Columns.Count });
+            }
+        }
     }
 }

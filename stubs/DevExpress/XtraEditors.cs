@@ -162,12 +162,17 @@ namespace DevExpress.XtraEditors
         public DateTime DateTime { get => EditValue is DateTime d ? d : DateTime.MinValue; set => EditValue = value; }
     }
 
-    /// <summary>An editor whose value is looked up in Properties.DataSource: it shows the DisplayMember of the row whose ValueMember is the value.</summary>
+    public enum PopupFilterMode { Default, StartsWith, Contains }
+
+    /// <summary>An editor whose value is looked up in Properties.DataSource: it shows the DisplayMember of the
+    /// row whose ValueMember is the value; its popup lists the rows in the view's shown columns, filtered by
+    /// the typed text (PopupFilterMode on DisplayMember), and the row chosen gives the value.</summary>
     public class GridLookUpEdit : PopupBaseEdit
     {
         public override string EditorTypeName => "GridLookUpEdit";
         public new RepositoryItemGridLookUpEdit Properties => (RepositoryItemGridLookUpEdit)base.Properties;
         protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemGridLookUpEdit();
+        protected override Popup.PopupBaseForm CreatePopupForm() => new Popup.PopupGridLookUpEditForm(this);
 
         protected override string FormatValue(object value)
         {

@@ -1,6 +1,6 @@
-// Stand-in for DevExpress.XtraGrid.Columns: a grid column's settings (field, caption, visibility, width,
-// display format, edit and filter options). The DevExpress grid control and its views are not stood in
-// (see the README): only these settings are kept.
+// Stand-in for DevExpress.XtraGrid columns and the grid view's column list and view options, as a lookup
+// editor's popup uses them (field, caption, visibility, width, display format). The DevExpress grid control,
+// its registrations, view infos, painters and handlers are not stood in (see the README).
 using DevExpress.Utils;
 
 namespace DevExpress.Utils
@@ -38,5 +38,23 @@ namespace DevExpress.XtraGrid.Columns
         public FormatInfo DisplayFormat { get; } = new FormatInfo();
         public OptionsColumn OptionsColumn { get; } = new OptionsColumn();
         public OptionsColumnFilter OptionsFilter { get; } = new OptionsColumnFilter();
+    }
+}
+
+namespace DevExpress.XtraGrid.Views.Grid
+{
+    using DevExpress.XtraGrid.Columns;
+
+    public class GridOptionsView
+    {
+        public bool ShowAutoFilterRow { get; set; }
+        public bool ShowColumnHeaders { get; set; } = true;
+        public bool ShowIndicator { get; set; } = true;
+    }
+
+    public class GridView
+    {
+        public System.Collections.Generic.List<GridColumn> Columns { get; } = new System.Collections.Generic.List<GridColumn>();
+        public GridOptionsView OptionsView { get; } = new GridOptionsView();
     }
 }

@@ -55,7 +55,6 @@ namespace Infragistics.Win.UltraWinToolTip
     }
 
     public enum ToolTipImage { Default, None, Error, Info, Warning, Custom }
-    public enum ToolTipDisplayStyle { Default, Standard, BalloonTip, Office2007, WindowsVista }
 
     /// <summary>Shows each control's tip in a Windows Forms ToolTip; formatted text is shown without its markup.</summary>
     public class UltraToolTipManager : Component

@@ -17,6 +17,7 @@ namespace Infragistics.Win
     public enum UIElementBorderStyle { Default, None, Dotted, Dashed, Solid, Inset, Raised, InsetSoft, RaisedSoft, Rounded1, Rounded1Etched, Rounded4, Rounded4Thick, TwoColor, WindowsVista }
     public enum HeaderStyle { Default, Standard, WindowsXPCommand, XPThemed, Office2007 }
     public enum EmbeddableElementDisplayStyle { Default, Standard, Office2000, OfficeXP, Office2003, VisualStudio2005, WindowsVista, Office2007, ScenicRibbon }
+    public enum ToolTipDisplayStyle { Default, Standard, BalloonTip, Office2007, WindowsVista }
     public enum ToolTipTextStyle { Default, Raw, Formatted }
     public enum AutoCompleteMode { Default, None, Append, Suggest, SuggestAppend }
 

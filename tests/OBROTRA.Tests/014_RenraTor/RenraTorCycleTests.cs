@@ -1,0 +1,102 @@
+using System;
+using System.Configuration;
+using System.Data;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using Microsoft.Practices.EnterpriseLibrary.Data;
+using OBROTRA.Util;
+using OBROTRA.Windows.Facade;
+using RenraTor;
+using Xunit;
+
+namespace OBROTRA.Tests.RenraTorSender
+{
+    /// <summary>
+    /// One cycle of the e-invoice sender as RenraTor starts it (frmEfactura shown for company FensatiaGest002, so its
+    /// Load runs the cycle), against the MariaDB stand-in and the e-fatura stand-in of stubs/services.
+    /// </summary>
+    public class RenraTorCycleTests
+    {
+        static Database Company => ConnectionManager.GetInstance().DBInstance("FensatiaGest002");
+
+        static object Scalar(string sql) => Company.ExecuteScalar(CommandType.Text, sql);
+
+        /// <summary>The key files the sender loads from Chaves\ (made here for the test, never shipped).</summary>
+        static void MakeKeys()
+        {
+            string dir = AppDomain.CurrentDomain.BaseDirectory + "Chaves"; // where FaturaUtil looks (its KeysDirectory)
+            Directory.CreateDirectory(dir);
+            string password = WinApplicationContext.GetInstance().DescodificaPassword(
+                (string)Scalar("SELECT PassCertificado FROM EfacturaAutenticacao WHERE AutenticacaoID = 1"));
+            string key = Path.Combine(dir, "test.key"), pem = Path.Combine(dir, "test.pem");
+            Run("req -x509 -newkey rsa:2048 -nodes -days 2 -subj /CN=AT -keyout " + key + " -out " + pem);
+            Run("x509 -in " + pem + " -outform der -out " + Path.Combine(dir, "ChavePublicaAT.cer"));
+            Run("pkcs12 -export -in " + pem + " -inkey " + key + " -out " + Path.Combine(dir, "TesteWebservices.pfx") + " -passout pass:" + password
+                + " -keypbe PBE-SHA1-3DES -certpbe PBE-SHA1-3DES -macalg sha1");
+        }
+
+        static void Run(string args)
+        {
+            var start = new ProcessStartInfo("openssl", args) { UseShellExecute = false, RedirectStandardError = true };
+            using (Process p = Process.Start(start))
+            {
+                string err = p.StandardError.ReadToEnd();
+                p.WaitForExit();
+                Assert.True(p.ExitCode == 0, "openssl " + args + ": " + err);
+            }
+        }
+
+        static int AddInvoice(string serie, int number, string customerNif)
+        {
+            return Convert.ToInt32(Scalar("INSERT INTO Cliente (Nome, NC, Pais) VALUES ('Cliente " + serie + "', '" + customerNif + "', 'PT');"
+                + "INSERT INTO Doc_Documento (TipoDocumentoID, Serie, NumeroDocumento, DataEmissao, ClienteID, TotalLiquido, TotalIVA, TotalEUR) "
+                + "VALUES (1, '" + serie + "', " + number + ", NOW(), LAST_INSERT_ID(), 100, 23, 123);"
+                + "SET @doc = LAST_INSERT_ID();"
+                + "INSERT INTO Doc_DocumentoLinha (DocumentoID, Descricao, Quantidade, PrecoUnitario, Valor, TaxaIVA) VALUES (@doc, 'Serviço', 1, 100, 100, 23);"
+                + "SELECT @doc"));
+        }
+
+        /// <summary>
+        /// Points the time-zone settings entry at the stand-in, as RenraTor.exe.config does: under the test runner
+        /// Mono's settings provider reads the runner's config, not this assembly's.
+        /// </summary>
+        static void PointTimeServiceHere()
+        {
+            var settings = (ApplicationSettingsBase)typeof(GaldeVio.FaturaUtil).Assembly.GetType("GaldeVio.Properties.Settings").GetProperty("Default").GetValue(null);
+            settings["GaldeVio_TimeWebService_TimeZones"] = "http://127.0.0.1:18080/TimeZones.asmx";
+        }
+
+        [Fact]
+        public void OneCycleSendsThePendingInvoiceAndRecordsTheRefusedOne()
+        {
+            MakeKeys();
+            PointTimeServiceHere();
+            string serie = "T" + DateTime.Now.ToString("HHmmssfff");
+            // Invoices left pending by other tests are not this cycle's: count them as already accepted.
+            Scalar("INSERT INTO doc_documentoSubmissao (DocumentoID, ReturnCode, Description) SELECT DocumentoID, '0', 'not this test' FROM Doc_Documento");
+            int accepted = AddInvoice(serie, 1, "999999990");
+            int refused = AddInvoice(serie, 2, "123456788");
+
+            using (var sender = new frmEfactura { DatabaseName = new[] { "FensatiaGest002" } })
+            {
+                sender.Show();
+                Application.DoEvents();
+                sender.tmrFatura.Stop();
+            }
+
+            Assert.Equal("0", Scalar("SELECT ReturnCode FROM doc_documentoSubmissao WHERE DocumentoID = " + accepted));
+            Assert.Equal("11", Scalar("SELECT ReturnCode FROM doc_documentoSubmissao WHERE DocumentoID = " + refused));
+            Assert.Contains("123456788", (string)Scalar("SELECT Mensagem FROM EfacturaMensagem WHERE Codigo = '11' AND DocumentoID = " + refused));
+
+            XElement received = XElement.Parse(new WebClient().DownloadString("http://127.0.0.1:18080/fews/faturas"));
+            XElement sent = received.Descendants().Single(e => e.Name.LocalName == "InvoiceNo" && e.Value == "FT " + serie + "/1").Parent;
+            Assert.Equal("501234560", sent.Elements("TaxRegistrationNumber").Single().Value);
+            Assert.Equal("999999990", sent.Elements("CustomerTaxID").Single().Value);
+            Assert.Equal("123", sent.Descendants().Single(e => e.Name.LocalName == "GrossTotal").Value.Split('.')[0]);
+        }
+    }
+}
