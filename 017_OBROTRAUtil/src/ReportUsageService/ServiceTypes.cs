@@ -1,19 +1,10 @@
-// The rest of the usage-report (dashboard) web service proxy in service.cs: the data types its calls carry, the
-// completion events of its asynchronous calls (each EventArgs holds the call's single result) and the setting
-// that holds the service's URL.
+// The rest of the usage-report (dashboard) web service proxy in service.cs, beside Reference.cs and Message.cs: the
+// data types its calls carry, the completion events of its asynchronous calls (each EventArgs holds the call's single
+// result), the handlers Reference.cs lacks, and the setting that holds the service's URL.
 namespace OBROTRA.Util.ReportUsageService {
     using System;
     using System.ComponentModel;
     using System.Xml.Serialization;
-
-    [Serializable]
-    [XmlType(Namespace = "http://tempuri.org/")]
-    public class Message {
-        public string msg { get; set; }
-        public string date { get; set; }
-        public int IDMsg { get; set; }
-        public bool showMsg { get; set; }
-    }
 
     [Serializable]
     [XmlType(Namespace = "http://tempuri.org/")]
@@ -23,15 +14,11 @@ namespace OBROTRA.Util.ReportUsageService {
     [XmlType(Namespace = "http://tempuri.org/")]
     public class EmailKL { }
 
-    public delegate void clientUpdateCompletedEventHandler(object sender, clientUpdateCompletedEventArgs e);
-
     public partial class clientUpdateCompletedEventArgs : AsyncCompletedEventArgs {
         private object[] results;
         internal clientUpdateCompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState) { this.results = results; }
         public decimal Result { get { this.RaiseExceptionIfNecessary(); return ((decimal)(this.results[0])); } }
     }
-
-    public delegate void userUpdateCompletedEventHandler(object sender, userUpdateCompletedEventArgs e);
 
     public partial class userUpdateCompletedEventArgs : AsyncCompletedEventArgs {
         private object[] results;
@@ -39,15 +26,11 @@ namespace OBROTRA.Util.ReportUsageService {
         public decimal Result { get { this.RaiseExceptionIfNecessary(); return ((decimal)(this.results[0])); } }
     }
 
-    public delegate void userStillAliveCompletedEventHandler(object sender, userStillAliveCompletedEventArgs e);
-
     public partial class userStillAliveCompletedEventArgs : AsyncCompletedEventArgs {
         private object[] results;
         internal userStillAliveCompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState) { this.results = results; }
         public decimal Result { get { this.RaiseExceptionIfNecessary(); return ((decimal)(this.results[0])); } }
     }
-
-    public delegate void userExitCompletedEventHandler(object sender, userExitCompletedEventArgs e);
 
     public partial class userExitCompletedEventArgs : AsyncCompletedEventArgs {
         private object[] results;
@@ -55,15 +38,11 @@ namespace OBROTRA.Util.ReportUsageService {
         public int Result { get { this.RaiseExceptionIfNecessary(); return ((int)(this.results[0])); } }
     }
 
-    public delegate void userInOutCompletedEventHandler(object sender, userInOutCompletedEventArgs e);
-
     public partial class userInOutCompletedEventArgs : AsyncCompletedEventArgs {
         private object[] results;
         internal userInOutCompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState) { this.results = results; }
         public decimal Result { get { this.RaiseExceptionIfNecessary(); return ((decimal)(this.results[0])); } }
     }
-
-    public delegate void sendFeedbackCompletedEventHandler(object sender, sendFeedbackCompletedEventArgs e);
 
     public partial class sendFeedbackCompletedEventArgs : AsyncCompletedEventArgs {
         private object[] results;
@@ -71,15 +50,11 @@ namespace OBROTRA.Util.ReportUsageService {
         public int Result { get { this.RaiseExceptionIfNecessary(); return ((int)(this.results[0])); } }
     }
 
-    public delegate void getMessageCompletedEventHandler(object sender, getMessageCompletedEventArgs e);
-
     public partial class getMessageCompletedEventArgs : AsyncCompletedEventArgs {
         private object[] results;
         internal getMessageCompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState) { this.results = results; }
         public Message[] Result { get { this.RaiseExceptionIfNecessary(); return ((Message[])(this.results[0])); } }
     }
-
-    public delegate void setServiceKLAlertStatusCompletedEventHandler(object sender, setServiceKLAlertStatusCompletedEventArgs e);
 
     public partial class setServiceKLAlertStatusCompletedEventArgs : AsyncCompletedEventArgs {
         private object[] results;
@@ -87,15 +62,11 @@ namespace OBROTRA.Util.ReportUsageService {
         public int Result { get { this.RaiseExceptionIfNecessary(); return ((int)(this.results[0])); } }
     }
 
-    public delegate void setServiceKLAlertSMTPCompletedEventHandler(object sender, setServiceKLAlertSMTPCompletedEventArgs e);
-
     public partial class setServiceKLAlertSMTPCompletedEventArgs : AsyncCompletedEventArgs {
         private object[] results;
         internal setServiceKLAlertSMTPCompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState) { this.results = results; }
         public int Result { get { this.RaiseExceptionIfNecessary(); return ((int)(this.results[0])); } }
     }
-
-    public delegate void setServiceKLAlertCountCompletedEventHandler(object sender, setServiceKLAlertCountCompletedEventArgs e);
 
     public partial class setServiceKLAlertCountCompletedEventArgs : AsyncCompletedEventArgs {
         private object[] results;
@@ -103,15 +74,11 @@ namespace OBROTRA.Util.ReportUsageService {
         public int Result { get { this.RaiseExceptionIfNecessary(); return ((int)(this.results[0])); } }
     }
 
-    public delegate void setServiceSPCompletedEventHandler(object sender, setServiceSPCompletedEventArgs e);
-
     public partial class setServiceSPCompletedEventArgs : AsyncCompletedEventArgs {
         private object[] results;
         internal setServiceSPCompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState) { this.results = results; }
         public int Result { get { this.RaiseExceptionIfNecessary(); return ((int)(this.results[0])); } }
     }
-
-    public delegate void setServiceKLBackupCompletedEventHandler(object sender, setServiceKLBackupCompletedEventArgs e);
 
     public partial class setServiceKLBackupCompletedEventArgs : AsyncCompletedEventArgs {
         private object[] results;
@@ -119,15 +86,11 @@ namespace OBROTRA.Util.ReportUsageService {
         public int Result { get { this.RaiseExceptionIfNecessary(); return ((int)(this.results[0])); } }
     }
 
-    public delegate void setServiceTimeSheetCompletedEventHandler(object sender, setServiceTimeSheetCompletedEventArgs e);
-
     public partial class setServiceTimeSheetCompletedEventArgs : AsyncCompletedEventArgs {
         private object[] results;
         internal setServiceTimeSheetCompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState) { this.results = results; }
         public int Result { get { this.RaiseExceptionIfNecessary(); return ((int)(this.results[0])); } }
     }
-
-    public delegate void appCrashCompletedEventHandler(object sender, appCrashCompletedEventArgs e);
 
     public partial class appCrashCompletedEventArgs : AsyncCompletedEventArgs {
         private object[] results;

@@ -1,4 +1,4 @@
-namespace OBROTRA.ExceptionHandling.kdashwebservice {
+namespace OBROTRA.Util.ReportUsageService {
     using System.CodeDom.Compiler;
 
     /// <remarks/>
