@@ -86,6 +86,7 @@ namespace WizardBase
     public class WizardControl : UserControl
     {
         private readonly Panel buttonBar = new Panel { Dock = DockStyle.Bottom, Height = 44 };
+        private readonly FlowLayoutPanel rightButtons = new FlowLayoutPanel { Dock = DockStyle.Right, AutoSize = true, FlowDirection = FlowDirection.RightToLeft, Padding = new Padding(0, 9, 6, 0) };
         private readonly Panel stepArea = new Panel { Dock = DockStyle.Fill };
         private readonly Button help = new Button { Text = "Help" }, back = new Button { Text = "< Back" },
             next = new Button { Text = "Next >" }, cancel = new Button { Text = "Cancel" };
@@ -98,28 +99,18 @@ namespace WizardBase
             WizardSteps = new WizardStepCollection(this);
             Dock = DockStyle.Fill;
             var line = new Label { Dock = DockStyle.Top, Height = 2, BorderStyle = BorderStyle.Fixed3D };
+            foreach (Button b in new[] { help, back, next, cancel }) b.Size = new Size(75, 23);
+            rightButtons.Controls.AddRange(new Control[] { cancel, next, back });
+            help.Location = new Point(12, 12);
+            buttonBar.Controls.Add(rightButtons);
+            buttonBar.Controls.Add(help);
             buttonBar.Controls.Add(line);
-            foreach (Button b in new[] { help, back, next, cancel }) { b.Size = new Size(75, 23); buttonBar.Controls.Add(b); }
-            buttonBar.Resize += (s, e) => PlaceButtons();
             Controls.Add(stepArea);
             Controls.Add(buttonBar);
             help.Click += (s, e) => HelpButtonClick?.Invoke(this, EventArgs.Empty);
             cancel.Click += (s, e) => CancelButtonClick?.Invoke(this, EventArgs.Empty);
             back.Click += (s, e) => Back();
             next.Click += (s, e) => Next();
-            PlaceButtons();
-        }
-
-        private void PlaceButtons()
-        {
-            int x = buttonBar.Width - 12, y = 12;
-            foreach (Button b in new[] { cancel, next, back })
-            {
-                x -= b.Width;
-                b.Location = new Point(x, y);
-                x -= b == next ? 0 : 8;
-            }
-            help.Location = new Point(12, y);
         }
 
         public WizardStepCollection WizardSteps { get; }

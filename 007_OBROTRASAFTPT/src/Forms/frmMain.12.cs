@@ -218,7 +218,7 @@ namespace OBROTRA.SAFTPT.Forms
         private OBROTRA.Util.Enums.EnumStatusCode BuildXMLInventory()
         {
             string sFile = txtFolder.Text;
-            if (!sFile.EndsWith("\\")) sFile += @"\";
+            if (!sFile.EndsWith(System.IO.Path.DirectorySeparatorChar.ToString())) sFile += System.IO.Path.DirectorySeparatorChar;
             // The file name is "Stocks_NIP" followed by the company number and the inventory date,
             // for example Stocks_NIP123_20231231.xml.
             sFile += @"Stocks_NIP" + WinAppContext.Empresa.NC + "_" + dtpInventario.Value.ToString("yyyyMMdd") + ".xml";

@@ -9,8 +9,9 @@ using Xunit;
 namespace OBROTRA.Tests.DashServiceClient
 {
     /// <summary>
-    /// 002's dashboard client as 007's KDASH mode drives it (context, start, exit), against the dashboard stand-in of
-    /// stubs/services: the user is registered and the exit is sent.
+    /// 002's dashboard client as 007's KDASH mode drives it (context, start, exit; the start in its synchronous form,
+    /// as a test has no message loop for the keep-alive timer), against the dashboard stand-in of stubs/services: the
+    /// user is registered and the exit is sent.
     /// </summary>
     public class KDashClientManagerTests
     {

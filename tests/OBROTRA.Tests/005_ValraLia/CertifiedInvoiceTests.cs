@@ -10,7 +10,7 @@ namespace OBROTRA.Tests.ValraLia
     public class CertifiedInvoiceTests : IDisposable
     {
         private readonly string keyFile = Path.GetTempFileName();
-        private readonly RSACryptoServiceProvider key = new RSACryptoServiceProvider(2048);
+        private static readonly RSACryptoServiceProvider key = new RSACryptoServiceProvider(2048);
         private const string Text = "2024-05-31;2024-05-31T10:00:00;FT A/1;123.45;Açúcar €";
 
         public CertifiedInvoiceTests()

@@ -14,7 +14,8 @@ namespace OBROTRA.Tests.SAFTPT
     /// <summary>
     /// The SAF-T wizard's first job on a shown frmMain: Next on the start step connects and lists the
     /// companies of the master database (only FensatiaGest* databases other than the FensatiaGest000
-    /// model), the one picked is connected on the next Next and the wizard goes on to the period step.
+    /// model), the one picked is connected on the next Next and the wizard goes on to the period step;
+    /// a company whose database cannot be reached ends the wizard on its final step with the connect error.
     /// </summary>
     public class CompanyStepTests
     {
@@ -41,6 +42,26 @@ namespace OBROTRA.Tests.SAFTPT
             Application.DoEvents();
         }
 
+        /// <summary>Runs the action, closing (and returning the captions of) the message boxes it opens.</summary>
+        static List<string> AnsweringMessageBoxes(Form main, Action action)
+        {
+            List<string> captions = new List<string>();
+            using (Timer timer = new Timer { Interval = 200 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f != main).ToList())
+                    {
+                        captions.Add(box.Text);
+                        box.Close();
+                    }
+                };
+                timer.Start();
+                action();
+            }
+            return captions;
+        }
+
         [Fact]
         public void CompanyStepListsTheCompaniesAndConnectsThePickedOne()
         {
@@ -54,7 +75,7 @@ namespace OBROTRA.Tests.SAFTPT
                     Application.DoEvents();
                     WizardBase.WizardControl wizard = (WizardBase.WizardControl)Find(form, c => c.Name == "WizardBase");
 
-                    Next(form);
+                    Assert.Empty(AnsweringMessageBoxes(form, () => Next(form)));
                     Assert.Equal("defaultIntermediateStep", wizard.WizardSteps[wizard.CurrentStepIndex].Name);
                     ComboBox companies = (ComboBox)Find(form, c => c.Name == "cboEmpresas");
                     List<DataRowView> listed = companies.Items.Cast<DataRowView>().ToList();
@@ -62,7 +83,7 @@ namespace OBROTRA.Tests.SAFTPT
                     Assert.DoesNotContain(listed, r => (int)r["EmpresaId"] == model || (int)r["EmpresaId"] == other);
 
                     companies.SelectedValue = listed.First(r => r["NomeBaseDados"].ToString() == "FensatiaGest002")["EmpresaId"];
-                    Next(form);
+                    Assert.Empty(AnsweringMessageBoxes(form, () => Next(form)));
                     Assert.Equal("stepPeriod", wizard.WizardSteps[wizard.CurrentStepIndex].Name);
                     Assert.Equal("FensatiaGest002", ConnectionManager.GetInstance().CurrentDataBase);
                     Assert.Equal("FensatiaGest002", ConnectionManager.GetInstance().GetDatabaseName(EnumConnection.GestEmpresaDAL));
@@ -73,6 +94,32 @@ namespace OBROTRA.Tests.SAFTPT
             finally
             {
                 Scalar("DELETE FROM Empresas WHERE EmpresaId IN (" + model + ", " + other + ")");
+            }
+        }
+
+        [Fact]
+        public void CompanyWhoseDatabaseCannotBeReachedEndsTheWizardWithTheConnectError()
+        {
+            int lost = Convert.ToInt32(Scalar("INSERT INTO Empresas (NomeEmpresa, NomeBaseDados, PinId, NumContribuinte) VALUES ('Sem base', 'FensatiaGest099', 0, '509999999'); SELECT LAST_INSERT_ID()"));
+            try
+            {
+                using (frmMain form = new frmMain())
+                {
+                    form.Show();
+                    Application.DoEvents();
+                    WizardBase.WizardControl wizard = (WizardBase.WizardControl)Find(form, c => c.Name == "WizardBase");
+                    Assert.Empty(AnsweringMessageBoxes(form, () => Next(form)));
+                    ((ComboBox)Find(form, c => c.Name == "cboEmpresas")).SelectedValue = lost;
+
+                    List<string> boxes = AnsweringMessageBoxes(form, () => Next(form));
+                    Assert.Equal(new[] { "Conectar à Empresa" }, boxes);
+                    Assert.Equal("stepFinal", wizard.WizardSteps[wizard.CurrentStepIndex].Name);
+                    Assert.Equal("O assistente não consegue ligar à empresa seleccionada.", Find(form, c => c.Name == "lblFinalMensagem").Text);
+                }
+            }
+            finally
+            {
+                Scalar("DELETE FROM Empresas WHERE EmpresaId = " + lost);
             }
         }
     }

@@ -1,5 +1,4 @@
 using System;
-using System.Configuration;
 using System.Data;
 using System.Diagnostics;
 using System.IO;
@@ -60,21 +59,10 @@ namespace OBROTRA.Tests.RenraTorSender
                 + "SELECT @doc"));
         }
 
-        /// <summary>
-        /// Points the time-zone settings entry at the stand-in, as RenraTor.exe.config does: under the test runner
-        /// Mono's settings provider reads the runner's config, not this assembly's.
-        /// </summary>
-        static void PointTimeServiceHere()
-        {
-            var settings = (ApplicationSettingsBase)typeof(GaldeVio.FaturaUtil).Assembly.GetType("GaldeVio.Properties.Settings").GetProperty("Default").GetValue(null);
-            settings["GaldeVio_TimeWebService_TimeZones"] = "http://127.0.0.1:18080/TimeZones.asmx";
-        }
-
         [Fact]
         public void OneCycleSendsThePendingInvoiceAndRecordsTheRefusedOne()
         {
             MakeKeys();
-            PointTimeServiceHere();
             string serie = "T" + DateTime.Now.ToString("HHmmssfff");
             // Invoices left pending by other tests are not this cycle's: count them as already accepted.
             Scalar("INSERT INTO doc_documentoSubmissao (DocumentoID, ReturnCode, Description) SELECT DocumentoID, '0', 'not this test' FROM Doc_Documento");
