@@ -298,8 +298,8 @@ CREATE VIEW SAFT_Lines AS SELECT l.DocumentoID AS DocumentoId, l.DocumentoLinhaI
 -- 20 CAN-01, 7 PAP-A4 and 2 CAFE-1 out of stock (before stock's 2024 stock update).
 INSERT INTO Cliente (ClienteID, Nome, NC, Pais, Morada, Localidade, CodigoPostal) VALUES
   (700, 'Consumidor final', '999999990', 'PT', NULL, NULL, NULL),
-  (701, 'Papelaria Central, Lda', '500100200', 'PT', 'Av. da Liberdade, 10', 'Lisboa', '1250-001'),
-  (702, 'Livraria do Norte, SA', '500300400', 'PT', 'Rua de Santa Catarina, 20', 'Porto', '4000-001');
+  (701, 'Papelaria Central, Lda', '500100209', 'PT', 'Av. da Liberdade, 10', 'Lisboa', '1250-001'),
+  (702, 'Livraria do Norte, SA', '500300402', 'PT', 'Rua de Santa Catarina, 20', 'Porto', '4000-001');
 INSERT INTO Doc_Documento (DocumentoID, TipoDocumentoID, Serie, NumeroDocumento, DataEmissao, ClienteID, TotalLiquido, TotalIVA, TotalEUR,
   ATDocCodeID, Hash) VALUES
   (701, 1, 'A', 1, '2012-05-10 10:00:00', 701, 28.00, 6.44, 34.44, NULL, 'aGFzaDE='),

@@ -288,9 +288,10 @@ namespace Microsoft.Practices.EnterpriseLibrary.Data
         /// <summary>
         /// The T-SQL forms in the suite's text commands that MariaDB (sql_mode=MSSQL) cannot parse, rewritten to
         /// MariaDB's: a batch's DECLARE @v type goes (MariaDB's @variables need none) and a one-line SET @v = … ends its
-        /// statement; two-argument ISNULL → IFNULL; db.dbo.name → db.name; master.dbo.sysdatabases → the server's
-        /// schemata; COLLATE x_CI_AI dropped (the server's collation already ignores case and accents); LIKE with a
-        /// [..] class → RLIKE; SELECT TOP n … → SELECT … LIMIT n (to the end of that SELECT).
+        /// statement; two-argument ISNULL → IFNULL; db.dbo.name → db.name; EXEC proc args → CALL proc(args);
+        /// master.dbo.sysdatabases → the server's schemata; COLLATE x_CI_AI dropped (the server's collation already
+        /// ignores case and accents); LIKE with a [..] class → RLIKE; SELECT TOP n … → SELECT … LIMIT n (to the end of
+        /// that SELECT).
         /// </summary>
         public static string RewriteTSql(string sql)
         {
@@ -301,6 +302,7 @@ namespace Microsoft.Practices.EnterpriseLibrary.Data
                 m.Value.Split('(').Length == m.Value.Split(')').Length ? m.Groups[1].Value + ";" : m.Value, ic | RegexOptions.Multiline);
             sql = Regex.Replace(sql, @"\bISNULL\s*\(", "IFNULL(", ic);
             sql = Regex.Replace(sql, @"(?<![\w\]])\[?dbo\]?\.(?=[\w\[])", "", ic);
+            sql = Regex.Replace(sql, @"^\s*EXEC(?:UTE)?\s+\[?(\w+)\]?(?:\s+(.*?))?\s*;?\s*$", m => "CALL " + m.Groups[1].Value + "(" + m.Groups[2].Value + ")", ic | RegexOptions.Singleline);
             sql = Regex.Replace(sql, @"\[?\bmaster\]?\.\[?sysdatabases\b\]?", "(select SCHEMA_NAME as name from information_schema.SCHEMATA) sysdatabases", ic);
             sql = Regex.Replace(sql, @"\s+COLLATE\s+\w+_CI_AI\b", "", ic);
             sql = Regex.Replace(sql, @"\bLIKE\s+'([^']*\[[^']*)'", m => "RLIKE '^" + Regex.Replace(m.Groups[1].Value, @"[%_.*+?(){}|$\\]",

@@ -6,7 +6,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using OBROTRA.SAFTPT.Classes;
@@ -119,7 +118,7 @@ namespace OBROTRA.Tests.SAFTPT
             try
             {
                 using (AnswerDialogs(new List<string>()))
-                foreach (string nif in new[] { "999999990", "501234560" })
+                foreach (string nif in new[] { "999999990", Sql("SELECT REPLACE(NC, ' ', '') FROM opc_OPCOES").ToString() })
                     using (frmMain form = new frmMain())
                     {
                         StartJob(form, "rdbImportarDocTransporte");
