@@ -1,4 +1,4 @@
--- == 014/015/013 (edge): e-fatura sender RenraTor, invoice (GaldeVio) and transport-document (SyriRo) submission ==
+-- == 014/015/013: e-fatura sender RenraTor, invoice (GaldeVio) and transport-document (SyriRo) submission ==
 -- Company options (every column OpcoesBusinessRules.Get reads; EFaturaAuto = 1 turns automatic submission on).
 CREATE TABLE opc_OPCOES (
   AdminAlteraDocs INT, AppConfigura INT, AutenticacaoID INT, CapitalSocial DECIMAL(18,2), CapSocialMoedaID INT,
@@ -101,9 +101,9 @@ CREATE PROCEDURE spDoc_DocumentoATGTInsert(DocumentoID INT, DataEmissao DATETIME
 CREATE PROCEDURE spDoc_UpdateATDocCode(DocumentoId INT, ATDocCodeID NVARCHAR(200))
   UPDATE Doc_Documento d SET d.ATDocCodeID = ATDocCodeID WHERE d.DocumentoID = DocumentoId;
 
--- == 010 (rules): document lines that DocumentoLinhaBusinessRules inserts (007's stock update) ==
--- The columns the insert writes besides edge's; the euro price, VAT rate and exemption reason go into edge's
--- PrecoUnitario, TaxaIVA and MotivoIsencao, and Valor is the line's net value.
+-- == 010: document lines that DocumentoLinhaBusinessRules inserts (007's stock update) ==
+-- The columns the insert writes besides the 014/013 section's; the euro price, VAT rate and exemption reason go into
+-- that section's PrecoUnitario, TaxaIVA and MotivoIsencao, and Valor is the line's net value.
 ALTER TABLE Doc_DocumentoLinha ADD COLUMN (NumeroLinha INT, ProdID INT, Referencia NVARCHAR(50), UnidadeID INT, Panterior DOUBLE,
   MoedaId INT, PrVendaMoeda DECIMAL(18,4), CambioEur DECIMAL(18,6), Desconto DOUBLE, IvaID INT, IvaIncluido INT, Caixas DOUBLE,
   DocumentoAnteriorID INT, LinhaAnteriorID INT, ProdVasilhameID INT, ProdVasReferencia NVARCHAR(50), ProdVasilhameNome NVARCHAR(100),
@@ -125,7 +125,7 @@ CREATE PROCEDURE spDocumentoLinhaInsert(DocumentoID INT, NumeroLinha INT, ProdID
     PrVendaEur, Desconto, IvaTaxa, IvaIncluido, Caixas, IvaID, DocumentoAnteriorID, LinhaAnteriorID, ProdVasilhameID, ProdVasReferencia,
     ProdVasilhameNome, Composto, loteID, DossierID, KLRegistoID, ItemLegal, IVAMotivoIsencao, CodigoIsencaoIVA, Credito, RetencaoId,
     RetencaoActiva, RetencaoTaxa, MatterInternalReference, AmountSecondCurrency, ROUND(Quantidade * PrVendaEur * (1 - Desconto / 100), 2));
--- == 007 (stock): transport-document result import, stock file, permanent inventory ==
+-- == 007 stock jobs: transport-document result import, stock file, permanent inventory ==
 -- Products, their units and suppliers. CategoriaID 1-5 is the stock-file category M, P, A, S, T (the order of 007's
 -- category lists); a product without one is listed with an empty category, which the stock export refuses.
 CREATE TABLE Pro_Unidade (UnidadeID INT AUTO_INCREMENT PRIMARY KEY, Sigla NVARCHAR(10), Descricao NVARCHAR(50));
@@ -219,13 +219,13 @@ INSERT INTO Doc_DocumentoLinha (DocumentoID, NumeroLinha, ProdID, Referencia, De
   (@doc, 1, 1, 'CAN-01', 'Caneta azul', 1, 100, 0.40, 40.00), (@doc, 2, 2, 'PAP-A4', 'Papel A4 (resma)', 1, 50, 3.20, 160.00),
   (@doc, 3, 3, 'CAFE-1', 'Café em grão', 2, 10, 14.20, 142.00);
 
--- == 007 (exports): SAF-T PT export (Integral/Periodic files 1.01, 1.02, 1.03 and transport documents) ==
+-- == 007 SAF-T export: SAF-T PT export (Integral/Periodic files 1.01, 1.02, 1.03 and transport documents) ==
 -- What the task files 007_OBROTRASAFTPT/Config/SAFT-PTConfig*.xml read: VAT rates beside the customers, documents
--- (edge), products and suppliers (stock), and one view per SAF-T section with the columns its BuildXML<Section> reads
--- (the config SQL only filters them by period). Product codes are ProdutoID, as in stock's inventory file. Document
--- kinds go by CC_TipoDocumento.Sigla: FT/FS/FR/VD/ND/NC sales invoices, GT/GR/GA/GC/GD transport documents, OR/PF/…
--- working documents, RC/RG receipts. A line's DocumentoAnteriorID (rules' column) names the document it comes from:
--- the order of a sale or a transport, the invoice a credit note corrects or a receipt pays.
+-- (014/013 section), products and suppliers (007 stock jobs), and one view per SAF-T section with the columns its
+-- BuildXML<Section> reads (the config SQL only filters them by period). Product codes are ProdutoID, as in 007's
+-- stock file. Document kinds go by CC_TipoDocumento.Sigla: FT/FS/FR/VD/ND/NC sales invoices, GT/GR/GA/GC/GD transport
+-- documents, OR/PF/… working documents, RC/RG receipts. A line's DocumentoAnteriorID (010 document lines) names the
+-- document it comes from: the order of a sale or a transport, the invoice a credit note corrects or a receipt pays.
 CREATE TABLE Iva (IvaID INT PRIMARY KEY, Sigla NVARCHAR(5), Iva DECIMAL(5,2), Descricao NVARCHAR(100));
 ALTER TABLE Doc_Documento ADD COLUMN Hash NVARCHAR(200);
 INSERT INTO CC_TipoDocumento (CCTipoDocumentoID, Descricao, Sigla) VALUES (2, 'Recibo', 'RC'), (30, 'Orçamento', 'OR');
@@ -292,10 +292,10 @@ CREATE VIEW SAFT_Lines AS SELECT l.DocumentoID AS DocumentoId, l.DocumentoLinhaI
   LEFT JOIN Iva i ON i.Iva = l.TaxaIVA
   LEFT JOIN Doc_Documento a ON a.DocumentoID = l.DocumentoAnteriorID LEFT JOIN CC_TipoDocumento ta ON ta.CCTipoDocumentoID = a.TipoDocumentoID;
 
--- Three customers and documents of series A (transport documents: series 1 of stock's type 6, as the result import
--- reads them back) on stock's products, one period per SAF-T version the wizard picks by start date: 2012 (1.01),
--- January–June 2013 (1.01 of 2013), July–September 2013 (1.02), from October 2013 (1.03). Their sales take
--- 20 CAN-01, 7 PAP-A4 and 2 CAFE-1 out of stock (before stock's 2024 stock update).
+-- Three customers and documents of series A (transport documents: series 1 of type 6 GT, as the result import
+-- reads them back) on the 007 stock jobs' products, one period per SAF-T version the wizard picks by start date:
+-- 2012 (1.01), January–June 2013 (1.01 of 2013), July–September 2013 (1.02), from October 2013 (1.03). Their sales
+-- take 20 CAN-01, 7 PAP-A4 and 2 CAFE-1 out of stock (before the permanent inventory's 2024 stock update).
 INSERT INTO Cliente (ClienteID, Nome, NC, Pais, Morada, Localidade, CodigoPostal) VALUES
   (700, 'Consumidor final', '999999990', 'PT', NULL, NULL, NULL),
   (701, 'Papelaria Central, Lda', '500100209', 'PT', 'Av. da Liberdade, 10', 'Lisboa', '1250-001'),

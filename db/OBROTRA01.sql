@@ -1,4 +1,4 @@
--- == 009 (win): customer search of ctrlGenericSearch (SearchBusinessRules.Search -> spSearchCustomer) ==
+-- == 009: customer search of ctrlGenericSearch (SearchBusinessRules.Search -> spSearchCustomer) ==
 -- Entities with their customer number, folders of an entity and cases of a folder.
 CREATE TABLE Entity (IDEntity INT AUTO_INCREMENT PRIMARY KEY, Name NVARCHAR(200), IDAttributeCustomer INT, InternalReference NVARCHAR(50));
 CREATE TABLE KLFolder (IDKLFolder INT AUTO_INCREMENT PRIMARY KEY, IDEntity INT, InternalReference NVARCHAR(50), Description NVARCHAR(200));

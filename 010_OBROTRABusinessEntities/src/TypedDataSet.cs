@@ -9,15 +9,16 @@ namespace OBROTRA.BusinessEntities
 {
     /// <summary>
     /// Base of the hand-written typed DataSet tables (DSDocumento, DSDocument, DataSetTarefa): one
-    /// column per public property of the row class, rows created as that class, and a copy
-    /// (Clone, GetChanges) of the same typed table.
+    /// column per public property of the row class and of the typed rows it derives from, rows created
+    /// as that class, and a copy (Clone, GetChanges) of the same typed table.
     /// </summary>
     public class TypedDataTable<TRow> : DataTable, IEnumerable<TRow> where TRow : TypedDataRow
     {
         public TypedDataTable(string tableName) : base(tableName)
         {
-            foreach (PropertyInfo p in typeof(TRow).GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
-                Columns.Add(p.Name, p.PropertyType);
+            foreach (PropertyInfo p in typeof(TRow).GetProperties(BindingFlags.Public | BindingFlags.Instance))
+                if (p.DeclaringType.IsSubclassOf(typeof(TypedDataRow)))
+                    Columns.Add(p.Name, p.PropertyType);
         }
 
         protected override Type GetRowType() { return typeof(TRow); }

@@ -1,5 +1,5 @@
-using System;
 using System.Data;
+using OBROTRA.BusinessEntities;
 
 namespace OBROTRA.SAFTPT.Classes
 {
@@ -9,19 +9,10 @@ namespace OBROTRA.SAFTPT.Classes
     /// </summary>
     public class DataSetTasks : DataSet
     {
-        public class DTTasksDataTable : DataTable
+        public class DTTasksDataTable : TypedDataTable<DTTasksRow>
         {
             public DTTasksDataTable() : base("DTTasks")
             {
-                Columns.Add("TaskID", typeof(int));
-                Columns.Add("Action", typeof(string));
-                Columns.Add("Sql", typeof(string));
-                Columns.Add("TaskType", typeof(int));
-                Columns.Add("File", typeof(string));
-                Columns.Add("TableName", typeof(string));
-                Columns.Add("StatusCode", typeof(int));
-                Columns.Add("Status", typeof(string));
-                Columns.Add("Message", typeof(string));
                 PrimaryKey = new DataColumn[] { Columns["TaskID"] };
             }
 
@@ -39,38 +30,23 @@ namespace OBROTRA.SAFTPT.Classes
             {
                 return (DTTasksRow)Rows.Find(TaskID);
             }
-
-            protected override DataTable CreateInstance()
-            {
-                return new DTTasksDataTable();
-            }
-
-            protected override Type GetRowType()
-            {
-                return typeof(DTTasksRow);
-            }
-
-            protected override DataRow NewRowFromBuilder(DataRowBuilder builder)
-            {
-                return new DTTasksRow(builder);
-            }
         }
 
-        public class DTTasksRow : DataRow
+        public class DTTasksRow : TypedDataRow
         {
             internal DTTasksRow(DataRowBuilder builder) : base(builder)
             {
             }
 
-            public int TaskID { get { return (int)this["TaskID"]; } set { this["TaskID"] = value; } }
-            public string Action { get { return (string)this["Action"]; } set { this["Action"] = value; } }
-            public string Sql { get { return (string)this["Sql"]; } set { this["Sql"] = value; } }
-            public int TaskType { get { return (int)this["TaskType"]; } set { this["TaskType"] = value; } }
-            public string File { get { return (string)this["File"]; } set { this["File"] = value; } }
-            public string TableName { get { return (string)this["TableName"]; } set { this["TableName"] = value; } }
-            public int StatusCode { get { return (int)this["StatusCode"]; } set { this["StatusCode"] = value; } }
-            public string Status { get { return (string)this["Status"]; } set { this["Status"] = value; } }
-            public string Message { get { return (string)this["Message"]; } set { this["Message"] = value; } }
+            public int TaskID { get { return Get<int>(); } set { Set(value); } }
+            public string Action { get { return Get<string>(); } set { Set(value); } }
+            public string Sql { get { return Get<string>(); } set { Set(value); } }
+            public int TaskType { get { return Get<int>(); } set { Set(value); } }
+            public string File { get { return Get<string>(); } set { Set(value); } }
+            public string TableName { get { return Get<string>(); } set { Set(value); } }
+            public int StatusCode { get { return Get<int>(); } set { Set(value); } }
+            public string Status { get { return Get<string>(); } set { Set(value); } }
+            public string Message { get { return Get<string>(); } set { Set(value); } }
         }
     }
 }

@@ -58,7 +58,7 @@ namespace OBROTRA.SAFTPT.Forms
                         else
                         {
                             iImport += 1;
-                            // Once one document has failed, the result stays FinishedWithError
+                            // Once one document has failed, the result stays Error
                             // even if later documents succeed. With an empty DocumentInfo the
                             // result stays at default(EnumStatusCode).
                             if (enumResult != EnumStatusCode.Error)

@@ -675,7 +675,7 @@ namespace OBROTRA.SAFTPT.Forms
         {
             OBROTRA.SAFTPT.Classes.DataSetTasks.DTTasksRow oTask = dtTasks.NewDTTasksRow();
             oTask.Action = sAction;
-            // New tasks start Idle with empty text fields, so the grid and the error filter never
+            // New tasks start Pending with empty text fields, so the grid and the error filter never
             // read null values.
             oTask.StatusCode = EnumStatusCode.Pending.GetHashCode();
             oTask.Status = "";

@@ -161,7 +161,7 @@ namespace OBROTRA.SAFTPT.Forms
                 }
 
                 // The output file is written only when an "AuditFile" path is registered.
-                // Otherwise the method still returns OK without writing anything.
+                // Otherwise the method still returns Success without writing anything.
                 strLastOperation = "AuditFile";
                 if (hTMPFiles.ContainsKey(strLastOperation))
                 {
@@ -190,7 +190,7 @@ namespace OBROTRA.SAFTPT.Forms
         /// <summary>
         /// Merges the temporary parts for schema 1.02 into typed MasterFiles and SourceDocuments.
         /// Tax is required unless the extract is MovementGoods. A Periodic extract with no sales
-        /// invoices is cancelled before the file is written.
+        /// invoices ends with Warning before the file is written.
         /// </summary>
         private EnumStatusCode CreateFinalFile0102()
         {
@@ -308,7 +308,7 @@ namespace OBROTRA.SAFTPT.Forms
                     if (ExtractType == EnumExtractType.Periodic && source.SalesInvoices.NumberOfEntries == "0")
                     {
                         sTaskReportMessage = "Para o periodo indicado não foram obtidos documentos comercias, só é obrigatório a submeter o SAFT nos periodos em que ocorre faturação.";
-                        // Cancelled is distinct from Error: for a period with no invoicing there
+                        // Warning is distinct from Error: for a period with no invoicing there
                         // is nothing to submit.
                         return EnumStatusCode.Warning;
                     }
@@ -360,7 +360,7 @@ namespace OBROTRA.SAFTPT.Forms
         /// <summary>
         /// Merges the temporary parts for schema 1.03. For a Periodic extract it adds up the
         /// documents found in sales invoices, goods movements, working documents and receipts. The
-        /// extract is cancelled only when that total is zero.
+        /// extract ends with Warning only when that total is zero.
         /// </summary>
         private EnumStatusCode CreateFinalFile0103()
         {
@@ -534,7 +534,7 @@ namespace OBROTRA.SAFTPT.Forms
                 }
 
                 // Runs after every source section has been read, so receipts alone are enough to
-                // keep a Periodic extract from being cancelled.
+                // keep a Periodic extract from ending with Warning.
                 if (ExtractType == EnumExtractType.Periodic && invoicesCountDocs == 0)
                 {
                     sTaskReportMessage = "Para o periodo indicado não foram obtidos documentos comercias nem recibos, só é obrigatório a submeter o SAFT nos periodos em que ocorre faturação.";

@@ -189,7 +189,7 @@ namespace OBROTRA.SAFTPT.Forms
                 {
                      Classes.Header oAuditFileHeader = new Header();
                     // Only the first row is read. An empty table throws here, and the catch turns
-                    // that into ExecFailed.
+                    // that into Error.
                     DataRow oDataRow = dsTmp.Tables[sTable].Rows[0];
 
                     // The company tax number is published to the application context before the

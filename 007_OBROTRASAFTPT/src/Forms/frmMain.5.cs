@@ -14,7 +14,7 @@ namespace OBROTRA.SAFTPT.Forms
     {
         /// <summary>
         /// Copies every row of the supplier table into SAF-T 1.02 Supplier objects and writes them
-        /// to sFileName. It returns stcSuccess or stcError, and sets sTaskReportMessage only on
+        /// to sFileName. It returns Success or Error, and sets sTaskReportMessage only on
         /// error. When the table is present but empty, a zero-length array is still serialized.
         /// </summary>
         private EnumStatusCode BuildXMLSuppliers0102(string sFileName, string sTable)
@@ -224,7 +224,7 @@ namespace OBROTRA.SAFTPT.Forms
             {
                 if (dsTmp.Tables.Contains(sTable))
                 {
-                    var T = DBUtils.GetDistinctValues(dsTmp.Tables[sTable].DefaultView, "Description");
+                    System.Collections.ArrayList T = DBUtils.GetDistinctValues(dsTmp.Tables[sTable].DefaultView, "Description");
                     iReturn = EnumStatusCode.Success;
                 }
                 else
@@ -263,7 +263,7 @@ namespace OBROTRA.SAFTPT.Forms
                         entry = new TaxTableEntry();
                         // Enum.Parse matches the stored text against the TaxType member names and
                         // is case-sensitive by default. An unknown name throws, which ends the
-                        // whole build with stcError.
+                        // whole build with Error.
                         entry.TaxType = (TaxType)Enum.Parse(typeof(TaxType), r["TaxType"].ToString());
                         entry.TaxCountryRegion = r["TaxCountryRegion"].ToString();
                         entry.TaxCode = r["TaxCode"].ToString();
@@ -399,7 +399,7 @@ namespace OBROTRA.SAFTPT.Forms
 
         /// <summary>
         /// Converts product rows to the unversioned Product classes. ProductType must hold an exact
-        /// member name of ProductType, otherwise the build stops with stcError.
+        /// member name of ProductType, otherwise the build stops with Error.
         /// </summary>
         private EnumStatusCode BuildXMLProduct(string sFileName, string sTable)
         {

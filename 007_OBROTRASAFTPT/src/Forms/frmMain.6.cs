@@ -20,7 +20,7 @@ namespace OBROTRA.SAFTPT.Forms
 
         /// <summary>
         /// Builds the older-schema SalesInvoices section from the DataSet table named sTable and
-        /// serializes it to sFileName. Errors are returned as StatusTaskError with
+        /// serializes it to sFileName. Errors are returned as Error with
         /// sTaskReportMessage set, not thrown.
         /// </summary>
         private EnumStatusCode BuildXMLSalesInvoices(string sFileName, string sTable)

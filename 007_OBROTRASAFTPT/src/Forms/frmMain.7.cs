@@ -27,7 +27,7 @@ namespace OBROTRA.SAFTPT.Forms
         /// <summary>
         /// Builds the SalesInvoices section from table sTable and its optional child tables
         /// sTable+"Lines", "Orders", "References" and "Payments". It then serializes the section to
-        /// sFileName. Returns Complete on success, or Error with sTaskReportMessage set.
+        /// sFileName. Returns Success on success, or Error with sTaskReportMessage set.
         /// </summary>
         private EnumStatusCode BuildXMLSalesInvoices0103(String sFileName, String sTable)
         {
@@ -410,7 +410,7 @@ namespace OBROTRA.SAFTPT.Forms
 
         /// <summary>
         /// Builds the MovementOfGoods section from sTable and optional sTable+"Lines", then
-        /// serializes it to sFileName. Returns Complete on success, or Error with
+        /// serializes it to sFileName. Returns Success on success, or Error with
         /// sTaskReportMessage set.
         /// </summary>
         private EnumStatusCode BuildXMLMovementOfGoods0102(String sFileName, String sTable)

@@ -22,8 +22,8 @@ namespace OBROTRA.SAFTPT.Forms
     {
         /// <summary>
         /// Builds the MovementOfGoods section from the header table sTable and its line table
-        /// sTable + "Lines" in dsTmp, then writes it to sFileName. It returns StatusOk or
-        /// StatusNok, and on failure sets sTaskReportMessage.
+        /// sTable + "Lines" in dsTmp, then writes it to sFileName. It returns Success or
+        /// Error, and on failure sets sTaskReportMessage.
         /// </summary>
         private EnumStatusCode BuildXMLMovementOfGoods0103(string sFileName, string sTable)
         {
@@ -58,7 +58,7 @@ namespace OBROTRA.SAFTPT.Forms
                         oSourceDocumentsMovementOfGoodsStockMovement.DocumentStatus = new Saft0103.SourceDocumentsMovementOfGoodsStockMovementDocumentStatus();
                         // Enum.Parse is case-sensitive here and throws on any text not in the
                         // enum, including an empty cell. The exception is caught below and turns
-                        // the whole export into StatusNok.
+                        // the whole export into Error.
                         oSourceDocumentsMovementOfGoodsStockMovement.DocumentStatus.MovementStatus = (Saft0103.MovementStatus)Enum.Parse(typeof(Saft0103.MovementStatus), dr["MovementStatus"].ToString());
                         // DateTime.Parse uses the current culture, so the date text in the table
                         // must match the machine's regional format. An empty or DBNull cell

@@ -531,7 +531,7 @@ namespace OBROTRA.SAFTPT.Forms
                     }
                     else
                     {
-                        // Only tasks that ended with WarningWithLog are listed as alerts to the
+                        // Only tasks that ended with Warning are listed as alerts to the
                         // user.
                         DataView dvMessageLogerrors = new DataView(this.dtTasks, "StatusCode=" + ((int)EnumStatusCode.Warning).ToString(), null, DataViewRowState.CurrentRows);
 

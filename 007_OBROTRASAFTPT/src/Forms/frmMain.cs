@@ -265,7 +265,7 @@ namespace OBROTRA.SAFTPT.Forms
             catch { }
             if (FileManager.FicheiroExiste(Environment.CurrentDirectory + "\\kamaegest.ini"))
             {
-                WinAppContext.ReadFileIni("FensatiaGest.ini");
+                WinAppContext.ReadFileIni("kamaegest.ini");
                 Application.DoEvents();
                 WinAppContext.WriteKGConnStrings(Application.ExecutablePath + ".config");
                 Application.DoEvents();

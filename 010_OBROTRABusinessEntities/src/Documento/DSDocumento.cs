@@ -1,4 +1,3 @@
-using System;
 using System.Data;
 
 namespace OBROTRA.BusinessEntities.Documento
@@ -111,28 +110,10 @@ namespace OBROTRA.BusinessEntities.Documento
             public DocumentPaymentDataTable() : base("DocumentPayment") { }
         }
 
-        public class DocumentPaymentRow : TypedDataRow
+        /// <summary>DSDocument's payment row (its columns and members), as DSDocumento's own type.</summary>
+        public class DocumentPaymentRow : DSDocument.DocumentPaymentRow
         {
             internal DocumentPaymentRow(DataRowBuilder builder) : base(builder) { }
-
-            public int PagamentoID { get { return Get<int>(); } set { Set(value); } }
-            public int DocumentoID { get { return Get<int>(); } set { Set(value); } }
-            public int TipoPagamentoID { get { return Get<int>(); } set { Set(value); } }
-            public int MoedaID { get { return Get<int>(); } set { Set(value); } }
-            public decimal CambioEur { get { return Get<decimal>(); } set { Set(value); } }
-            public decimal ValorMoeda { get { return Get<decimal>(); } set { Set(value); } }
-            public decimal ValorEur { get { return Get<decimal>(); } set { Set(value); } }
-            public DateTime DataEmissao { get { return Get<DateTime>(); } set { Set(value); } }
-            public DateTime DataVencimento { get { return Get<DateTime>(); } set { Set(value); } }
-            public string NIB { get { return Get<string>(); } set { Set(value); } }
-            public string Numero { get { return Get<string>(); } set { Set(value); } }
-            public string Obs { get { return Get<string>(); } set { Set(value); } }
-            public int BancoID { get { return Get<int>(); } set { Set(value); } }
-            public int DocumentoCreditoID { get { return Get<int>(); } set { Set(value); } }
-
-            public bool IsDataVencimentoNull() { return IsNull("DataVencimento"); }
-            public bool IsBancoIDNull() { return IsNull("BancoID"); }
-            public bool IsDocumentoCreditoIDNull() { return IsNull("DocumentoCreditoID"); }
         }
     }
 }

@@ -8,6 +8,7 @@ using OBROTRA.Util;
 using OBROTRA.Util.Enums;
 using OBROTRA.Windows.Facade;
 using Xunit;
+using static OBROTRA.Tests.SAFTPT.Wizard;
 
 namespace OBROTRA.Tests.SAFTPT
 {
@@ -19,72 +20,34 @@ namespace OBROTRA.Tests.SAFTPT
     /// </summary>
     public class CompanyStepTests
     {
-        static object Scalar(string sql)
+        static object Scalar(string sql, params object[] values)
         {
-            return ConnectionManager.GetInstance().DBInstance("FensatiaGestMaster").ExecuteScalar(CommandType.Text, sql);
-        }
-
-        static Control Find(Control parent, Func<Control, bool> match)
-        {
-            foreach (Control c in parent.Controls)
-            {
-                if (match(c)) return c;
-                Control found = Find(c, match);
-                if (found != null) return found;
-            }
-            return null;
-        }
-
-        static void Next(Form form)
-        {
-            WizardBase.WizardControl wizard = (WizardBase.WizardControl)Find(form, c => c.Name == "WizardBase");
-            ((Button)Find(wizard, c => c is Button && c.Text == wizard.NextButtonText)).PerformClick();
-            Application.DoEvents();
-        }
-
-        /// <summary>Runs the action, closing (and returning the captions of) the message boxes it opens.</summary>
-        static List<string> AnsweringMessageBoxes(Form main, Action action)
-        {
-            List<string> captions = new List<string>();
-            using (Timer timer = new Timer { Interval = 200 })
-            {
-                timer.Tick += (s, e) =>
-                {
-                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f != main).ToList())
-                    {
-                        captions.Add(box.Text);
-                        box.Close();
-                    }
-                };
-                timer.Start();
-                action();
-            }
-            return captions;
+            return Sql("FensatiaGestMaster", sql, values);
         }
 
         [Fact]
         public void CompanyStepListsTheCompaniesAndConnectsThePickedOne()
         {
-            int model = Convert.ToInt32(Scalar("INSERT INTO Empresas (NomeEmpresa, NomeBaseDados, PinId) VALUES ('Modelo', 'FensatiaGest000', 0); SELECT LAST_INSERT_ID()"));
-            int other = Convert.ToInt32(Scalar("INSERT INTO Empresas (NomeEmpresa, NomeBaseDados, PinId) VALUES ('Outro programa', 'OutraBase', 0); SELECT LAST_INSERT_ID()"));
+            int model = Convert.ToInt32(Scalar("INSERT INTO Empresas (NomeEmpresa, NomeBaseDados, PinId) VALUES (@p0, @p1, 0); SELECT LAST_INSERT_ID()", "Modelo", "FensatiaGest000"));
+            int other = Convert.ToInt32(Scalar("INSERT INTO Empresas (NomeEmpresa, NomeBaseDados, PinId) VALUES (@p0, @p1, 0); SELECT LAST_INSERT_ID()", "Outro programa", "OutraBase"));
             try
             {
+                List<string> boxes = new List<string>();
+                using (AnswerDialogs(boxes))
                 using (frmMain form = new frmMain())
                 {
                     form.Show();
                     Application.DoEvents();
-                    WizardBase.WizardControl wizard = (WizardBase.WizardControl)Find(form, c => c.Name == "WizardBase");
-
-                    Assert.Empty(AnsweringMessageBoxes(form, () => Next(form)));
-                    Assert.Equal("defaultIntermediateStep", wizard.WizardSteps[wizard.CurrentStepIndex].Name);
-                    ComboBox companies = (ComboBox)Find(form, c => c.Name == "cboEmpresas");
+                    Assert.Equal("defaultIntermediateStep", Next(form));
+                    Assert.Empty(boxes);
+                    ComboBox companies = Get<ComboBox>(form, "cboEmpresas");
                     List<DataRowView> listed = companies.Items.Cast<DataRowView>().ToList();
                     Assert.Contains(listed, r => r["NomeBaseDados"].ToString() == "FensatiaGest002");
                     Assert.DoesNotContain(listed, r => (int)r["EmpresaId"] == model || (int)r["EmpresaId"] == other);
 
                     companies.SelectedValue = listed.First(r => r["NomeBaseDados"].ToString() == "FensatiaGest002")["EmpresaId"];
-                    Assert.Empty(AnsweringMessageBoxes(form, () => Next(form)));
-                    Assert.Equal("stepPeriod", wizard.WizardSteps[wizard.CurrentStepIndex].Name);
+                    Assert.Equal("stepPeriod", Next(form));
+                    Assert.Empty(boxes);
                     Assert.Equal("FensatiaGest002", ConnectionManager.GetInstance().CurrentDataBase);
                     Assert.Equal("FensatiaGest002", ConnectionManager.GetInstance().GetDatabaseName(EnumConnection.GestEmpresaDAL));
                     string nc = ConnectionManager.GetInstance().DBInstance("FensatiaGest002").ExecuteScalar(CommandType.Text, "SELECT NC FROM opc_OPCOES").ToString();
@@ -93,33 +56,34 @@ namespace OBROTRA.Tests.SAFTPT
             }
             finally
             {
-                Scalar("DELETE FROM Empresas WHERE EmpresaId IN (" + model + ", " + other + ")");
+                Scalar("DELETE FROM Empresas WHERE EmpresaId IN (@p0, @p1)", model, other);
             }
         }
 
         [Fact]
         public void CompanyWhoseDatabaseCannotBeReachedEndsTheWizardWithTheConnectError()
         {
-            int lost = Convert.ToInt32(Scalar("INSERT INTO Empresas (NomeEmpresa, NomeBaseDados, PinId, NumContribuinte) VALUES ('Sem base', 'FensatiaGest099', 0, '509999999'); SELECT LAST_INSERT_ID()"));
+            int lost = Convert.ToInt32(Scalar("INSERT INTO Empresas (NomeEmpresa, NomeBaseDados, PinId, NumContribuinte) VALUES (@p0, @p1, 0, @p2); SELECT LAST_INSERT_ID()", "Sem base", "FensatiaGest099", "509999999"));
             try
             {
+                List<string> boxes = new List<string>();
+                using (AnswerDialogs(boxes))
                 using (frmMain form = new frmMain())
                 {
                     form.Show();
                     Application.DoEvents();
-                    WizardBase.WizardControl wizard = (WizardBase.WizardControl)Find(form, c => c.Name == "WizardBase");
-                    Assert.Empty(AnsweringMessageBoxes(form, () => Next(form)));
-                    ((ComboBox)Find(form, c => c.Name == "cboEmpresas")).SelectedValue = lost;
+                    Next(form);
+                    Assert.Empty(boxes);
+                    Get<ComboBox>(form, "cboEmpresas").SelectedValue = lost;
 
-                    List<string> boxes = AnsweringMessageBoxes(form, () => Next(form));
+                    Assert.Equal("stepFinal", Next(form));
                     Assert.Equal(new[] { "Conectar à Empresa" }, boxes);
-                    Assert.Equal("stepFinal", wizard.WizardSteps[wizard.CurrentStepIndex].Name);
-                    Assert.Equal("O assistente não consegue ligar à empresa seleccionada.", Find(form, c => c.Name == "lblFinalMensagem").Text);
+                    Assert.Equal("O assistente não consegue ligar à empresa seleccionada.", Get<Label>(form, "lblFinalMensagem").Text);
                 }
             }
             finally
             {
-                Scalar("DELETE FROM Empresas WHERE EmpresaId = " + lost);
+                Scalar("DELETE FROM Empresas WHERE EmpresaId = @p0", lost);
             }
         }
     }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using System.Xml.Linq;
@@ -12,6 +11,7 @@ using OBROTRA.SAFTPT.Forms;
 using OBROTRA.Util;
 using OBROTRA.Util.Enums;
 using Xunit;
+using static OBROTRA.Tests.SAFTPT.Wizard;
 
 namespace OBROTRA.Tests.SAFTPT
 {
@@ -24,33 +24,9 @@ namespace OBROTRA.Tests.SAFTPT
     {
         static readonly string ProgramFolder = AppDomain.CurrentDomain.BaseDirectory;
 
-        static object Sql(string sql)
+        static object Sql(string sql, params object[] values)
         {
-            return ConnectionManager.GetInstance().DBInstance("FensatiaGest002").ExecuteScalar(CommandType.Text, sql);
-        }
-
-        static T Get<T>(frmMain form, string name) where T : Control
-        {
-            return (T)Find(form, c => c.Name == name);
-        }
-
-        static Control Find(Control parent, Func<Control, bool> match)
-        {
-            foreach (Control c in parent.Controls)
-            {
-                if (match(c)) return c;
-                Control found = Find(c, match);
-                if (found != null) return found;
-            }
-            return null;
-        }
-
-        static string Next(frmMain form)
-        {
-            WizardBase.WizardControl wizard = Get<WizardBase.WizardControl>(form, "WizardBase");
-            ((Button)Find(wizard, c => c is Button && c.Text == wizard.NextButtonText)).PerformClick();
-            Application.DoEvents();
-            return wizard.WizardSteps[wizard.CurrentStepIndex].Name;
+            return Wizard.Sql("FensatiaGest002", sql, values);
         }
 
         /// <summary>
@@ -59,13 +35,8 @@ namespace OBROTRA.Tests.SAFTPT
         /// </summary>
         static List<DataSetTasks.DTTasksRow> Export(frmMain form, string option, DateTime start, int format, string folder, DateTime? end = null)
         {
-            form.Show();
-            Application.DoEvents();
-            Assert.Equal("defaultIntermediateStep", Next(form));
-            ComboBox companies = Get<ComboBox>(form, "cboEmpresas");
-            companies.SelectedValue = companies.Items.Cast<DataRowView>().First(r => r["NomeBaseDados"].ToString() == "FensatiaGest002")["EmpresaId"];
-            Get<RadioButton>(form, option).Checked = true;
-            Assert.Equal("stepPeriod", Next(form));
+            StartJob(form, option);
+            Assert.Equal("stepPeriod", Step(form));
             if (option == "rdbPeriodico") Get<RadioButton>(form, "rbPeriodo").Checked = true;
             Get<DateTimePicker>(form, "dtpDataInicio").Value = start;
             if (end.HasValue) Get<DateTimePicker>(form, "dtpDataFim").Value = end.Value;
@@ -73,7 +44,7 @@ namespace OBROTRA.Tests.SAFTPT
             Assert.Equal("stepDestinationFolder", Next(form));
             Get<TextBox>(form, "txtFolder").Text = folder;
             Assert.Equal("stepCriarFicheiro", Next(form));
-            return ((DataTable)typeof(frmMain).GetField("dtTasks", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form)).Rows.Cast<DataSetTasks.DTTasksRow>().ToList();
+            return Get<DataTable>(form, "dtTasks").Rows.Cast<DataSetTasks.DTTasksRow>().ToList();
         }
 
         static void InFolder(Action<string> test)
@@ -155,7 +126,7 @@ namespace OBROTRA.Tests.SAFTPT
             }
             finally
             {
-                Sql("DELETE FROM Doc_DocumentoLinha WHERE DocumentoID = " + coded + "; DELETE FROM Doc_Documento WHERE DocumentoID = " + coded);
+                Sql("DELETE FROM Doc_DocumentoLinha WHERE DocumentoID = @p0; DELETE FROM Doc_Documento WHERE DocumentoID = @p0", coded);
             }
         }
 
@@ -195,7 +166,7 @@ namespace OBROTRA.Tests.SAFTPT
             finally
             {
                 foreach (string html in Directory.GetFiles(reports, "RelatorioSAFT_*.html").Except(before)) File.Delete(html);
-                Sql("DELETE FROM Doc_DocumentoLinha WHERE DocumentoID = " + document + "; DELETE FROM Doc_Documento WHERE DocumentoID = " + document);
+                Sql("DELETE FROM Doc_DocumentoLinha WHERE DocumentoID = @p0; DELETE FROM Doc_Documento WHERE DocumentoID = @p0", document);
             }
         }
 

@@ -13,6 +13,7 @@ using OBROTRA.SAFTPT.Forms;
 using Infragistics.Win.UltraWinGrid;
 using OBROTRA.Util;
 using Xunit;
+using static OBROTRA.Tests.SAFTPT.Wizard;
 
 namespace OBROTRA.Tests.SAFTPT
 {
@@ -27,66 +28,14 @@ namespace OBROTRA.Tests.SAFTPT
         static readonly string ProgramFolder = Enumerable.Range(0, 6).Select(up => Path.GetFullPath(Path.Combine(new[] { Path.GetDirectoryName(typeof(StockJobsTests).Assembly.Location) }
             .Concat(Enumerable.Repeat("..", up)).Concat(new[] { "007_OBROTRASAFTPT", "bin", "Debug" }).ToArray()))).First(d => File.Exists(Path.Combine(d, "OBROTRA.SAFTPT.exe")));
 
-        static object Sql(string sql)
+        static object Sql(string sql, params object[] values)
         {
-            return ConnectionManager.GetInstance().DBInstance("FensatiaGest002").ExecuteScalar(CommandType.Text, sql);
-        }
-
-        static T Get<T>(object form, string field)
-        {
-            return (T)form.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(form);
+            return Wizard.Sql("FensatiaGest002", sql, values);
         }
 
         static object Call(object form, string method, params object[] args)
         {
             return form.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, args);
-        }
-
-        /// <summary>Answers the program's message boxes as a user going ahead would (Yes, else OK), keeping their texts, until disposed.</summary>
-        static System.Windows.Forms.Timer AnswerDialogs(List<string> texts)
-        {
-            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200 };
-            timer.Tick += (s, e) =>
-            {
-                foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.GetType().Name == "MessageBoxForm").ToList())
-                {
-                    List<Button> buttons = dialog.Controls.OfType<Button>().ToList();
-                    texts.Add(string.Join(" ", dialog.Controls.Cast<Control>().Where(c => !(c is Button)).Select(c => c.Text)));
-                    (buttons.FirstOrDefault(b => b.Text.Replace("&", "") == "Yes") ?? buttons.First()).PerformClick();
-                }
-            };
-            timer.Start();
-            return timer;
-        }
-
-        static IEnumerable<Control> All(Control parent)
-        {
-            return parent.Controls.Cast<Control>().SelectMany(c => All(c).Prepend(c));
-        }
-
-        static void Next(frmMain form)
-        {
-            WizardBase.WizardControl wizard = Get<WizardBase.WizardControl>(form, "WizardBase");
-            All(wizard).OfType<Button>().First(b => b.Text == wizard.NextButtonText).PerformClick();
-            Application.DoEvents();
-        }
-
-        static string Step(frmMain form)
-        {
-            WizardBase.WizardControl wizard = Get<WizardBase.WizardControl>(form, "WizardBase");
-            return wizard.WizardSteps[wizard.CurrentStepIndex].Name;
-        }
-
-        /// <summary>The wizard from its start to the step after the company one, with FensatiaGest002 and the job picked.</summary>
-        static void StartJob(frmMain form, string jobRadio)
-        {
-            form.Show();
-            Application.DoEvents();
-            Next(form);
-            ComboBox companies = Get<ComboBox>(form, "cboEmpresas");
-            companies.SelectedValue = companies.Items.Cast<DataRowView>().First(r => r["NomeBaseDados"].ToString() == "FensatiaGest002")["EmpresaId"];
-            Get<RadioButton>(form, jobRadio).Checked = true;
-            Next(form);
         }
 
         static string SubmittedFile(string folder, string nif, params string[] numbers)
@@ -108,16 +57,16 @@ namespace OBROTRA.Tests.SAFTPT
         {
             string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "saft-result-" + Guid.NewGuid().ToString("N"))).FullName;
             int accepted = new Random().Next(100000, 900000), refused = accepted + 1;
-            Sql("INSERT INTO Doc_Documento (TipoDocumentoID, Serie, NumeroDocumento, DataEmissao) VALUES (6, '1', " + accepted + ", NOW()), (6, '1', " + refused + ", NOW())");
+            Sql("INSERT INTO Doc_Documento (TipoDocumentoID, Serie, NumeroDocumento, DataEmissao) VALUES (6, '1', @p0, NOW()), (6, '1', @p1, NOW())", accepted, refused);
             XNamespace ns = "urn:OECD:StandardAuditFile-Tax:PT_1.02_01";
             string answer = Path.Combine(folder, "resposta.xml");
             new XElement(ns + "FileProcResult",
                 new XElement(ns + "DocumentInfo", new XElement(ns + "DocumentNumber", "GT 1/" + accepted), new XElement(ns + "ATDocCodeID", "AT" + accepted)),
                 new XElement(ns + "Error", new XElement(ns + "LineNumber", 0), new XElement(ns + "ErrorMessage", "GT 1/" + refused + " - Data de carga inválida"))).Save(answer);
-            string where = " FROM doc_DocumentoATGT WHERE TipoDocumentoID = 6 AND NumeroDocumento IN ('" + accepted + "', '" + refused + "')";
+            string where = " FROM doc_DocumentoATGT WHERE TipoDocumentoID = 6 AND NumeroDocumento IN (@p0, @p1)";
             try
             {
-                using (AnswerDialogs(new List<string>()))
+                using (AnswerDialogs())
                 foreach (string nif in new[] { "999999990", Sql("SELECT REPLACE(NC, ' ', '') FROM opc_OPCOES").ToString() })
                     using (frmMain form = new frmMain())
                     {
@@ -130,52 +79,50 @@ namespace OBROTRA.Tests.SAFTPT
                         if (nif == "999999990")
                         {
                             Assert.Equal((int)OBROTRA.Util.Enums.EnumStatusCode.Error, tasks.Single(t => t.TaskID == 2).StatusCode);
-                            Assert.Equal(0, Convert.ToInt32(Sql("SELECT COUNT(*)" + where)));
+                            Assert.Equal(0, Convert.ToInt32(Sql("SELECT COUNT(*)" + where, accepted, refused)));
                         }
                         else
                             Assert.Equal(new[] { 1, 2, 3, 4, 5, 6 }, tasks.Select(t => t.TaskID));
                     }
-                Assert.Equal("AT" + accepted + "|0", Sql("SELECT CONCAT(ATDocCodeID, '|', ReturnCode)" + where + " AND NumeroDocumento = '" + accepted + "'"));
-                Assert.Equal("AT" + accepted, Sql("SELECT ATDocCodeID FROM Doc_Documento WHERE TipoDocumentoID = 6 AND NumeroDocumento = " + accepted));
-                Assert.Equal("-100", Sql("SELECT ReturnCode" + where + " AND NumeroDocumento = '" + refused + "'").ToString());
+                Assert.Equal("AT" + accepted + "|0", Sql("SELECT CONCAT(ATDocCodeID, '|', ReturnCode)" + where + " AND NumeroDocumento = @p0", accepted, refused));
+                Assert.Equal("AT" + accepted, Sql("SELECT ATDocCodeID FROM Doc_Documento WHERE TipoDocumentoID = 6 AND NumeroDocumento = @p0", accepted));
+                Assert.Equal("-100", Sql("SELECT ReturnCode" + where + " AND NumeroDocumento = @p1", accepted, refused).ToString());
             }
             finally
             {
-                Sql("DELETE" + where + "; DELETE FROM Doc_Documento WHERE TipoDocumentoID = 6 AND NumeroDocumento IN (" + accepted + ", " + refused + ")");
+                Sql("DELETE" + where + "; DELETE FROM Doc_Documento WHERE TipoDocumentoID = 6 AND NumeroDocumento IN (@p0, @p1)", accepted, refused);
                 Directory.Delete(folder, true);
             }
         }
 
         /// <summary>A product of the test's own with the given stock at 1 June 2024 (an issued stock update of a supplier).</summary>
-        static int Product(string name, string category, decimal stock, out int supplier)
+        static int Product(string name, int? category, decimal stock, out int supplier)
         {
-            supplier = Convert.ToInt32(Sql("INSERT INTO Fornecedor (Nome, NC) VALUES ('" + name + "', '999999990'); SELECT LAST_INSERT_ID()"));
-            int product = Convert.ToInt32(Sql("INSERT INTO Pro_Produto (Referencia, Descricao, UnidadeID, CategoriaID) VALUES ('REF', '" + name + "', 1, "
-                + category + "); SELECT LAST_INSERT_ID()"));
-            int document = Convert.ToInt32(Sql("INSERT INTO Doc_Documento (TipoDocumentoID, Serie, NumeroDocumento, DataEmissao, FornecedorID) VALUES (38, '1', "
-                + (product + 100000) + ", '2024-06-01', " + supplier + "); SELECT LAST_INSERT_ID()"));
-            Sql("INSERT INTO Doc_DocumentoLinha (DocumentoID, ProdID, Descricao, Quantidade, PrecoUnitario) VALUES (" + document + ", " + product + ", '"
-                + name + "', " + stock + ", 2.5)");
+            supplier = Convert.ToInt32(Sql("INSERT INTO Fornecedor (Nome, NC) VALUES (@p0, '999999990'); SELECT LAST_INSERT_ID()", name));
+            int product = Convert.ToInt32(Sql("INSERT INTO Pro_Produto (Referencia, Descricao, UnidadeID, CategoriaID) VALUES ('REF', @p0, 1, @p1); SELECT LAST_INSERT_ID()",
+                name, category));
+            int document = Convert.ToInt32(Sql("INSERT INTO Doc_Documento (TipoDocumentoID, Serie, NumeroDocumento, DataEmissao, FornecedorID) VALUES (38, '1', @p0, '2024-06-01', @p1);"
+                + " SELECT LAST_INSERT_ID()", product + 100000, supplier));
+            Sql("INSERT INTO Doc_DocumentoLinha (DocumentoID, ProdID, Descricao, Quantidade, PrecoUnitario) VALUES (@p0, @p1, @p2, @p3, 2.5)", document, product, name, stock);
             return product;
         }
 
         static void DropProduct(int product, int supplier)
         {
-            Sql("DELETE FROM Doc_DocumentoLinha WHERE ProdID = " + product + "; DELETE FROM Doc_Documento WHERE FornecedorID = " + supplier
-                + "; DELETE FROM Pro_ProdutoInventario WHERE ProdutoID = " + product + "; DELETE FROM Pro_Produto WHERE ProdutoID = " + product
-                + "; DELETE FROM Fornecedor WHERE FornecedorID = " + supplier);
+            Sql("DELETE FROM Doc_DocumentoLinha WHERE ProdID = @p0; DELETE FROM Doc_Documento WHERE FornecedorID = @p1; DELETE FROM Pro_ProdutoInventario WHERE ProdutoID = @p0;"
+                + " DELETE FROM Pro_Produto WHERE ProdutoID = @p0; DELETE FROM Fornecedor WHERE FornecedorID = @p1", product, supplier);
         }
 
         [Fact]
         public void StockFileIsWrittenForTheInventoryDateAndValidates()
         {
             string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "saft-stock-" + Guid.NewGuid().ToString("N"))).FullName;
-            int product = Product("Produto " + Guid.NewGuid().ToString("N"), "2", 7, out int supplier);
+            int product = Product("Produto " + Guid.NewGuid().ToString("N"), 2, 7, out int supplier);
             string current = Environment.CurrentDirectory;
             try
             {
                 Environment.CurrentDirectory = ProgramFolder;
-                using (AnswerDialogs(new List<string>()))
+                using (AnswerDialogs())
                 using (frmMain form = new frmMain())
                 {
                     StartJob(form, "rdbInventario");
@@ -208,7 +155,7 @@ namespace OBROTRA.Tests.SAFTPT
         public void PermanentInventorySetsTheCategoryAdjustsTheStockAndExports()
         {
             string name = "Produto " + Guid.NewGuid().ToString("N");
-            int product = Product(name, "NULL", 10, out int supplier);
+            int product = Product(name, null, 10, out int supplier);
             string workbook = Path.Combine(Path.GetTempPath(), name + ".xls");
             Exception failure = null;
             DataRow listed = null;
@@ -258,7 +205,7 @@ namespace OBROTRA.Tests.SAFTPT
             {
                 List<string> dialogs = new List<string>();
                 onShown.Start();
-                using (AnswerDialogs(dialogs))
+                using (AnswerDialogs(texts: dialogs))
                 using (frmMain form = new frmMain())
                     StartJob(form, "rdbPermanentInventory");
                 Assert.Null(failure);
@@ -267,7 +214,7 @@ namespace OBROTRA.Tests.SAFTPT
                 Assert.Equal(12m, Convert.ToDecimal(listed["ClosingStockQuantity"]));
                 Assert.Equal(3.2m, Convert.ToDecimal(listed["AveragePriceAccrual"]));
                 Assert.Equal("2|2", Sql("SELECT CONCAT(COUNT(*), '|', MIN(l.Quantidade)) FROM Doc_Documento d JOIN Doc_DocumentoLinha l ON l.DocumentoID = d.DocumentoID"
-                    + " WHERE d.TipoDocumentoID = 38 AND d.NumeroDocumento > 0 AND d.FornecedorID = " + supplier));
+                    + " WHERE d.TipoDocumentoID = 38 AND d.NumeroDocumento > 0 AND d.FornecedorID = @p0", supplier));
                 Assert.Contains(name, System.Text.Encoding.ASCII.GetString(File.ReadAllBytes(workbook)));
                 Assert.DoesNotContain(dialogs, d => d.StartsWith("Ocorreu um erro"));
             }

@@ -1,6 +1,8 @@
 using System;
 using System.Data;
+using System.Data.Common;
 using System.Windows.Forms;
+using Microsoft.Practices.EnterpriseLibrary.Data;
 using OBROTRA.Util;
 using OBROTRA.Util.Enums;
 using OBROTRA.Windows.UserControls;
@@ -17,8 +19,13 @@ namespace OBROTRA.Tests.Windows
     {
         static int AddCustomer(string name, int number)
         {
-            return Convert.ToInt32(ConnectionManager.GetInstance().DBInstance("OBROTRA01").ExecuteScalar(CommandType.Text,
-                "INSERT INTO Entity (Name, IDAttributeCustomer, InternalReference) VALUES ('" + name + "', " + number + ", 'R" + number + "'); SELECT LAST_INSERT_ID()"));
+            Database db = ConnectionManager.GetInstance().DBInstance("OBROTRA01");
+            DbCommand command = db.GetSqlStringCommand(
+                "INSERT INTO Entity (Name, IDAttributeCustomer, InternalReference) VALUES (@Name, @Number, @Reference); SELECT LAST_INSERT_ID()");
+            db.AddInParameter(command, "@Name", DbType.String, name);
+            db.AddInParameter(command, "@Number", DbType.Int32, number);
+            db.AddInParameter(command, "@Reference", DbType.String, "R" + number);
+            return Convert.ToInt32(db.ExecuteScalar(command));
         }
 
         static ctrlGenericSearch Search(Form form, int option, string text)

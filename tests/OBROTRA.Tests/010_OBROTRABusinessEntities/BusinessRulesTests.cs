@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Data.Common;
 using System.Linq;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using OBROTRA.BusinessEntities.Documento;
@@ -23,8 +24,20 @@ namespace OBROTRA.Tests.BusinessEntities
 
         static int AddCompany(string name, string nif)
         {
-            return Convert.ToInt32(Db("FensatiaGestMaster").ExecuteScalar(CommandType.Text,
-                "INSERT INTO Empresas (NomeEmpresa, NomeBaseDados, PinId, NumContribuinte, eGrupo) VALUES ('" + name + "', '" + Company + "', 0, '" + nif + "', 3); SELECT LAST_INSERT_ID()"));
+            Database db = Db("FensatiaGestMaster");
+            DbCommand command = db.GetSqlStringCommand(
+                "INSERT INTO Empresas (NomeEmpresa, NomeBaseDados, PinId, NumContribuinte, eGrupo) VALUES (@Nome, @BaseDados, 0, @NIF, 3); SELECT LAST_INSERT_ID()");
+            db.AddInParameter(command, "@Nome", DbType.String, name);
+            db.AddInParameter(command, "@BaseDados", DbType.String, Company);
+            db.AddInParameter(command, "@NIF", DbType.String, nif);
+            return Convert.ToInt32(db.ExecuteScalar(command));
+        }
+
+        static DataRow Line(int documentoID)
+        {
+            DbCommand command = Db(Company).GetSqlStringCommand("SELECT * FROM Doc_DocumentoLinha WHERE DocumentoID = @DocumentoID");
+            Db(Company).AddInParameter(command, "@DocumentoID", DbType.Int32, documentoID);
+            return Db(Company).ExecuteDataSet(command).Tables[0].Rows.Cast<DataRow>().Single();
         }
 
         [Fact]
@@ -77,8 +90,7 @@ namespace OBROTRA.Tests.BusinessEntities
             DocumentoLinhaBusinessRules.Insert(documentoID, 1, 7, "REF-7", "Acerto de stock", 1, 2.5, 0, 2,
                 0m, 1m, 4m, 0, -1, 0, 0, -1, string.Empty, string.Empty, 0, -1, -1, false, -1, -1);
 
-            DataRow line = Db(Company).ExecuteDataSet(CommandType.Text,
-                "SELECT * FROM Doc_DocumentoLinha WHERE DocumentoID = " + documentoID).Tables[0].Rows.Cast<DataRow>().Single();
+            DataRow line = Line(documentoID);
             Assert.Equal("Acerto de stock", line["Descricao"]);
             Assert.Equal(2.5, Convert.ToDouble(line["Quantidade"]));
             Assert.Equal(4m, Convert.ToDecimal(line["PrecoUnitario"]));
@@ -107,8 +119,7 @@ namespace OBROTRA.Tests.BusinessEntities
             Assert.Equal(-1, row.LinhaAnteriorID);
             Assert.Equal(-1, row.ProdVasilhameID);
             Assert.Equal(-1, row.LoteID);
-            DataRow line = Db(Company).ExecuteDataSet(CommandType.Text,
-                "SELECT * FROM Doc_DocumentoLinha WHERE DocumentoID = " + documentoID).Tables[0].Rows.Cast<DataRow>().Single();
+            DataRow line = Line(documentoID);
             Assert.Equal(1, Convert.ToInt32(line["IvaID"]));
             Assert.Equal(23.0, Convert.ToDouble(line["TaxaIVA"]));
         }

@@ -1,9 +1,11 @@
 using System;
 using System.Data;
+using System.Data.Common;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Reflection;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using Microsoft.Practices.EnterpriseLibrary.Data;
@@ -24,8 +26,20 @@ namespace OBROTRA.Tests.RenraTorSender
 
         static object Scalar(string sql) => Company.ExecuteScalar(CommandType.Text, sql);
 
-        /// <summary>The key files the sender loads from Chaves\ (made here for the test, never shipped).</summary>
-        static void MakeKeys()
+        /// <summary>Runs a text command on the document whose id is given as @DocumentoID.</summary>
+        static object Scalar(string sql, int documentoID)
+        {
+            Database db = Company;
+            DbCommand command = db.GetSqlStringCommand(sql);
+            db.AddInParameter(command, "@DocumentoID", DbType.Int32, documentoID);
+            return db.ExecuteScalar(command);
+        }
+
+        /// <summary>
+        /// The key files the senders (014 e-fatura, 013 transport documents) load from Chaves\ (made here for the tests,
+        /// never shipped).
+        /// </summary>
+        internal static void MakeKeys()
         {
             string dir = AppDomain.CurrentDomain.BaseDirectory + "Chaves"; // where FaturaUtil looks (its KeysDirectory)
             Directory.CreateDirectory(dir);
@@ -51,12 +65,18 @@ namespace OBROTRA.Tests.RenraTorSender
 
         static int AddInvoice(string serie, int number, string customerNif)
         {
-            return Convert.ToInt32(Scalar("INSERT INTO Cliente (Nome, NC, Pais) VALUES ('Cliente " + serie + "', '" + customerNif + "', 'PT');"
+            Database db = Company;
+            DbCommand command = db.GetSqlStringCommand("INSERT INTO Cliente (Nome, NC, Pais) VALUES (@Nome, @NIF, 'PT');"
                 + "INSERT INTO Doc_Documento (TipoDocumentoID, Serie, NumeroDocumento, DataEmissao, ClienteID, TotalLiquido, TotalIVA, TotalEUR) "
-                + "VALUES (1, '" + serie + "', " + number + ", NOW(), LAST_INSERT_ID(), 100, 23, 123);"
+                + "VALUES (1, @Serie, @Numero, NOW(), LAST_INSERT_ID(), 100, 23, 123);"
                 + "SET @doc = LAST_INSERT_ID();"
                 + "INSERT INTO Doc_DocumentoLinha (DocumentoID, Descricao, Quantidade, PrecoUnitario, Valor, TaxaIVA) VALUES (@doc, 'Serviço', 1, 100, 100, 23);"
-                + "SELECT @doc"));
+                + "SELECT @doc");
+            db.AddInParameter(command, "@Nome", DbType.String, "Cliente " + serie);
+            db.AddInParameter(command, "@NIF", DbType.String, customerNif);
+            db.AddInParameter(command, "@Serie", DbType.String, serie);
+            db.AddInParameter(command, "@Numero", DbType.Int32, number);
+            return Convert.ToInt32(db.ExecuteScalar(command));
         }
 
         [Fact]
@@ -74,11 +94,15 @@ namespace OBROTRA.Tests.RenraTorSender
                 sender.Show();
                 Application.DoEvents();
                 sender.tmrFatura.Stop();
+                // Mono's NotifyIcon(IContainer) does not join the form's components, so the form's Dispose leaves the
+                // tray icon to a finalizer that fails at exit: dispose it here, on this (the UI) thread.
+                ((NotifyIcon)typeof(frmEfactura).GetField("notifyIconEFatura", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .GetValue(sender)).Dispose();
             }
 
-            Assert.Equal("0", Scalar("SELECT ReturnCode FROM doc_documentoSubmissao WHERE DocumentoID = " + accepted));
-            Assert.Equal("11", Scalar("SELECT ReturnCode FROM doc_documentoSubmissao WHERE DocumentoID = " + refused));
-            Assert.Contains("123456788", (string)Scalar("SELECT Mensagem FROM EfacturaMensagem WHERE Codigo = '11' AND DocumentoID = " + refused));
+            Assert.Equal("0", Scalar("SELECT ReturnCode FROM doc_documentoSubmissao WHERE DocumentoID = @DocumentoID", accepted));
+            Assert.Equal("11", Scalar("SELECT ReturnCode FROM doc_documentoSubmissao WHERE DocumentoID = @DocumentoID", refused));
+            Assert.Contains("123456788", (string)Scalar("SELECT Mensagem FROM EfacturaMensagem WHERE Codigo = '11' AND DocumentoID = @DocumentoID", refused));
 
             XElement received = XElement.Parse(new WebClient().DownloadString("http://127.0.0.1:18080/fews/faturas"));
             XElement sent = received.Descendants().Single(e => e.Name.LocalName == "InvoiceNo" && e.Value == "FT " + serie + "/1").Parent;

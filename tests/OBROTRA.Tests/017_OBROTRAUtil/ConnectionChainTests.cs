@@ -38,6 +38,14 @@ namespace OBROTRA.Tests.Util
 
         static object Scalar(Database db, string sql) => db.ExecuteScalar(CommandType.Text, sql);
 
+        /// <summary>Runs a text command on the item whose id is given as @ItemID.</summary>
+        static object Scalar(Database db, string sql, int id, DbTransaction transaction = null)
+        {
+            DbCommand command = db.GetSqlStringCommand(sql);
+            db.AddInParameter(command, "@ItemID", DbType.Int32, id);
+            return db.ExecuteScalar(command, transaction);
+        }
+
         [Fact]
         public void StoredProcedureTakesParametersAndGivesItsOutputParameter()
         {
@@ -46,10 +54,10 @@ namespace OBROTRA.Tests.Util
             int id = Insert(db, "Caneta", 7);
 
             Assert.True(id > 0);
-            Assert.Equal("Caneta", Scalar(db, "SELECT Name FROM util_Item WHERE ItemID = " + id));
-            Assert.Equal(7, Scalar(db, "SELECT Qty FROM util_Item WHERE ItemID = " + id));
+            Assert.Equal("Caneta", Scalar(db, "SELECT Name FROM util_Item WHERE ItemID = @ItemID", id));
+            Assert.Equal(7, Scalar(db, "SELECT Qty FROM util_Item WHERE ItemID = @ItemID", id));
             // @Note was not handed in: like a SQL Server parameter default, it arrives as NULL.
-            Assert.Equal(DBNull.Value, Scalar(db, "SELECT Note FROM util_Item WHERE ItemID = " + id));
+            Assert.Equal(DBNull.Value, Scalar(db, "SELECT Note FROM util_Item WHERE ItemID = @ItemID", id));
         }
 
         [Fact]
@@ -89,8 +97,8 @@ namespace OBROTRA.Tests.Util
             db.AddInParameter(insert, "@Qty", DbType.Int32, "Qty", DataRowVersion.Current);
 
             Assert.Equal(2, db.UpdateDataSet(ds, "Item", insert, update, null, UpdateBehavior.Standard));
-            Assert.Equal(30, Scalar(db, "SELECT Qty FROM util_Item WHERE ItemID = " + id));
-            Assert.Equal(4, Scalar(db, "SELECT Qty FROM util_Item WHERE ItemID > " + id + " AND Name = 'Régua'"));
+            Assert.Equal(30, Scalar(db, "SELECT Qty FROM util_Item WHERE ItemID = @ItemID", id));
+            Assert.Equal(4, Scalar(db, "SELECT Qty FROM util_Item WHERE ItemID > @ItemID AND Name = 'Régua'", id));
         }
 
         [Fact]
@@ -100,10 +108,10 @@ namespace OBROTRA.Tests.Util
 
             DbTransaction transaction = cm.BeginTransaction(db);
             int id = Insert(db, "Agrafador", 1, transaction);
-            Assert.Equal(1, db.ExecuteScalar(db.GetSqlStringCommand("SELECT COUNT(*) FROM util_Item WHERE ItemID = " + id), transaction));
+            Assert.Equal(1, Scalar(db, "SELECT COUNT(*) FROM util_Item WHERE ItemID = @ItemID", id, transaction));
             cm.RollBackTransaction();
 
-            Assert.Equal(0, Scalar(db, "SELECT COUNT(*) FROM util_Item WHERE ItemID = " + id));
+            Assert.Equal(0, Scalar(db, "SELECT COUNT(*) FROM util_Item WHERE ItemID = @ItemID", id));
         }
 
         [Fact]
