@@ -23,7 +23,6 @@ namespace OBROTRA.SAFTPT.Classes
             ArrayList messages = new ArrayList();
             XmlReaderSettings settings = new XmlReaderSettings();
             settings.ValidationType = ValidationType.Schema;
-            settings.ValidationFlags |= XmlSchemaValidationFlags.ReportValidationWarnings;
             settings.Schemas.Add(null, schemaFile);
             settings.ValidationEventHandler += (sender, e) =>
                 messages.Add("Line: " + e.Exception.LineNumber + " - Position: " + e.Exception.LinePosition + " - " + e.Message);

@@ -182,6 +182,8 @@ namespace OBROTRA.Tests.SAFTPT
                     Assert.Equal((int)EnumStatusCode.Warning, final.StatusCode);
                     Assert.StartsWith("Para o periodo indicado não foram obtidos documentos", final.Message);
                     Assert.Empty(Directory.GetFiles(folder));
+                    // The placeholder left in place of the file is no schema error: only the warning.
+                    Assert.DoesNotContain(tasks, t => t.StatusCode == (int)EnumStatusCode.Error);
                 }
             });
         }
