@@ -25,40 +25,10 @@ namespace OBROTRA.BusinessEntities.Documento
             public DocumentLineRow NewDocumentLineRow() { return (DocumentLineRow)NewRow(); }
         }
 
-        public class DocumentLineRow : TypedDataRow
+        public class DocumentLineRow : DSDocumento.DocumentoLinhaColumns
         {
             internal DocumentLineRow(DataRowBuilder builder) : base(builder) { }
 
-            public int DocumentoLinhaID { get { return Get<int>(); } set { Set(value); } }
-            public int DocumentoID { get { return Get<int>(); } set { Set(value); } }
-            public int NumeroLinha { get { return Get<int>(); } set { Set(value); } }
-            public int ProdID { get { return Get<int>(); } set { Set(value); } }
-            public string Referencia { get { return Get<string>(); } set { Set(value); } }
-            public string Descricao { get { return Get<string>(); } set { Set(value); } }
-            public double Quantidade { get { return Get<double>(); } set { Set(value); } }
-            public double Caixas { get { return Get<double>(); } set { Set(value); } }
-            public int UnidadeID { get { return Get<int>(); } set { Set(value); } }
-            public decimal PrVendaEur { get { return Get<decimal>(); } set { Set(value); } }
-            public decimal PrVendaMoeda { get { return Get<decimal>(); } set { Set(value); } }
-            public int MoedaId { get { return Get<int>(); } set { Set(value); } }
-            public decimal CambioEur { get { return Get<decimal>(); } set { Set(value); } }
-            public double Desconto { get { return Get<double>(); } set { Set(value); } }
-            public int IvaID { get { return Get<int>(); } set { Set(value); } }
-            public double IvaTaxa { get { return Get<double>(); } set { Set(value); } }
-            public int IvaIncluido { get { return Get<int>(); } set { Set(value); } }
-            public bool Composto { get { return Get<bool>(); } set { Set(value); } }
-            public int LoteID { get { return Get<int>(); } set { Set(value); } }
-            public double Panterior { get { return Get<double>(); } set { Set(value); } }
-            public int DocumentoAnteriorID { get { return Get<int>(); } set { Set(value); } }
-            public int LinhaAnteriorID { get { return Get<int>(); } set { Set(value); } }
-            public int ProdVasilhameID { get { return Get<int>(); } set { Set(value); } }
-            public string ProdVasilhameNome { get { return Get<string>(); } set { Set(value); } }
-            public string ProdVasReferencia { get { return Get<string>(); } set { Set(value); } }
-            public int RetencaoId { get { return Get<int>(); } set { Set(value); } }
-            public double RetencaoTaxa { get { return Get<double>(); } set { Set(value); } }
-            public int RetencaoActiva { get { return Get<int>(); } set { Set(value); } }
-            public string MatterInternalReference { get { return Get<string>(); } set { Set(value); } }
-            public decimal AmountSecondCurrency { get { return Get<decimal>(); } set { Set(value); } }
             public int DossierID { get { return Get<int>(); } set { Set(value); } }
             public int KLRegistoID { get { return Get<int>(); } set { Set(value); } }
             public string IVAMotivoIsencao { get { return Get<string>(); } set { Set(value); } }

@@ -24,9 +24,10 @@ namespace OBROTRA.BusinessEntities.Documento
             public DocumentoLinhaDataTable() : base("DocumentoLinha") { }
         }
 
-        public class DocumentoLinhaRow : TypedDataRow
+        /// <summary>The columns a document line has in both DSDocumento.DocumentoLinha and DSDocument.DocumentLine.</summary>
+        public abstract class DocumentoLinhaColumns : TypedDataRow
         {
-            internal DocumentoLinhaRow(DataRowBuilder builder) : base(builder) { }
+            protected DocumentoLinhaColumns(DataRowBuilder builder) : base(builder) { }
 
             public int DocumentoLinhaID { get { return Get<int>(); } set { Set(value); } }
             public int DocumentoID { get { return Get<int>(); } set { Set(value); } }
@@ -56,9 +57,15 @@ namespace OBROTRA.BusinessEntities.Documento
             public int RetencaoId { get { return Get<int>(); } set { Set(value); } }
             public double RetencaoTaxa { get { return Get<double>(); } set { Set(value); } }
             public int RetencaoActiva { get { return Get<int>(); } set { Set(value); } }
-            public int IDKLFolder { get { return Get<int>(); } set { Set(value); } }
             public string MatterInternalReference { get { return Get<string>(); } set { Set(value); } }
             public decimal AmountSecondCurrency { get { return Get<decimal>(); } set { Set(value); } }
+        }
+
+        public class DocumentoLinhaRow : DocumentoLinhaColumns
+        {
+            internal DocumentoLinhaRow(DataRowBuilder builder) : base(builder) { }
+
+            public int IDKLFolder { get { return Get<int>(); } set { Set(value); } }
 
             public bool IsDocumentoAnteriorIDNull() { return IsNull("DocumentoAnteriorID"); }
             public bool IsLinhaAnteriorIDNull() { return IsNull("LinhaAnteriorID"); }
