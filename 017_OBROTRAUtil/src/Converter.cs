@@ -9,22 +9,28 @@ namespace OBROTRA.Util
     /// </summary>
     public static class Converter
     {
-        static bool IsEmpty(object value) => value == null || value is DBNull;
+        static bool IsEmpty(object value)
+        {
+            return value == null || value is DBNull;
+        }
 
         public static int ToInt(this object value)
         {
             if (IsEmpty(value)) return 0;
-            if (value is string s) return DBUtils.TryParseDefault(s.Trim(), 0);
+            if (value is string) return DBUtils.TryParseDefault(((string)value).Trim(), 0);
             try { return Convert.ToInt32(value); }
             catch { return 0; }
         }
 
-        public static string ToStr(this object value) => IsEmpty(value) ? string.Empty : value.ToString();
+        public static string ToStr(this object value)
+        {
+            return IsEmpty(value) ? string.Empty : value.ToString();
+        }
 
         public static decimal ToDecimal(this object value)
         {
             if (IsEmpty(value)) return 0m;
-            if (value is string s) return DBUtils.TryParseDefault(s.Trim(), 0m);
+            if (value is string) return DBUtils.TryParseDefault(((string)value).Trim(), 0m);
             try { return Convert.ToDecimal(value); }
             catch { return 0m; }
         }
@@ -33,7 +39,11 @@ namespace OBROTRA.Util
         public static bool ToBool(this object value)
         {
             if (IsEmpty(value)) return false;
-            if (value is string s) return DBUtils.TryParseDefault(s.Trim(), DBUtils.TryParseDefault(s.Trim(), 0) != 0);
+            if (value is string)
+            {
+                string s = ((string)value).Trim();
+                return DBUtils.TryParseDefault(s, DBUtils.TryParseDefault(s, 0) != 0);
+            }
             try { return Convert.ToBoolean(value); }
             catch { return false; }
         }
@@ -41,12 +51,16 @@ namespace OBROTRA.Util
         public static DateTime ToDateTime(this object value)
         {
             if (IsEmpty(value)) return DateTime.MinValue;
-            if (value is DateTime d) return d;
+            if (value is DateTime) return (DateTime)value;
+            DateTime d;
             return DateTime.TryParse(value.ToString(), out d) ? d : DateTime.MinValue;
         }
 
         /// <summary>The first run of digits in the text as a number, 0 when there is none.</summary>
-        public static int StringToInt(string value) => DBUtils.TryParseDefault(DBUtils.GetNumericValuesFromString(value ?? string.Empty), 0);
+        public static int StringToInt(string value)
+        {
+            return DBUtils.TryParseDefault(DBUtils.GetNumericValuesFromString(value ?? string.Empty), 0);
+        }
 
         /// <summary>The first length characters, or the whole text when it is shorter.</summary>
         public static string Left(string value, int length)
@@ -56,8 +70,14 @@ namespace OBROTRA.Util
         }
 
         /// <summary>Keeps only the digits, e.g. a tax number "PT 501 234 567" gives "501234567".</summary>
-        public static string removeNonNumericCharacter(string value) => value == null ? string.Empty : Regex.Replace(value, @"\D", string.Empty);
+        public static string removeNonNumericCharacter(string value)
+        {
+            return value == null ? string.Empty : Regex.Replace(value, @"\D", string.Empty);
+        }
 
-        public static string RemoveXmlInvalidChars(string value) => XmlUtils.RemoveInvalidXmlChars(value);
+        public static string RemoveXmlInvalidChars(string value)
+        {
+            return XmlUtils.RemoveInvalidXmlChars(value);
+        }
     }
 }

@@ -11,7 +11,6 @@ using System.Drawing;
 using System.IO;
 using OBROTRA.Util.Enums;
 using DevExpress.XtraEditors;
-using DevExpress.XtraLayout;
 using DevExpress.Web;
 using DevExpress.Utils;
 using System.Management;

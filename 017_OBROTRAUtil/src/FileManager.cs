@@ -9,9 +9,18 @@ namespace OBROTRA.Util
     public static class FileManager
     {
         /// <summary>The document library folder URL of the current file, empty when none.</summary>
-        public static string FolderURL { get; set; } = string.Empty;
+        public static string FolderURL
+        {
+            get { return folderURL; }
+            set { folderURL = value; }
+        }
 
-        public static bool FicheiroExiste(string path) => File.Exists(path);
+        static string folderURL = string.Empty;
+
+        public static bool FicheiroExiste(string path)
+        {
+            return File.Exists(path);
+        }
 
         /// <summary>True when the folder exists; with create, a missing folder is created first.</summary>
         public static bool PastaExiste(string path, bool create = false)
@@ -79,7 +88,10 @@ namespace OBROTRA.Util
             return ok;
         }
 
-        public static byte[] FileRead(string path) => File.ReadAllBytes(path);
+        public static byte[] FileRead(string path)
+        {
+            return File.ReadAllBytes(path);
+        }
 
         public static string FileRead(FileInfo file)
         {
@@ -136,9 +148,15 @@ namespace OBROTRA.Util
         }
 
         /// <summary>The size in bytes, 0 when the file does not exist.</summary>
-        public static long FileSize(string path) => File.Exists(path) ? new FileInfo(path).Length : 0;
+        public static long FileSize(string path)
+        {
+            return File.Exists(path) ? new FileInfo(path).Length : 0;
+        }
 
-        public static string FileSizeFormat(long size) => size.SizeSuffix();
+        public static string FileSizeFormat(long size)
+        {
+            return size.SizeSuffix();
+        }
 
         /// <summary>True when a file can be created and deleted in the folder.</summary>
         public static bool HaveFilePermissionsInFolder(string folder)

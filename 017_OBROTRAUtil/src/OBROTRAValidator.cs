@@ -8,28 +8,40 @@ namespace OBROTRA.Util
     public static class OBROTRAValidator
     {
         public static bool isValidEmail(string email)
-            => !string.IsNullOrEmpty(email) && Regex.IsMatch(email.Trim(), @"^[^@\s;,]+@[^@\s;,]+\.[^@\s;,]+$");
+        {
+            return !string.IsNullOrEmpty(email) && Regex.IsMatch(email.Trim(), @"^[^@\s;,]+@[^@\s;,]+\.[^@\s;,]+$");
+        }
 
         /// <summary>Portuguese postal code: 4 digits, hyphen, 3 digits (e.g. 1000-001).</summary>
         public static bool isValidPostalCode(string postalCode)
-            => !string.IsNullOrEmpty(postalCode) && Regex.IsMatch(postalCode, @"^\d{4}-\d{3}$");
+        {
+            return !string.IsNullOrEmpty(postalCode) && Regex.IsMatch(postalCode, @"^\d{4}-\d{3}$");
+        }
 
         /// <summary>Portuguese plate: three pairs of two letters or two digits, with at least one of each, e.g. AA-00-00, 00-AA-00, AA-00-AA.</summary>
         public static bool isValidVehicleID(string vehicleID)
-            => !string.IsNullOrEmpty(vehicleID) && Regex.IsMatch(vehicleID, @"^([A-Z]{2}|\d{2})-([A-Z]{2}|\d{2})-([A-Z]{2}|\d{2})$")
-               && Regex.IsMatch(vehicleID, @"\d") && Regex.IsMatch(vehicleID, "[A-Z]");
+        {
+            return !string.IsNullOrEmpty(vehicleID) && Regex.IsMatch(vehicleID, @"^([A-Z]{2}|\d{2})-([A-Z]{2}|\d{2})-([A-Z]{2}|\d{2})$")
+                && Regex.IsMatch(vehicleID, @"\d") && Regex.IsMatch(vehicleID, "[A-Z]");
+        }
 
         /// <summary>The name without the characters a file name cannot hold.</summary>
         public static string GetValidFileName(string name)
-            => new string((name ?? string.Empty).Where(c => !Path.GetInvalidFileNameChars().Contains(c) && "\\/:*?\"<>|".IndexOf(c) < 0).ToArray()).Trim();
+        {
+            return new string((name ?? string.Empty).Where(c => !Path.GetInvalidFileNameChars().Contains(c) && "\\/:*?\"<>|".IndexOf(c) < 0).ToArray()).Trim();
+        }
 
         /// <summary>A file name SharePoint accepts: without ~ # % &amp; * { } \ : &lt; &gt; ? / + | " and without leading/trailing dots.</summary>
         public static string GetValidSPSFileName(string name)
-            => Regex.Replace(GetValidFileName(name), "[~#%&*{}+]", string.Empty).Trim('.', ' ');
+        {
+            return Regex.Replace(GetValidFileName(name), "[~#%&*{}+]", string.Empty).Trim('.', ' ');
+        }
 
         /// <summary>A SharePoint site name: the file name rules, and no spaces or dots.</summary>
         public static string GetValidSPSSiteName(string name)
-            => Regex.Replace(GetValidSPSFileName(name), @"[\s.]", string.Empty);
+        {
+            return Regex.Replace(GetValidSPSFileName(name), @"[\s.]", string.Empty);
+        }
 
         /// <summary>An Excel worksheet name: without : \ / ? * [ ] and at most 31 characters.</summary>
         public static string GetValidWorksheetName(string name)

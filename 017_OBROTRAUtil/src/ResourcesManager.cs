@@ -21,9 +21,18 @@ namespace OBROTRA.Util
         }
 
         /// <summary>Portuguese (Portugal), the suite's own language.</summary>
-        public static CultureInfo getPTCulture => CultureInfo.GetCultureInfo("pt-PT");
+        public static CultureInfo getPTCulture
+        {
+            get { return CultureInfo.GetCultureInfo("pt-PT"); }
+        }
 
-        public static CultureInfo CurrentCulture { get; set; } = getPTCulture;
+        public static CultureInfo CurrentCulture
+        {
+            get { return currentCulture; }
+            set { currentCulture = value; }
+        }
+
+        static CultureInfo currentCulture = getPTCulture;
 
         /// <summary>Drops the loaded resource sets; the next lookup reads them again.</summary>
         public static void ReleaseResources()
@@ -35,7 +44,10 @@ namespace OBROTRA.Util
             }
         }
 
-        public string GetString(string key) => GetString(key, CurrentCulture);
+        public string GetString(string key)
+        {
+            return GetString(key, CurrentCulture);
+        }
 
         public string GetString(string key, CultureInfo culture)
         {

@@ -2,9 +2,9 @@
 // formatters.
 namespace DevExpress.XtraEditors.Controls
 {
-    public enum TextEditStyles { Standard, DisableTextEditor, HideTextEditor }
-    public enum BestFitMode { None, BestFit, BestFitResizePopup }
-    public enum BorderStyles { Default, NoBorder, Simple, Flat, HotFlat, UltraFlat, Style3D, Office2003 }
+    public enum TextEditStyles { Standard }
+    public enum BestFitMode { None, BestFit }
+    public enum BorderStyles { Default, NoBorder }
 
     public class MaskData
     {

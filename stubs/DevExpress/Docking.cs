@@ -1,5 +1,6 @@
-// Stand-in for DevExpress.XtraBars.Docking: a dock manager adds dock panels (made by CreateDockPanel) to
-// its form; a panel docks to a side of it and shows its Text as a caption when its layout has one.
+// Stand-in for DevExpress.XtraBars.Docking: a dock manager, whose CreateDockPanel makes its panels (custom
+// managers override it), and a dock panel that docks to a side of its parent and shows its Text as a caption
+// when its layout has one.
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
@@ -7,22 +8,13 @@ using DevExpress.XtraBars.Docking.Helpers;
 
 namespace DevExpress.XtraBars.Docking
 {
-    public enum DockingStyle { Float, Top, Bottom, Left, Right, Fill }
+    public enum DockingStyle { Float, Left }
 
     public class DockManager : Component
     {
         public DockManager() { }
         public DockManager(IContainer container) { container?.Add(this); }
-        public DockManager(ContainerControl form) { Form = form; }
-
-        public ContainerControl Form { get; set; }
-
-        public DockPanel AddPanel(DockingStyle dock)
-        {
-            DockPanel panel = CreateDockPanel(dock, true);
-            Form?.Controls.Add(panel);
-            return panel;
-        }
+        public DockManager(ContainerControl form) { }
 
         protected virtual DockPanel CreateDockPanel(DockingStyle dock, bool createControlContainer) => new DockPanel(createControlContainer, dock, this);
     }

@@ -1,6 +1,6 @@
 // Stand-in for DevExpress.XtraEditors.Popup: the borderless form a popup editor opens under itself; on
-// closing with acceptance the editor takes the form's ResultValue. The date popup is a month calendar, the
-// lookup popup a list of the lookup's rows.
+// closing with acceptance the editor takes the form's ResultValue. The lookup popup is a list of the lookup's
+// rows.
 using System;
 using System.Collections;
 using System.ComponentModel;
@@ -84,20 +84,5 @@ namespace DevExpress.XtraEditors.Popup
             Size size = base.CalcFormSizeCore(), min = ((GridLookUpEdit)OwnerEdit).Properties.PopupFormMinSize;
             return new Size(Math.Max(size.Width, min.Width), Math.Max(size.Height, min.Height));
         }
-    }
-
-    public class VistaPopupDateEditForm : PopupBaseForm
-    {
-        private readonly MonthCalendar calendar = new MonthCalendar { MaxSelectionCount = 1 };
-
-        public VistaPopupDateEditForm(DateEdit ownerEdit) : base(ownerEdit)
-        {
-            Controls.Add(calendar);
-            if (ownerEdit.EditValue is DateTime d) calendar.SetDate(d);
-            calendar.DateSelected += (s, e) => ClosePopup(true);
-        }
-
-        public override object ResultValue => calendar.SelectionStart;
-        protected override Size CalcFormSizeCore() => calendar.Size;
     }
 }

@@ -79,5 +79,4 @@ namespace DevExpress.XtraEditors.ViewInfo
     public class ButtonEditViewInfo : TextEditViewInfo { public ButtonEditViewInfo(RepositoryItem item) : base(item) { } }
     public class PopupBaseEditViewInfo : ButtonEditViewInfo { public PopupBaseEditViewInfo(RepositoryItem item) : base(item) { } }
     public class BaseSpinEditViewInfo : PopupBaseEditViewInfo { public BaseSpinEditViewInfo(RepositoryItem item) : base(item) { } }
-    public class DateEditViewInfo : PopupBaseEditViewInfo { public DateEditViewInfo(RepositoryItem item) : base(item) { } }
 }

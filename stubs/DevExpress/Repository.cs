@@ -63,11 +63,6 @@ namespace DevExpress.XtraEditors.Repository
         public override string EditorTypeName => "SpinEdit";
     }
 
-    public class RepositoryItemDateEdit : RepositoryItemPopupBase
-    {
-        public override string EditorTypeName => "DateEdit";
-    }
-
     public class RepositoryItemMemoEdit : RepositoryItemTextEdit
     {
         public override string EditorTypeName => "MemoEdit";

@@ -10,24 +10,13 @@ using System.Windows.Forms;
 namespace DevExpress.Utils
 {
     public enum DefaultBoolean { True, False, Default }
-    public enum WordWrap { Default, Wrap, NoWrap }
-    public enum HorzAlignment { Default, Near, Center, Far }
-    public enum VertAlignment { Default, Top, Center, Bottom }
-    public enum Trimming { Default, None, Character, Word, EllipsisCharacter, EllipsisWord, EllipsisPath }
-    public enum FormatType { None, Numeric, DateTime, Custom }
-    public enum ToolTipType { Default, Standard, SuperTip, Flyout }
+    public enum WordWrap { Default, Wrap }
+    public enum FormatType { None }
+    public enum ToolTipType { Default, SuperTip }
 
     public class TextOptions
     {
-        public TextOptions() { }
-        public TextOptions(HorzAlignment hAlignment, VertAlignment vAlignment, WordWrap wordWrap, Trimming trimming)
-        {
-            HAlignment = hAlignment; VAlignment = vAlignment; WordWrap = wordWrap; Trimming = trimming;
-        }
-        public HorzAlignment HAlignment { get; set; }
-        public VertAlignment VAlignment { get; set; }
         public WordWrap WordWrap { get; set; }
-        public Trimming Trimming { get; set; }
     }
 
     public class AppearanceOptions

@@ -150,19 +150,7 @@ namespace DevExpress.XtraEditors
         }
     }
 
-    /// <summary>A date editor; its popup is a month calendar.</summary>
-    public class DateEdit : PopupBaseEdit
-    {
-        public override string EditorTypeName => "DateEdit";
-        public new RepositoryItemDateEdit Properties => (RepositoryItemDateEdit)base.Properties;
-        protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemDateEdit();
-        protected override Popup.PopupBaseForm CreatePopupForm() => new Popup.VistaPopupDateEditForm(this);
-        protected override object ParseText(string text) => DateTime.TryParse(text, CultureInfo.CurrentCulture, DateTimeStyles.None, out DateTime d) ? (object)d : null;
-        protected override string FormatValue(object value) => value is DateTime d ? d.ToShortDateString() : base.FormatValue(value);
-        public DateTime DateTime { get => EditValue is DateTime d ? d : DateTime.MinValue; set => EditValue = value; }
-    }
-
-    public enum PopupFilterMode { Default, StartsWith, Contains }
+    public enum PopupFilterMode { Default, Contains }
 
     /// <summary>An editor whose value is looked up in Properties.DataSource: it shows the DisplayMember of the
     /// row whose ValueMember is the value; its popup lists the rows in the view's shown columns, filtered by
@@ -212,7 +200,7 @@ namespace DevExpress.XtraEditors
         public static DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon, MessageBoxDefaultButton defaultButton) => MessageBox.Show(owner, text, caption, buttons, icon, defaultButton);
     }
 
-    public enum LabelAutoSizeMode { Default, None, Horizontal, Vertical }
+    public enum LabelAutoSizeMode { Default, None, Horizontal }
 
     public class LabelControl : Label
     {
@@ -224,7 +212,7 @@ namespace DevExpress.XtraEditors
         }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
 
-        /// <summary>None and Vertical keep the size given (the text wraps); Horizontal and Default size to the text.</summary>
+        /// <summary>None keeps the size given (the text wraps); Horizontal and Default size to the text.</summary>
         public LabelAutoSizeMode AutoSizeMode
         {
             get => autoSizeMode;

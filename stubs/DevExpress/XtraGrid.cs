@@ -16,16 +16,9 @@ namespace DevExpress.Utils
 
 namespace DevExpress.XtraGrid.Columns
 {
-    public enum AutoFilterCondition { Default, Like, Equals, Contains, BeginsWith, EndsWith }
-
     public class OptionsColumn
     {
         public bool AllowEdit { get; set; } = true;
-    }
-
-    public class OptionsColumnFilter
-    {
-        public AutoFilterCondition AutoFilterCondition { get; set; }
     }
 
     public class GridColumn
@@ -37,7 +30,6 @@ namespace DevExpress.XtraGrid.Columns
         public int Width { get; set; } = 75;
         public FormatInfo DisplayFormat { get; } = new FormatInfo();
         public OptionsColumn OptionsColumn { get; } = new OptionsColumn();
-        public OptionsColumnFilter OptionsFilter { get; } = new OptionsColumnFilter();
     }
 }
 

@@ -68,7 +68,7 @@ namespace Microsoft.Practices.EnterpriseLibrary.Data
             return command;
         }
 
-        public void AddParameter(DbCommand command, string name, DbType dbType, int size, ParameterDirection direction,
+        void AddParameter(DbCommand command, string name, DbType dbType, int size, ParameterDirection direction,
             string sourceColumn, DataRowVersion sourceVersion, object value)
         {
             DbParameter parameter = dbProviderFactory.CreateParameter();
@@ -95,9 +95,6 @@ namespace Microsoft.Practices.EnterpriseLibrary.Data
             => AddParameter(command, name, dbType, size, ParameterDirection.Output, null, DataRowVersion.Default, DBNull.Value);
 
         public object GetParameterValue(DbCommand command, string name) => command.Parameters[name].Value;
-
-        public void SetParameterValue(DbCommand command, string parameterName, object value)
-            => command.Parameters[parameterName].Value = value ?? DBNull.Value;
         #endregion
 
         #region Execution

@@ -17,7 +17,7 @@ using Infragistics.Shared;
 
 namespace Infragistics.Win.UltraWinGrid
 {
-    public enum UltraGridAction { ExitEditMode, EnterEditMode, BelowRow, AboveRow, NextRow, PrevRow, NextCell, PrevCell, FirstRowInGrid, LastRowInGrid }
+    public enum UltraGridAction { ExitEditMode, EnterEditMode, BelowRow, AboveRow, NextRow, PrevRow, FirstRowInGrid, LastRowInGrid }
 
     public delegate void InitializeLayoutEventHandler(object sender, InitializeLayoutEventArgs e);
     public delegate void CellEventHandler(object sender, CellEventArgs e);

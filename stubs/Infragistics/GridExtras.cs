@@ -10,7 +10,7 @@ using Infragistics.Shared;
 
 namespace Infragistics.Win
 {
-    [Flags] public enum SpecialKeys { None = 0, Shift = 1, Ctrl = 2, Alt = 4, ShiftCtrl = 3, ShiftAlt = 5, CtrlAlt = 6, All = 7, AltShift = 5 }
+    [Flags] public enum SpecialKeys { None = 0 }
 
     public class ValueList : KeyedSubObjectBase
     {
@@ -22,12 +22,12 @@ namespace Infragistics.Win
 
 namespace Infragistics.Win.UltraWinGrid
 {
-    public enum ColumnStyle { Default, Edit, EditButton, CheckBox, TriStateCheckBox, DropDown, DropDownList, DropDownValidate, Button, DropDownCalendar, Date, DateWithoutDropDown, Time, DateTime, URL, Integer, Double, Currency, FormattedText, Image }
-    public enum ButtonDisplayStyle { Default, Always, OnMouseEnter, OnCellActivate, OnRowActivate }
-    public enum CellDisplayStyle { Default, FullEditorDisplay, FormattedText, PlainText }
-    public enum SummaryType { Average, Count, Custom, Formula, Maximum, Minimum, Sum, ExternalSummaryValue }
-    public enum SummaryPosition { UseSummaryPositionColumn, Left, Center, Right }
-    [Flags] public enum UltraGridState : long { None = 0, InEdit = 1, Row = 2, Cell = 4, CellFirst = 8, CellLast = 16, RowFirst = 32, RowLast = 64, IsDroppedDown = 128, IsCheckbox = 256 }
+    public enum ColumnStyle { Default, DropDownList, Button }
+    public enum ButtonDisplayStyle { Default, Always }
+    public enum CellDisplayStyle { Default, FormattedText }
+    public enum SummaryType { Average, Count, Custom, Formula, Maximum, Minimum, Sum }
+    public enum SummaryPosition { UseSummaryPositionColumn }
+    [Flags] public enum UltraGridState : long { None = 0 }
 
     public interface ICustomSummaryCalculator
     {

@@ -11,26 +11,26 @@ using Infragistics.Win;
 
 namespace Infragistics.Win.UltraWinGrid
 {
-    public enum Activation { AllowEdit, ActivateOnly, NoEdit, Disabled }
-    public enum AllowAddNew { Default, Yes, No, TemplateOnTop, TemplateOnBottom, FixedAddRowOnTop, FixedAddRowOnBottom, TemplateOnTopWithTabRepeat }
-    public enum AutoFitStyle { None, ResizeAllColumns, ExtendLastColumn }
-    public enum CellClickAction { Default, Edit, RowSelect, CellSelect, EditAndSelectText }
-    public enum CellHottrackInvalidationStyle { Default, Never, Always, Band }
-    public enum ExcludeFromColumnChooser { Default, True, False }
-    public enum FilterComparisionOperator { Equals, NotEquals, LessThan, LessThanOrEqualTo, GreaterThan, GreaterThanOrEqualTo, Like, NotLike, Match, DoesNotMatch, StartsWith, DoesNotStartWith, EndsWith, DoesNotEndWith, Contains, DoesNotContain, Custom }
+    public enum Activation { AllowEdit, NoEdit, Disabled }
+    public enum AllowAddNew { Default, No }
+    public enum AutoFitStyle { None, ResizeAllColumns }
+    public enum CellClickAction { Default, RowSelect, EditAndSelectText }
+    public enum CellHottrackInvalidationStyle { Default, Always, Band }
+    public enum ExcludeFromColumnChooser { Default, True }
+    public enum FilterComparisionOperator { Equals, NotEquals, LessThan, LessThanOrEqualTo, GreaterThan, GreaterThanOrEqualTo, Like, NotLike, StartsWith, DoesNotStartWith, EndsWith, DoesNotEndWith, Contains, DoesNotContain }
     public enum FilterLogicalOperator { And, Or }
-    public enum FilterOperandStyle { Default, None, Edit, UseColumnEditor, Combo, DropDownList, FilterUIProvider }
-    public enum FilterOperatorDefaultValue { Default, Equals, NotEquals, LessThan, LessThanOrEqualTo, GreaterThan, GreaterThanOrEqualTo, Like, NotLike, Match, DoesNotMatch, StartsWith, DoesNotStartWith, EndsWith, DoesNotEndWith, Contains, DoesNotContain }
-    public enum FilterUIType { Default, HeaderIcons, FilterRow }
-    public enum HeaderClickAction { Default, Select, SortSingle, SortMulti, ExternalSortSingle, ExternalSortMulti }
-    public enum RowSelectorHeaderStyle { Default, None, ExtendFirstColumn, SeparateElement, ColumnChooserButton, ColumnChooserButtonFixedSize }
-    public enum RowSelectorNumberStyle { Default, None, RowIndex, VisibleIndex, ListIndex }
+    public enum FilterOperandStyle { Default, Combo, DropDownList }
+    public enum FilterOperatorDefaultValue { Default, Contains }
+    public enum FilterUIType { Default, FilterRow }
+    public enum HeaderClickAction { Default, SortMulti }
+    public enum RowSelectorHeaderStyle { Default, ColumnChooserButton }
+    public enum RowSelectorNumberStyle { Default, RowIndex }
     public enum ScrollBounds { ScrollToLastItem, ScrollToFill }
     public enum ScrollStyle { Deferred, Immediate }
-    public enum Scrollbars { Default, None, Horizontal, Vertical, Both, Automatic }
-    public enum ShowExpansionIndicator { Default, Always, Never, CheckOnExpand, CheckOnDisplay, CheckOnExpandOrDisplay }
-    [Flags] public enum SpecialRowSeparator { Default = 0, None = 1, FilterRow = 2, TemplateAddRow = 4, FixedRows = 8, SummaryRow = 16, All = 30 }
-    public enum ViewStyleBand { Vertical, Horizontal, OutlookGroupBy }
+    public enum Scrollbars { Default, Both }
+    public enum ShowExpansionIndicator { Default, Never }
+    [Flags] public enum SpecialRowSeparator { Default = 0, FilterRow = 2, TemplateAddRow = 4 }
+    public enum ViewStyleBand { Vertical, OutlookGroupBy }
 
     public class GroupByBox
     {

@@ -46,15 +46,11 @@ namespace Infragistics.Win.UltraWinToolTip
 {
     public class UltraToolTipInfo
     {
-        public UltraToolTipInfo() { }
-        public UltraToolTipInfo(string toolTipText, ToolTipImage image, string toolTipTitle, DefaultableBoolean enabled) { ToolTipText = toolTipText; ToolTipTitle = toolTipTitle; }
         public string ToolTipText { get; set; }
         public string ToolTipTitle { get; set; }
         public string ToolTipTextFormatted { get; set; }
         public ToolTipTextStyle ToolTipTextStyle { get; set; }
     }
-
-    public enum ToolTipImage { Default, None, Error, Info, Warning, Custom }
 
     /// <summary>Shows each control's tip in a Windows Forms ToolTip; formatted text is shown without its markup.</summary>
     public class UltraToolTipManager : Component

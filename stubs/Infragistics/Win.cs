@@ -10,16 +10,16 @@ namespace Infragistics.Win
 {
     public enum DefaultableBoolean { Default, True, False }
     public enum HAlign { Default, Left, Center, Right }
-    public enum VAlign { Default, Top, Middle, Bottom }
-    public enum GradientStyle { Default, None, Vertical, Horizontal, BackwardDiagonal, ForwardDiagonal, Elliptical, Rectangular, Circular, GlassTop20, GlassTop37, GlassTop50 }
-    public enum GradientAlignment { Default, Element, Client, Form, Container }
-    public enum TextTrimming { Default, None, Character, Word, EllipsisCharacter, EllipsisWord, EllipsisPath }
-    public enum UIElementBorderStyle { Default, None, Dotted, Dashed, Solid, Inset, Raised, InsetSoft, RaisedSoft, Rounded1, Rounded1Etched, Rounded4, Rounded4Thick, TwoColor, WindowsVista }
-    public enum HeaderStyle { Default, Standard, WindowsXPCommand, XPThemed, Office2007 }
-    public enum EmbeddableElementDisplayStyle { Default, Standard, Office2000, OfficeXP, Office2003, VisualStudio2005, WindowsVista, Office2007, ScenicRibbon }
-    public enum ToolTipDisplayStyle { Default, Standard, BalloonTip, Office2007, WindowsVista }
-    public enum ToolTipTextStyle { Default, Raw, Formatted }
-    public enum AutoCompleteMode { Default, None, Append, Suggest, SuggestAppend }
+    public enum VAlign { Default, Middle }
+    public enum GradientStyle { Default, Vertical, Horizontal, Elliptical }
+    public enum GradientAlignment { Default, Element }
+    public enum TextTrimming { Default, EllipsisCharacter }
+    public enum UIElementBorderStyle { Default, None, Dotted, Solid }
+    public enum HeaderStyle { Default, WindowsXPCommand }
+    public enum EmbeddableElementDisplayStyle { Default, Office2007 }
+    public enum ToolTipDisplayStyle { Default, Office2007 }
+    public enum ToolTipTextStyle { Default, Formatted }
+    public enum AutoCompleteMode { Default, None, SuggestAppend }
 
     public class Appearance
     {

@@ -9,12 +9,7 @@ namespace IntelliLock.LicenseManager
     /// <summary>A licence project file: the information a licence would carry.</summary>
     public class ProjectFile
     {
-        public ProjectFile(string projectFilePath)
-        {
-            ProjectFilePath = projectFilePath;
-        }
-
-        public string ProjectFilePath { get; private set; }
+        public ProjectFile(string projectFilePath) { }
 
         public Hashtable LicenseInformation { get; set; } = new Hashtable();
 

@@ -107,7 +107,6 @@ namespace WizardBase
             buttonBar.Controls.Add(line);
             Controls.Add(stepArea);
             Controls.Add(buttonBar);
-            help.Click += (s, e) => HelpButtonClick?.Invoke(this, EventArgs.Empty);
             cancel.Click += (s, e) => CancelButtonClick?.Invoke(this, EventArgs.Empty);
             back.Click += (s, e) => Back();
             next.Click += (s, e) => Next();
@@ -120,7 +119,6 @@ namespace WizardBase
         public event WizardClickEventHandler BackButtonClick;
         public event EventHandler FinishButtonClick;
         public event EventHandler CancelButtonClick;
-        public event EventHandler HelpButtonClick;
 
         public bool BackButtonVisible { get => back.Visible; set => back.Visible = value; }
         public bool NextButtonVisible { get => next.Visible; set => next.Visible = value; }
@@ -128,12 +126,8 @@ namespace WizardBase
         public bool HelpButtonVisible { get => help.Visible; set => help.Visible = value; }
         public bool BackButtonEnabled { get => backEnabled; set { backEnabled = value; UpdateButtons(); } }
         public bool NextButtonEnabled { get => nextEnabled; set { nextEnabled = value; UpdateButtons(); } }
-        public bool CancelButtonEnabled { get => cancel.Enabled; set => cancel.Enabled = value; }
-        public string BackButtonText { get => back.Text; set => back.Text = value; }
         public string NextButtonText { get => nextText; set { nextText = value; UpdateButtons(); } }
         public string FinishButtonText { get => finishText; set { finishText = value; UpdateButtons(); } }
-        public string CancelButtonText { get => cancel.Text; set => cancel.Text = value; }
-        public string HelpButtonText { get => help.Text; set => help.Text = value; }
 
         private bool OnLastStep => currentStepIndex == WizardSteps.Count - 1;
 
