@@ -56,11 +56,11 @@ namespace OBROTRA.SAFTPT.Forms
 
         private void tmrServiceControl_Tick(object sender, EventArgs e)
         {
-            List<Process> lProcesses = new List<Process>(Process.GetProcesses());
-            // Comparison is on the upper-cased process name, so any casing of KAMAEGEST matches.
+            // Only processes named KAMAEGEST (in any casing) are listed, so one that exits meanwhile is not read.
+            List<Process> lProcesses = new List<Process>(Process.GetProcessesByName("KAMAEGEST"));
             // When no such process is found, the timer is disabled before the exit call and Close,
             // so a later tick cannot repeat them.
-            if (!lProcesses.Exists(p => p.ProcessName.ToUpper() == "KAMAEGEST"))
+            if (lProcesses.Count == 0)
             {
                 tmrServiceControl.Enabled = false;
                 KDashClientManager.GetInstance().CallUserExit();

@@ -188,6 +188,9 @@ namespace OBROTRA.SAFTPT.Forms
         }
         private void frmMain_Shown(object sender, EventArgs e)
         {
+            // Runs once: under Mono the Show() after the permanent inventory opened from here
+            // raises Shown again, which would reopen it.
+            Shown -= frmMain_Shown;
             lstCategory = null;
             bAllowUpdateProductCategory = null;
             dvFornecedores = null;
@@ -526,7 +529,8 @@ namespace OBROTRA.SAFTPT.Forms
         }
         private void WizardBase_FinishButtonClick(object sender, EventArgs e)
         {
-            if (WinAppContext.AppConfig.PastaExportacao != txtFolder.Text)
+            // In the result import txtFolder holds the submitted file, not a folder.
+            if (ExtractType != EnumExtractType.MovementGoodsResult && WinAppContext.AppConfig.PastaExportacao != txtFolder.Text)
             {
                 WinAppContext.AppConfig.PastaExportacao = txtFolder.Text;
                 WinAppContext.SetConfigFile();

@@ -1318,8 +1318,8 @@ namespace OBROTRA.SAFTPT.Forms
 
             if (idFornecedor > 0)
             {
-                // This is only a notice. Nothing here removes the zero-Acerto rows from the
-                // selection.
+                // This is only a notice. The zero-Acerto rows stay selected; CreateStockAdjust
+                // writes no line for them.
                 dvFilter.RowFilter = "Seleccionar='true' and Acerto=0";
                 if (dvFilter.Count > 0)
                     ShowUserInputInformation("Apenas as linhas com o valor do 'Acerto' diferente de 0 (zero) é que serão incluidas na 'Actualização de Stock'.");
@@ -1471,9 +1471,9 @@ namespace OBROTRA.SAFTPT.Forms
                     if (!row.IsDataRow || row.IsFilteredOut)
                         continue;
 
-                    if (Converter.ToBool(row.Cells["Seleccionar"].Value))
+                    if (Converter.ToBool(row.Cells["Seleccionar"].Value) && Converter.ToDecimal(row.Cells["Acerto"].Value) != 0)
                     {
-                        // One document line is written per selected, visible row. The quantity is
+                        // One document line per selected, visible row with a non-zero Acerto. The quantity is
                         // Acerto converted to double, so its sign carries the direction of the
                         // adjustment, and Custo is passed in both price positions.
                         DocumentoLinhaBusinessRules.Insert(iDocumentID, 1, Converter.ToInt(row.Cells["ProductCode"].Value), 

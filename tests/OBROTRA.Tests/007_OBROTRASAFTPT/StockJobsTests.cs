@@ -82,7 +82,14 @@ namespace OBROTRA.Tests.SAFTPT
                             Assert.Equal(0, Convert.ToInt32(Sql("SELECT COUNT(*)" + where, accepted, refused)));
                         }
                         else
+                        {
                             Assert.Equal(new[] { 1, 2, 3, 4, 5, 6 }, tasks.Select(t => t.TaskID));
+                            // Concluir keeps the export folder: txtFolder holds the submitted file here.
+                            string exportFolder = OBROTRA.Windows.Facade.WinApplicationContext.GetInstance().AppConfig.PastaExportacao;
+                            Assert.Equal("stepFinal", Next(form));
+                            Call(form, "WizardBase_FinishButtonClick", null, EventArgs.Empty);
+                            Assert.Equal(exportFolder, OBROTRA.Windows.Facade.WinApplicationContext.GetInstance().AppConfig.PastaExportacao);
+                        }
                     }
                 Assert.Equal("AT" + accepted + "|0", Sql("SELECT CONCAT(ATDocCodeID, '|', ReturnCode)" + where + " AND NumeroDocumento = @p0", accepted, refused));
                 Assert.Equal("AT" + accepted, Sql("SELECT ATDocCodeID FROM Doc_Documento WHERE TipoDocumentoID = 6 AND NumeroDocumento = @p0", accepted));
@@ -155,7 +162,7 @@ namespace OBROTRA.Tests.SAFTPT
         public void PermanentInventorySetsTheCategoryAdjustsTheStockAndExports()
         {
             string name = "Produto " + Guid.NewGuid().ToString("N");
-            int product = Product(name, null, 10, out int supplier);
+            int product = Product(name, null, 10, out int supplier), unchanged = Product(name + " 0", null, 5, out int supplier0);
             string workbook = Path.Combine(Path.GetTempPath(), name + ".xls");
             Exception failure = null;
             DataRow listed = null;
@@ -168,8 +175,8 @@ namespace OBROTRA.Tests.SAFTPT
                 onShown.Stop();
                 try
                 {
-                    UltraGridRow Row() => Get<Infragistics.Win.UltraWinGrid.UltraGrid>(screen, "grdInventory").Rows.Cast<UltraGridRow>()
-                        .Single(r => Convert.ToInt32(r.Cells["ProductCode"].Value) == product);
+                    UltraGridRow Row(int? code = null) => Get<Infragistics.Win.UltraWinGrid.UltraGrid>(screen, "grdInventory").Rows.Cast<UltraGridRow>()
+                        .Single(r => Convert.ToInt32(r.Cells["ProductCode"].Value) == (code ?? product));
                     void Type(UltraGridRow row, string column, object value)
                     {
                         Get<Infragistics.Win.UltraWinGrid.UltraGrid>(screen, "grdInventory").ActiveCell = row.Cells[column];
@@ -193,6 +200,9 @@ namespace OBROTRA.Tests.SAFTPT
                     Type(Row(), "Existente", 12m);
                     Type(Row(), "Custo", 3.2m);
                     Type(Row(), "ECustoMedio", true);
+                    // Ticked with its stock counted: Acerto 0, which the stock update leaves out.
+                    Type(Row(unchanged), "Seleccionar", true);
+                    Type(Row(unchanged), "Existente", 5m);
                     Get<Button>(screen, "btnAdjust").PerformClick();
 
                     Call(screen, "ExportToExcel", workbook);
@@ -221,6 +231,7 @@ namespace OBROTRA.Tests.SAFTPT
             finally
             {
                 onShown.Dispose();
+                DropProduct(unchanged, supplier0);
                 DropProduct(product, supplier);
                 File.Delete(workbook);
             }
