@@ -19,11 +19,11 @@ namespace RenraTor
 
             bool Existe = false;
             // Single-instance check by process name: if another process with the same name and a
-            // different Id is running, this one exits without starting.
-            List<Process> p = new List<Process>(Process.GetProcesses());
+            // different Id is running, this one exits without starting (one that has exited is not listed).
+            List<Process> p = new List<Process>(Process.GetProcessesByName(Process.GetCurrentProcess().ProcessName));
 
             Existe = p.Exists(
-                delegate(Process p0) { return ((p0.ProcessName == Process.GetCurrentProcess().ProcessName) && ((p0.Id != Process.GetCurrentProcess().Id))); });
+                delegate(Process p0) { return p0.Id != Process.GetCurrentProcess().Id; });
 
             #endregion
 

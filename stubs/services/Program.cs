@@ -1,7 +1,7 @@
 // Stand-in for the outside web services (tax authority e-fatura and transport documents, time zone, dashboard/usage
 // report, ...): one HttpListener program on http://127.0.0.1:18080/ (port: env OBROTRA_SERVICES_PORT). Each service
 // is a class in its own file of this folder implementing IServiceStandIn; a request goes to the class whose Prefix
-// is the longest one that starts the URL path (compared without case).
+// is the longest one that starts the URL path (compared without case). SmtpService also opens an SMTP port.
 using System;
 using System.Linq;
 using System.Net;

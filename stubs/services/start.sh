@@ -2,12 +2,14 @@
 # Starts the outside web services stand-in (Services.exe, see Program.cs) under mono in the background on
 # 127.0.0.1:${OBROTRA_SERVICES_PORT:-18080}; builds it first when a source is newer than the exe. Idempotent: a
 # running instance is kept, unless the exe was rebuilt since it started (then it is restarted). Log: $dir/services.log
+# Also maps the mail server's host 014 names to this machine, for the SMTP stand-in (SmtpService.cs).
 set -euo pipefail
 here=$(cd "$(dirname "$0")" && pwd)
 port=${OBROTRA_SERVICES_PORT:-18080}
 dir=${OBROTRA_SERVICES_DIR:-/tmp/obrotra-services}
 exe=$here/bin/Debug/Services.exe
 mkdir -p "$dir"
+grep -qw 'mail\.fornecedor\.example' /etc/hosts || echo '127.0.0.1 mail.fornecedor.example' >>/etc/hosts
 if [ ! -f "$exe" ] || [ -n "$(find "$here" -maxdepth 1 \( -name '*.cs' -o -name '*.csproj' \) -newer "$exe")" ]; then
   flock /tmp/obrotra-build.lock dotnet build "$here/Services.csproj" -nologo -v q -clp:NoSummary >&2
 fi

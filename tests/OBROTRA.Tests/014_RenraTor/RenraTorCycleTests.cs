@@ -9,7 +9,10 @@ using System.Reflection;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using Microsoft.Practices.EnterpriseLibrary.Data;
+using OBROTRA.BusinessEntities.Opcoes;
+using OBROTRA.Tests.SAFTPT;
 using OBROTRA.Util;
+using OBROTRA.Util.Enums;
 using OBROTRA.Windows.Facade;
 using RenraTor;
 using Xunit;
@@ -18,7 +21,8 @@ namespace OBROTRA.Tests.RenraTorSender
 {
     /// <summary>
     /// One cycle of the e-invoice sender as RenraTor starts it (frmEfactura shown for company FensatiaGest002, so its
-    /// Load runs the cycle), against the MariaDB stand-in and the e-fatura stand-in of stubs/services.
+    /// Load runs the cycle), against the MariaDB stand-in and the e-fatura stand-in of stubs/services; and the error form's
+    /// e-mail to support.
     /// </summary>
     public class RenraTorCycleTests
     {
@@ -109,6 +113,29 @@ namespace OBROTRA.Tests.RenraTorSender
             Assert.Equal("501234560", sent.Elements("TaxRegistrationNumber").Single().Value);
             Assert.Equal("999999990", sent.Elements("CustomerTaxID").Single().Value);
             Assert.Equal("123", sent.Descendants().Single(e => e.Name.LocalName == "GrossTotal").Value.Split('.')[0]);
+        }
+
+        /// <summary>Enviar Email on the error form mails its report to support (the SMTP stand-in of stubs/services).</summary>
+        [Fact]
+        public void EnviarEmailMailsTheErrorReportToSupport()
+        {
+            ConnectionManager.GetInstance().AddDatabase(EnumConnection.FensatiaGestUtilizadores, "FensatiaGest002");
+            Opcoes opcoes = WinApplicationContext.GetInstance().Opcoes = OpcoesBusinessRules.Get();
+            string problem = "Falhou o envio " + Guid.NewGuid().ToString("N");
+            using (Wizard.AnswerDialogs())
+            using (var form = new frmErrorStatus())
+            {
+                form.ShowFormError("Verifique o certificado.", "500", problem);
+                Application.DoEvents();
+                form.btnEmail.PerformClick();
+            }
+
+            XElement mail = XElement.Parse(new WebClient().DownloadString("http://127.0.0.1:18080/smtp")).Elements("mail")
+                .Single(m => m.Element("text").Value.Contains(problem));
+            Assert.Equal("suporte@fornecedor.example", (string)mail.Attribute("to"));
+            Assert.Contains("Empresa: " + opcoes.NC + " " + opcoes.NomeEmp, mail.Element("text").Value);
+            Assert.Contains("O que aconteceu: " + problem, mail.Element("text").Value);
+            Assert.Contains("Solução: Verifique o certificado.", mail.Element("text").Value);
         }
     }
 }
