@@ -49,11 +49,13 @@ namespace OBROTRA.DashService.Client
         {
             get
             {
+                GetInstance();
                 return KDashClientService.URL;
             }
             set
             {
                 // A null or empty value is ignored and the previous URL is kept.
+                GetInstance();
                 if (!String.IsNullOrEmpty(value))
                 {
                     KDashClientService.URL = value;
@@ -140,7 +142,7 @@ namespace OBROTRA.DashService.Client
         }
 
         /// <summary>
-        /// Static and set only by the private constructor, so ServiceURL, ReportToUsageSend and
+        /// Static and set only by the private constructor, so ReportToUsageSend and
         /// ReportToUsageSave reach a null service until GetInstance has run once.
         /// </summary>
         private static KDashServiceUtil KDashClientService = null;
