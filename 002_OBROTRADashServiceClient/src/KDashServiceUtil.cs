@@ -317,10 +317,9 @@ namespace OBROTRA.DashService.Client
             ServiceExtendedParameters extendedParameters = e.Argument as ServiceExtendedParameters;
             if (extendedParameters != null)
             {
-                // This background path compares only against "KAMAEGEST". The synchronous path in
-                // CallUserUpdateSync also sends "BOXGEST" to GetKGUserEntityInfo. ToUpper throws
-                // if Software is null.
-                if (extendedParameters.Software.ToUpper() == "KAMAEGEST")
+                // Like the synchronous path in CallUserUpdateSync, "KAMAEGEST" and "BOXGEST" go to
+                // GetKGUserEntityInfo. ToUpper throws if Software is null.
+                if (extendedParameters.Software.ToUpper() == "KAMAEGEST" || extendedParameters.Software.ToUpper() == "BOXGEST")
                 {
                     GetKGUserEntityInfo(ref extendedParameters);
                 }
