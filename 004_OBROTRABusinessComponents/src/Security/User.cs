@@ -60,6 +60,8 @@ namespace OBROTRA.BusinessComponents.Security
                     case EnumAplication.EToTeams:
                     case EnumAplication.GTResponsive:
                     case EnumAplication.ToTeams:
+                        break;
+                    default:
                         resultado.IDUtilizador = -1;
                         return resultado;
                 }
