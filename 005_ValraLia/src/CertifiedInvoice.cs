@@ -62,7 +62,7 @@ namespace ValraLia {
 
             try {
                 strRSAPrivateKey = sPEMFileName.Replace(".pem", ".xml");
-                this.LoadKeyFormXMLFile(strRSAPrivateKey);
+                ret = this.LoadKeyFormXMLFile(strRSAPrivateKey);
             } catch {
             }
             return ret;
