@@ -245,9 +245,9 @@ namespace OBROTRA.SAFTPT.Forms
                     saftStock.StockHeader.FileVersion = "1_02";
                     saftStock.StockHeader.FiscalYear = saftStock.StockHeader.EndDate.Year.ToString();
                     saftStock.StockHeader.TaxRegistrationNumber = OBROTRA.Util.Converter.removeNonNumericCharacter(WinAppContext.Empresa.NC);
-                    // NoStock is set only when the table has no rows at all, not when every
-                    // quantity is zero.
-                    saftStock.StockHeader.NoStock = (dsTmp.Tables[0].Rows.Count == 0);
+                    // NoStock is set when no product has positive stock, whether the table is
+                    // empty or every quantity is zero or negative.
+                    saftStock.StockHeader.NoStock = (dv.Count == 0);
                     saftStock.Stock = new Classes.Stock_1_2.Stock[dsTmp.Tables[0].Rows.Count];
 
                     decimal nQty = 0;

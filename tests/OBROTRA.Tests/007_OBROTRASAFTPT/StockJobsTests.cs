@@ -250,5 +250,36 @@ namespace OBROTRA.Tests.SAFTPT
             Assert.Equal(new[] { "userUpdate", "userExit" }, calls.Select(c => (string)c.Attribute("op")));
             Assert.Equal("SAFT-PT", calls[0].Descendants().Single(e => e.Name.LocalName == "software").Value);
         }
+
+        [Fact]
+        public void StockFileOfADateWithoutStockSaysNoStock()
+        {
+            string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "saft-stock-" + Guid.NewGuid().ToString("N"))).FullName;
+            string current = Environment.CurrentDirectory;
+            try
+            {
+                Environment.CurrentDirectory = ProgramFolder;
+                using (AnswerDialogs())
+                using (frmMain form = new frmMain())
+                {
+                    StartJob(form, "rdbInventario");
+                    Get<RadioButton>(form, "rdbNaData").Checked = true;
+                    Get<DateTimePicker>(form, "dtpInventario").Value = new DateTime(2000, 12, 31);
+                    Next(form);
+                    Get<TextBox>(form, "txtFolder").Text = folder;
+                    Next(form);
+                    Next(form);
+                }
+                XNamespace ns = "urn:StockFile:PT_1_02";
+                XElement root = XDocument.Load(Path.Combine(folder, "Stocks_NIP" + Sql("SELECT NC FROM opc_OPCOES") + "_20001231.xml")).Root;
+                Assert.Empty(root.Elements(ns + "Stock"));
+                Assert.Equal("true", (string)root.Element(ns + "StockHeader").Element(ns + "NoStock"));
+            }
+            finally
+            {
+                Environment.CurrentDirectory = current;
+                Directory.Delete(folder, true);
+            }
+        }
     }
 }
