@@ -153,7 +153,7 @@ namespace OBROTRA.SAFTPT.Forms
                                 // The adjustment is the counted quantity minus the closing stock.
                                 // For example, Existente 12 with ClosingStockQuantity 15 gives
                                 // Acerto -3, and 20 against 15 gives 5.
-                                if (e.Cell.Row.Cells["Existente"].Value != null)
+                                if (e.Cell.Row.Cells["Existente"].Value != null && e.Cell.Row.Cells["Existente"].Value != DBNull.Value)
                                     e.Cell.Row.Cells["Acerto"].Value = decimal.Parse(e.Cell.Row.Cells["Existente"].Value.ToString()) - decimal.Parse(e.Cell.Row.Cells["ClosingStockQuantity"].Value.ToString());
                                 else
                                     e.Cell.Row.Cells["Acerto"].Value = 0;
@@ -175,7 +175,7 @@ namespace OBROTRA.SAFTPT.Forms
                         {
                             // Same rule as in the Seleccionar branch. An empty count gives an
                             // adjustment of 0 rather than minus the closing stock.
-                            if (e.Cell.Value != null)
+                            if (e.Cell.Value != null && e.Cell.Value != DBNull.Value)
                                 e.Cell.Row.Cells["Acerto"].Value = decimal.Parse(e.Cell.Value.ToString()) - decimal.Parse(e.Cell.Row.Cells["ClosingStockQuantity"].Value.ToString());
                             else
                                 e.Cell.Row.Cells["Acerto"].Value = 0;

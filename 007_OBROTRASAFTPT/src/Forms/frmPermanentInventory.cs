@@ -980,7 +980,7 @@ namespace OBROTRA.SAFTPT.Forms
                     case "Existente":
                         {
                             // A null count gives an Acerto of zero and does not try to parse it.
-                            if (e.Cell.Value != null)
+                            if (e.Cell.Value != null && e.Cell.Value != DBNull.Value)
                                 e.Cell.Row.Cells["Acerto"].Value = decimal.Parse(e.Cell.Value.ToString()) - decimal.Parse(e.Cell.Row.Cells["ClosingStockQuantity"].Value.ToString());
                             else
                                 e.Cell.Row.Cells["Acerto"].Value = 0;
@@ -1081,7 +1081,7 @@ namespace OBROTRA.SAFTPT.Forms
 
             if (newValue)
             {
-                if (currentRow.Cells["Existente"].Value != null)
+                if (currentRow.Cells["Existente"].Value != null && currentRow.Cells["Existente"].Value != DBNull.Value)
                 {
                     // A non-zero Acerto was already worked out from an edit of Existente, so it is
                     // kept. It is only filled in while it is still zero.
