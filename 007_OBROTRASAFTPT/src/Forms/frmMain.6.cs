@@ -39,13 +39,13 @@ namespace OBROTRA.SAFTPT.Forms
                     SourceDocuments fisDocs = new SourceDocuments();
                     SourceDocumentsSalesInvoices fisSales = new SourceDocumentsSalesInvoices();
 
-                    // NumberOfEntries and the invoice array size both come from the table's row
-                    // count before the loop starts.
+                    // NumberOfEntries and the invoice array size start from the table's row
+                    // count and are trimmed to the invoices written after the loop.
                     fisSales.NumberOfEntries = dsTmp.Tables[sTable].Rows.Count.ToString();
                     fisSales.TotalCredit = 0;
                     fisSales.TotalDebit = 0;
 
-                    // The array is sized once to the row count, and i fills it in table row order.
+                    // The array is sized to the row count, and i fills it in table row order.
                     SourceDocumentsSalesInvoicesInvoice[] fisSalesInvoices = new SourceDocumentsSalesInvoicesInvoice[dsTmp.Tables[sTable].Rows.Count];
                     int i = 0;
                     SourceDocumentsSalesInvoicesInvoice fisInvoices;
@@ -255,6 +255,8 @@ namespace OBROTRA.SAFTPT.Forms
                         Application.DoEvents();
                     }
 
+                    Array.Resize(ref fisSalesInvoices, i);
+                    fisSales.NumberOfEntries = i.ToString();
                     fisSales.Invoice = fisSalesInvoices;
 
                     fisDocs.SalesInvoices = fisSales;
@@ -636,6 +638,8 @@ namespace OBROTRA.SAFTPT.Forms
                     }
 
                     // FATURAS - INFORMACAO
+                    Array.Resize(ref fisSalesInvoices, i);
+                    fisSales.NumberOfEntries = i.ToString();
                     fisSales.Invoice = fisSalesInvoices;
 
                     // DOCUMENTOS - INFORMACAO
