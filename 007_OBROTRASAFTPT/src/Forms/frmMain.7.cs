@@ -51,15 +51,14 @@ namespace OBROTRA.SAFTPT.Forms
                     OBROTRA.SAFTPT.Classes.SAFT_1_03.SourceDocuments sd = new OBROTRA.SAFTPT.Classes.SAFT_1_03.SourceDocuments();
 
                     OBROTRA.SAFTPT.Classes.SAFT_1_03.SourceDocumentsSalesInvoices sdSalesinvoices = new OBROTRA.SAFTPT.Classes.SAFT_1_03.SourceDocumentsSalesInvoices();
-                    // NumberOfEntries counts every header row, including documents the line loop
-                    // later skips.
+                    // NumberOfEntries starts at the header row count and is set to the number of
+                    // documents actually built once the loop ends.
                     sdSalesinvoices.NumberOfEntries = dsTmp.Tables[sTable].Rows.Count.ToString();
                     sdSalesinvoices.TotalCredit = 0;
                     sdSalesinvoices.TotalDebit = 0;
 
-                    // The array is sized from the header row count, the same figure written to
-                    // NumberOfEntries. Each slot is filled at index iCnt_Records as documents are
-                    // built.
+                    // The array is sized from the header row count. Each slot is filled at index
+                    // iCnt_Records as documents are built.
                     OBROTRA.SAFTPT.Classes.SAFT_1_03.SourceDocumentsSalesInvoicesInvoice[] invoice = new OBROTRA.SAFTPT.Classes.SAFT_1_03.SourceDocumentsSalesInvoicesInvoice[dsTmp.Tables[sTable].Rows.Count];
 
                     int iCnt_Records = 0;
@@ -381,6 +380,7 @@ namespace OBROTRA.SAFTPT.Forms
                         Application.DoEvents();
                     }
 
+                    sdSalesinvoices.NumberOfEntries = iCnt_Records.ToString();
                     sdSalesinvoices.Invoice = invoice;
 
                     sd.SalesInvoices = sdSalesinvoices;
@@ -560,7 +560,7 @@ namespace OBROTRA.SAFTPT.Forms
                                 stLine.UnitOfMeasure = drvX["UnitOfMeasure"].ToString();
                                 stLine.UnitPrice = Decimal.Parse(drvX["UnitPrice"].ToString());
                                 stLine.Description = drvX["Description"].ToString();
-                                stLine.ItemElementName = (OBROTRA.SAFTPT.Classes.SAFT_1_02.ItemChoiceType6)Enum.Parse(typeof(OBROTRA.SAFTPT.Classes.SAFT_1_02.ItemChoiceType4), drvX["AmountItemName"].ToString());
+                                stLine.ItemElementName = (OBROTRA.SAFTPT.Classes.SAFT_1_02.ItemChoiceType6)Enum.Parse(typeof(OBROTRA.SAFTPT.Classes.SAFT_1_02.ItemChoiceType6), drvX["AmountItemName"].ToString());
                                 stLine.Item = Decimal.Parse(drvX["AmountItemValue"].ToString());
 
                                 // The Tax block is written only when TaxType is present and the
