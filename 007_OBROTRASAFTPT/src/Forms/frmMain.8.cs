@@ -317,7 +317,7 @@ namespace OBROTRA.SAFTPT.Forms
 
                     SourceDocumentsWorkingDocuments oSourceDocumentsWorkingDocuments = new SourceDocumentsWorkingDocuments();
                     // NumberOfEntries is set from the header row count before any row is
-                    // processed.
+                    // processed, and lowered for each document that is passed over.
                     oSourceDocumentsWorkingDocuments.NumberOfEntries = dsTmp.Tables[sTable].Rows.Count.ToString();
                     oSourceDocumentsWorkingDocuments.TotalCredit = 0;
                     oSourceDocumentsWorkingDocuments.TotalDebit = 0;
@@ -369,6 +369,7 @@ namespace OBROTRA.SAFTPT.Forms
                                 // A document with no lines is passed over here, before its totals
                                 // are filled and before TotalCredit and TotalDebit are
                                 // accumulated.
+                                oSourceDocumentsWorkingDocuments.NumberOfEntries = (int.Parse(oSourceDocumentsWorkingDocuments.NumberOfEntries) - 1).ToString();
                                 continue;
                             }
 
