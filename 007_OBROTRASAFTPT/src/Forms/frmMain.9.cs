@@ -36,8 +36,8 @@ namespace OBROTRA.SAFTPT.Forms
                     
                     SourceDocuments objSourceDocuments = new SourceDocuments();
                     SourceDocumentsWorkingDocuments objSalesWorkingDocuments = new SourceDocumentsWorkingDocuments();
-                    // NumberOfEntries is the header row count. It is taken before any documents
-                    // are skipped, and the array is sized to match.
+                    // NumberOfEntries starts as the header row count. Once the loop ends, it and
+                    // the array are cut down to the documents actually written.
                     objSalesWorkingDocuments.NumberOfEntries = dsTmp.Tables[sTable].Rows.Count.ToString();
                     objSalesWorkingDocuments.TotalCredit = 0;
                     objSalesWorkingDocuments.TotalDebit = 0;
@@ -207,6 +207,8 @@ namespace OBROTRA.SAFTPT.Forms
                         Application.DoEvents();
                     }
 
+                    Array.Resize(ref ObjSalesWorkingDocument, iCountWorkingDocument);
+                    objSalesWorkingDocuments.NumberOfEntries = iCountWorkingDocument.ToString();
                     objSalesWorkingDocuments.WorkDocument = ObjSalesWorkingDocument;
                     objSourceDocuments.WorkingDocuments = objSalesWorkingDocuments;
                     
@@ -364,7 +366,11 @@ namespace OBROTRA.SAFTPT.Forms
                                         objPaymentLine[iCountline] = objLine;
                                         iCountline++;
                                     }
+                                    SourceDocumentsPaymentsPaymentLineSourceDocumentID[] prevSourceDocumentID = objLine.SourceDocumentID;
                                     objLine = new SourceDocumentsPaymentsPaymentLine();
+                                    objLine.LineNumber = drLine["LineNumber"].ToString();
+                                    objLine.SourceDocumentID = prevSourceDocumentID;
+                                    objLine.ItemElementName = (ItemChoiceType9)System.Enum.Parse(typeof(ItemChoiceType9), drLine["AmountItemName"].ToString());
                                     dSettlementAmount = decimal.Parse(drLine["AmountItemValue"].ToString());
                                     objLine.Item = dSettlementAmount;
                                 }
@@ -441,6 +447,8 @@ namespace OBROTRA.SAFTPT.Forms
                         LogMessage("    Recibo: " + iCountPayment.ToString());
                     }
 
+                    Array.Resize(ref ObjSalesPayment, iCountPayment);
+                    objSalesPayments.NumberOfEntries = iCountPayment.ToString();
                     objSalesPayments.Payment = ObjSalesPayment;
                     objSourceDocuments.Payments = objSalesPayments;
                     
