@@ -332,6 +332,7 @@ namespace OBROTRA.SAFTPT.Forms
                             args.Cancel = true;
                         SetFinalStepError(EnumWizardErro.ConnectBD);
                         WizardBase.CurrentStepIndex = WizardBase.WizardSteps.Count - 1;
+                        return;
                     }
                     // When a company is passed in from outside, the company step is skipped and
                     // the wizard jumps straight to the step for the preset ExtractType.
@@ -666,7 +667,7 @@ namespace OBROTRA.SAFTPT.Forms
             if (ExtractType == EnumExtractType.MovementGoods)
                 dtTmp = dtTmp.AddDays(7);
             else if (ExtractType == EnumExtractType.Periodic)
-                dtTmp = dtTmp.AddMonths(+1).AddDays((double)-dtTmp.Day);
+                dtTmp = dtTmp.AddDays((double)(1 - dtTmp.Day)).AddMonths(+1).AddDays(-1);
             else if (ExtractType == EnumExtractType.Integral)
             {
                 // An integral extract runs to 31 December of the start year, capped at today so

@@ -187,5 +187,17 @@ namespace OBROTRA.Tests.SAFTPT
                 }
             });
         }
+
+        [Fact]
+        public void PeriodicPeriodStartingOnTheLastDayOfAMonthEndsOnThatDay()
+        {
+            using (frmMain form = new frmMain())
+            {
+                StartJob(form, "rdbPeriodico");
+                Get<RadioButton>(form, "rbPeriodo").Checked = true;
+                Get<DateTimePicker>(form, "dtpDataInicio").Value = new DateTime(2014, 1, 31);
+                Assert.Equal(new DateTime(2014, 1, 31), Get<DateTimePicker>(form, "dtpDataFim").Value.Date);
+            }
+        }
     }
 }
