@@ -213,11 +213,11 @@ namespace OBROTRA.SPSUtil
             {
               if (sSiteWeb.StartsWith("/"))
               {
-                sSiteWeb = sSiteServer + sSiteWeb;
+                sSiteWeb = (sSiteServer + sSiteWeb).TrimEnd('/');
               }
               else
               {
-                sSiteWeb = sSiteServer + "/" + sSiteWeb;
+                sSiteWeb = (sSiteServer + "/" + sSiteWeb).TrimEnd('/');
               }
             }
           }
@@ -309,12 +309,7 @@ namespace OBROTRA.SPSUtil
       string[] copyUrls;
       CopyResult[] results;
 
-      Copy copyService = new Copy();
-      copyService.Url = sSiteServer + "/_vti_bin/Copy.asmx";
-      copyService.PreAuthenticate = true;
-      copyService.Credentials = new System.Net.NetworkCredential("<USER>", "<PASSWORD>", "<DOMAIN>");
-      copyService.UseDefaultCredentials = true;
-      copyService.Timeout = 600000;
+      Copy copyService = this.GetCopyService();
 
       try
       {
@@ -339,16 +334,19 @@ namespace OBROTRA.SPSUtil
             {
               if (sSiteWeb.StartsWith("/"))
               {
-                sSiteWeb = sSiteServer + sSiteWeb;
+                sSiteWeb = (sSiteServer + sSiteWeb).TrimEnd('/');
               }
               else
               {
-                sSiteWeb = sSiteServer + "/" + sSiteWeb;
+                sSiteWeb = (sSiteServer + "/" + sSiteWeb).TrimEnd('/');
               }
             }
         }
 
         if (string.IsNullOrEmpty(sDocumentLibrary)) {
+          copyUrls = new string[] { String.Format("{0}/{1}", sSiteWeb, fileName) };
+        }
+        else if (sSiteWeb.Contains(sDocumentLibrary)) {
           copyUrls = new string[] { String.Format("{0}/{1}", sSiteWeb, fileName) };
         }
         else {
