@@ -1593,8 +1593,7 @@ namespace OBROTRA.SPSUtil
             XmlNode queryOptions = xmlDocument.CreateNode(XmlNodeType.Element, "QueryOptions", "");
 
             queryOptions.InnerXml = "<IncludeMandatoryColumns>TRUE</IncludeMandatoryColumns><DateInUtc>TRUE</DateInUtc><IncludeAttachmentUrls>TRUE</IncludeAttachmentUrls>";
-            string xdate = "2014-07-31";
-            DateTime dt = Convert.ToDateTime(xdate);
+            DateTime dt = DateTime.Today;
             string sStatus = "Pendente";
 
             // DueDate is compared on its date part only (IncludeTimeValue FALSE), and Status must
