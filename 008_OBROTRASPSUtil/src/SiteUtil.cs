@@ -57,14 +57,15 @@ namespace OBROTRA.SPSUtil
         public static string AddSite(string sSiteServer, string sNewSiteURL, string sTitle, string sDescription, string sTemplate, string username, string domain, string password)
         {
             string resultado = "";
-            IntPtr handle;
-
-            LogonUser(username, domain, password, (uint)LogonSessionType.Network, 0, out handle);
-            WindowsIdentity i = new WindowsIdentity(handle);
+            IntPtr handle = IntPtr.Zero;
+            WindowsIdentity i = null;
             WindowsImpersonationContext context = null;
 
             try
             {
+                if (LogonUser(username, domain, password, (uint)LogonSessionType.Network, 0, out handle) == 0)
+                    throw new UnauthorizedAccessException("LogonUser failed.");
+                i = new WindowsIdentity(handle);
                 context = i.Impersonate();
                 using (SP.SPSite oSPSite = new SP.SPSite(sSiteServer))
                 {
@@ -83,6 +84,7 @@ namespace OBROTRA.SPSUtil
             finally
             {
                 if (context != null) context.Undo();
+                if (i != null) i.Dispose();
                 if (handle != IntPtr.Zero) CloseHandle(handle);
             }
 
@@ -183,8 +185,11 @@ namespace OBROTRA.SPSUtil
                                     lstDebug.Add("Description: " + oList.Description);
                                     lstDebug.Add("ItemCount: " + oList.ItemCount.ToString());
                                     lstDebug.Add("Title: " + oList.Title);
-                                    listItems = oList;
-                                    break;
+                                    if (string.IsNullOrEmpty(sDocumentLibrary) || oList.Title.Replace(" ", "%20") == sDocumentLibrary)
+                                    {
+                                        listItems = oList;
+                                        break;
+                                    }
                                 }
                             }
                         }
