@@ -108,8 +108,11 @@ namespace OBROTRA.Windows.Classes
                             ctrlSearchDossier.ParentFieldKeyName = "IDEntity"; 
                             ctrlSearchDossier.ParentFieldKeyValue = myContext.iCustomerID.ToString();
                                 
-                            ctrlSearchCase.ParentFieldKeyName = "IDEntity";
-                            ctrlSearchCase.ParentFieldKeyValue = myContext.iCustomerID.ToString();
+                            if (ctrlSearchCase != null)
+                            {
+                                ctrlSearchCase.ParentFieldKeyName = "IDEntity";
+                                ctrlSearchCase.ParentFieldKeyValue = myContext.iCustomerID.ToString();
+                            }
 
                             ctrlSearchDossier.uChkKeep.Checked = false;
 
@@ -119,8 +122,11 @@ namespace OBROTRA.Windows.Classes
                             ctrlSearchDossier.ParentFieldKeyName = string.Empty;
                             ctrlSearchDossier.ParentFieldKeyValue = string.Empty;
 
-                            ctrlSearchCase.ParentFieldKeyName = string.Empty;
-                            ctrlSearchCase.ParentFieldKeyValue = string.Empty;
+                            if (ctrlSearchCase != null)
+                            {
+                                ctrlSearchCase.ParentFieldKeyName = string.Empty;
+                                ctrlSearchCase.ParentFieldKeyValue = string.Empty;
+                            }
                         }
 
 
@@ -207,7 +213,7 @@ namespace OBROTRA.Windows.Classes
                             ctrlSearchCase.ParentFieldKeyName = "IDKLFolder";
                             ctrlSearchCase.ParentFieldKeyValue = myContext.iFolderID.ToString();
                         }
-                        else if ( int.TryParse(ctrlSearchCustomer.FieldKeyValue, out iTempDossierID) && iTempDossierID > 0 && ctrlSearchCustomer.uChkKeep.Checked)
+                        else if ( ctrlSearchCustomer != null && int.TryParse(ctrlSearchCustomer.FieldKeyValue, out iTempDossierID) && iTempDossierID > 0 && ctrlSearchCustomer.uChkKeep.Checked)
                         {
                             ctrlSearchCase.ParentFieldKeyName = "IDEntity";
                             ctrlSearchCase.ParentFieldKeyValue = myContext.iCustomerID.ToString();
