@@ -40,9 +40,9 @@ namespace OBROTRA.Windows.Components
                     SendKeys.Send(_DecimalSeparator);
                     return true;
                 }
-                // The cast expects DataSource to be a DataView; any other source throws here
-                // before the confirm check runs.
-                if (keyData == Keys.Delete && ((DataView)this.DataSource).AllowDelete && _DeleteRowRequireConfirm)
+                // A DataView or DataTable source is asked whether deletes are allowed; any other
+                // source skips the confirm check.
+                if (keyData == Keys.Delete && _DeleteRowRequireConfirm && DeleteAllowed())
                 {
                     Select(CurrentRowIndex);
                     // Answering No swallows the key so the row stays. Answering Yes falls through
@@ -59,6 +59,14 @@ namespace OBROTRA.Windows.Components
                 return true;
 
             return base.ProcessCmdKey(ref msg, keyData);
+        }
+
+        private bool DeleteAllowed()
+        {
+            DataView view = this.DataSource as DataView;
+            if (view == null && this.DataSource is DataTable)
+                view = ((DataTable)this.DataSource).DefaultView;
+            return view != null && view.AllowDelete;
         }
 
         public event KeyEventHandler MyKeyPress
