@@ -19,11 +19,11 @@ namespace OBROTRA.Windows.Components
                 switch (keyData)
                 {
                     case Keys.Return:
-                        // Passing Tab to the base moves focus as if Tab were pressed, without
+                        // Processing Tab as a dialog key moves focus as if Tab were pressed, without
                         // sending a keystroke.
-                        return base.ProcessCmdKey(ref msg, Keys.Tab);
+                        return this.ProcessDialogKey(Keys.Tab);
                     case Keys.Down:
-                        return base.ProcessCmdKey(ref msg, Keys.Tab);
+                        return this.ProcessDialogKey(Keys.Tab);
                     default:
                         return base.ProcessCmdKey(ref msg, keyData);
                 }
