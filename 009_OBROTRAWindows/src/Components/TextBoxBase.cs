@@ -33,7 +33,7 @@ namespace OBROTRA.Windows.Components
                 // separator is set.
                 if (keyData == Keys.Decimal || keyData == Keys.OemPeriod)
                 {
-                    if (_DecimalSeparator != "")
+                    if (_DecimalSeparator != "" && !(keyData == Keys.OemPeriod && _DecimalSeparator == "."))
                     {
                         SendKeys.Send(_DecimalSeparator);
                         return true;
