@@ -121,7 +121,7 @@ namespace OBROTRA.Windows.Components {
             this.uDropDown.UseAppStyling = false;
             this.uDropDown.UseOsThemes = Infragistics.Win.DefaultableBoolean.True;
             this.uDropDown.Visible = false;
-            this.uDropDown.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.uTxtEditor_KeyPress);
+            this.uTxtEditor.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.uTxtEditor_KeyPress);
             this.uDropDown.DoubleClick += new System.EventHandler(this.uDropDown_DoubleClick);
             this.uDropDown.VisibleChanged += new System.EventHandler(this.uDropDown_VisibleChanged);
             // 
