@@ -114,6 +114,11 @@ namespace OBROTRA.Windows.Components {
                     // brings it back.
                     if (uTxtEditor.Value != null && !uTxtEditor.Text.Equals(string.Empty))
                     {
+                        // Typed text replaces any earlier row selection; Right keeps it.
+                        if (e.KeyCode != Keys.Right)
+                        {
+                            uDropDown.SelectedRow = null;
+                        }
                         uDropDown.Hide();
                     }
                     else
@@ -175,7 +180,7 @@ namespace OBROTRA.Windows.Components {
         public event EventHandler KeyPress;
 
         /// <summary>
-        /// The dropdown's KeyPress is wired here, so the sender is the inner dropdown, not this
+        /// The editor's KeyPress is wired here, so the sender is the inner editor, not this
         /// control.
         /// </summary>
         public void uTxtEditor_KeyPress(object sender, KeyPressEventArgs e) {
