@@ -72,7 +72,7 @@ namespace OBROTRA.Windows.Facade
                 db.AddInParameter(dbCommandInsert, "@RefContabilidade", DbType.String, dsCache.Cliente.RefContabilidadeColumn.ColumnName, DataRowVersion.Current);
 
                 DbCommand dbCommandUpdate = db.GetStoredProcCommand("spClienteUpdate_Fast");
-                db.AddInParameter(dbCommandUpdate, "@ClienteID", DbType.Int32, dsCache.Cliente.NomeColumn.ColumnName, DataRowVersion.Current);
+                db.AddInParameter(dbCommandUpdate, "@ClienteID", DbType.Int32, dsCache.Cliente.ClienteIDColumn.ColumnName, DataRowVersion.Current);
                 db.AddInParameter(dbCommandUpdate, "@Nome", DbType.String, dsCache.Cliente.NomeColumn.ColumnName, DataRowVersion.Current);
                 db.AddInParameter(dbCommandUpdate, "@NC", DbType.String, dsCache.Cliente.NCColumn.ColumnName, DataRowVersion.Current);
                 db.AddInParameter(dbCommandUpdate, "@Morada", DbType.String, dsCache.Cliente.MoradaColumn.ColumnName, DataRowVersion.Current);
@@ -82,7 +82,7 @@ namespace OBROTRA.Windows.Facade
                 db.AddInParameter(dbCommandUpdate, "@RefContabilidade", DbType.String, dsCache.Cliente.RefContabilidadeColumn.ColumnName, DataRowVersion.Current);
 
                 DbCommand dbCommandDelete = db.GetStoredProcCommand("spClienteDelete");
-                db.AddInParameter(dbCommandDelete, "@ClienteID", DbType.Int32, dsCache.Cliente.NomeColumn.ColumnName, DataRowVersion.Current);
+                db.AddInParameter(dbCommandDelete, "@ClienteID", DbType.Int32, dsCache.Cliente.ClienteIDColumn.ColumnName, DataRowVersion.Original);
 
                 // With UpdateBehavior.Continue, a failing row does not stop the batch and the
                 // remaining rows are still sent. iRet is the number of rows the database reports

@@ -31,6 +31,7 @@ namespace OBROTRA.Windows.Facade
         {
             public ClienteDataTable() : base("Cliente")
             {
+                ClienteIDColumn = Columns.Add("ClienteID", typeof(int));
                 NomeColumn = Columns.Add("Nome", typeof(string));
                 NCColumn = Columns.Add("NC", typeof(string));
                 MoradaColumn = Columns.Add("Morada", typeof(string));
@@ -40,6 +41,7 @@ namespace OBROTRA.Windows.Facade
                 RefContabilidadeColumn = Columns.Add("RefContabilidade", typeof(string));
             }
 
+            public DataColumn ClienteIDColumn { get; private set; }
             public DataColumn NomeColumn { get; private set; }
             public DataColumn NCColumn { get; private set; }
             public DataColumn MoradaColumn { get; private set; }
