@@ -245,6 +245,7 @@ namespace OBROTRA.Windows.UserControls
             {
                 cboSearchOptions.Items.Clear();
             }
+            uCboVSSearchOptions.Items.Clear();
 
             switch (enumSearch)
             {
