@@ -194,6 +194,7 @@ namespace OBROTRA.BusinessEntities.Centro
 			
 			StringBuilder campos = new StringBuilder();
 			foreach(CentroCampo campo in registo.FormCampos)
+				if (campo.Campo != string.Empty)
 			{
 				insert.Append(campo.Campo);
 				insert.Append(","); //virgula
@@ -275,7 +276,7 @@ namespace OBROTRA.BusinessEntities.Centro
 			{
 				dr.Read();
 				foreach(CentroCampo campo in myForm.FormCampos)
-					campo.Valor = dr.GetString(dr.GetOrdinal(campo.Campo));
+					campo.Valor = Convert.ToString(dr.GetValue(dr.GetOrdinal(campo.Campo)));
 			}
 		}
 
