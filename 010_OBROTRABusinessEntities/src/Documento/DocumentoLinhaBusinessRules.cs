@@ -66,6 +66,7 @@ namespace OBROTRA.BusinessEntities.Documento
                     if( row.IsProdVasReferenciaNull() ) { row.ProdVasReferencia = ""; }
                     if( row.IsProdVasilhameNomeNull() ) { row.ProdVasilhameNome = ""; }
                     if( row.IsReferenciaNull() ) { row.Referencia = String.Empty; }
+                    if( row.IsIDKLFolderNull() ) { row.IDKLFolder = -1; }
                     //Fim da Alteração
                     DocumentoLinhaDataAccess.Insert(cm.DBInstance(), 
                         cm.Transaction, 
@@ -138,8 +139,8 @@ namespace OBROTRA.BusinessEntities.Documento
                     if( row.IsLinhaAnteriorIDNull() ) { row.LinhaAnteriorID = -1; }
                     if( row.IsProdVasilhameIDNull() ) { row.ProdVasilhameID = -1; }
                     if( row.IsLoteIDNull() ) { row.LoteID = -1; }
-                    // This branch also defaults IDKLFolder and ProdID, which InsertInTrans leaves
-                    // untouched. Any other null column read for the Insert call still throws.
+                    // This branch also defaults IDKLFolder and ProdID, as InsertInTrans does. Any
+                    // other null column read for the Insert call still throws.
                     if( row.IsProdVasilhameNomeNull() ) { row.ProdVasilhameNome = String.Empty; }
                     if( row.IsIDKLFolderNull() ) { row.IDKLFolder = -1; }
                     if (row.IsProdIDNull()) { row.ProdID = -1; }
@@ -525,7 +526,7 @@ namespace OBROTRA.BusinessEntities.Documento
 					row.DocumentoAnteriorID,
 					row.LinhaAnteriorID,
 					row.Composto,
-					row.LoteID, -1
+					row.LoteID, row.IsIDKLFolderNull() ? -1 : row.IDKLFolder
 					);
 			}
 		}
