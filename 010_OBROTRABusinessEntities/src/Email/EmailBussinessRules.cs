@@ -61,6 +61,7 @@ namespace OBROTRA.BusinessEntities.Email
                 ConnectionManager connectionManager = ConnectionManager.GetInstance();
 
                 DbTransaction transaction = null;
+                DbConnection transactionConnection = null;
 
                 try
                 {
@@ -90,6 +91,11 @@ namespace OBROTRA.BusinessEntities.Email
                         }
                     } catch {
                         transaction = StartNewFreshTransaction(connectionManager.DBKSIInstance());
+                    }
+
+                    if (transaction != null)
+                    {
+                        transactionConnection = transaction.Connection;
                     }
 
                     //Garantir que ficheiro nao existe
@@ -246,6 +252,17 @@ namespace OBROTRA.BusinessEntities.Email
                     // trail.
                     throw new Exception(strStep, e);
                 }
+                finally
+                {
+                    try
+                    {
+                        if (transactionConnection != null)
+                        {
+                            transactionConnection.Close();
+                        }
+                    }
+                    catch { }
+                }
             }
             else
             {
@@ -319,6 +336,11 @@ namespace OBROTRA.BusinessEntities.Email
                         {
                             transaction = connection.BeginTransaction();
                         } catch { }
+                    }
+
+                    if (transaction == null)
+                    {
+                        connection.Close();
                     }
                 }
             }
