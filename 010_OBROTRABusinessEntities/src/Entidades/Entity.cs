@@ -549,10 +549,11 @@ namespace OBROTRA.BusinessEntities.Entidades
         {
             int id = 0;
             // Same insert-or-update choice as Save, run on the caller's connection manager so it
-            // can share a transaction. id starts at 0 and is set only by the insert branch.
+            // can share a transaction. An update returns the entity's own id.
             if (this.iIDEntity > 0)
             {
                 EntityBusinessRules.UpdateEntityWithTrans(this, iIDUser, ref cm);
+                id = this.iIDEntity;
             }
             else
             {
