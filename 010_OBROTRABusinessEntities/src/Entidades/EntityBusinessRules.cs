@@ -877,13 +877,12 @@ namespace OBROTRA.BusinessEntities.Entidades
                     if (!(reader.IsDBNull(reader.GetOrdinal("Year"))))
                         juristObjectives.Year = reader.GetInt32(reader.GetOrdinal("Year"));
 
-                    // These hours are read as Int32 here and as Decimal in LoadJuristAttributes,
-                    // so the two readers expect different column types.
+                    // These hours are read as Decimal here, as in LoadJuristAttributes.
                     if (!(reader.IsDBNull(reader.GetOrdinal("HoursProduced"))))
-                        juristObjectives.HoursProduced = reader.GetInt32(reader.GetOrdinal("HoursProduced"));
+                        juristObjectives.HoursProduced = reader.GetDecimal(reader.GetOrdinal("HoursProduced"));
 
                     if (!(reader.IsDBNull(reader.GetOrdinal("HoursBilled"))))
-                        juristObjectives.HoursBilled = reader.GetInt32(reader.GetOrdinal("HoursBilled"));
+                        juristObjectives.HoursBilled = reader.GetDecimal(reader.GetOrdinal("HoursBilled"));
 
                     if (!(reader.IsDBNull(reader.GetOrdinal("BillingMin"))))
                         juristObjectives.BillingMin = reader.GetDecimal(reader.GetOrdinal("BillingMin"));
@@ -1785,9 +1784,8 @@ namespace OBROTRA.BusinessEntities.Entidades
         private static void SaveAddresses(Entity myEntity, int iIDUser, ConnectionManager cm)
         {
             // The keys are address ids as strings and the values are unused. This hashtable is
-            // only a set of the ids to delete at the end. Unlike SaveCommunications, this method
-            // adds ids without checking for duplicates, so the same id appearing twice in the list
-            // makes Hashtable.Add throw.
+            // only a set of the ids to delete at the end. As in SaveCommunications, an id that
+            // appears twice in the list is added only once.
             Hashtable hIDsDeletar = new Hashtable();
             
             // Isolate addresses to keep
@@ -1817,7 +1815,8 @@ namespace OBROTRA.BusinessEntities.Entidades
                 // was edited and then removed is only deleted, never written.
                 if (address.bDeleted) // O mesmo objecto pode ter sido eliminado e modificado. Dando precedencia ao delete.
                 {
-                    hIDsDeletar.Add(address.iIDEntityAddress.ToString(), null);
+                    if (!hIDsDeletar.ContainsKey(address.iIDEntityAddress.ToString()))
+                        hIDsDeletar.Add(address.iIDEntityAddress.ToString(), null);
                 }
                 else if (address.bUpdated)
                 {
