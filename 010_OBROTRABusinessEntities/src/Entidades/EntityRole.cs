@@ -76,11 +76,11 @@ namespace OBROTRA.BusinessEntities.Entidades
         }
 
         /// <summary>
-        /// roleGlobalized is not passed on, so the stored role has a null NameGlobalized.
+        /// roleGlobalized is stored as the role's NameGlobalized.
         /// </summary>
         public void AddRole(int idEntityRole, string role, string roleGlobalized)
         {
-            EntityRole entityRole = new EntityRole(idEntityRole, role);
+            EntityRole entityRole = new EntityRole(idEntityRole, role, roleGlobalized);
             this.Roles.Add(entityRole);
         }
 
