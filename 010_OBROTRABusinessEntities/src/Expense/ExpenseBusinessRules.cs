@@ -670,10 +670,10 @@ namespace OBROTRA.BusinessEntities.Expense
                     if (!dr.IsDBNull(dr.GetOrdinal("Retencao")))
                         expense.Retencao = (decimal)dr.GetDouble(dr.GetOrdinal("Retencao"));
 
-                    // Unidades is read here with GetInt16, so the column this query returns must
-                    // be a 16-bit integer.
+                    // Unidades is read here with GetInt32, so the column this query returns must
+                    // be a 32-bit integer.
                     if (!dr.IsDBNull(dr.GetOrdinal("Unidades")))
-                        expense.Unidades = dr.GetInt16(dr.GetOrdinal("Unidades"));
+                        expense.Unidades = dr.GetInt32(dr.GetOrdinal("Unidades"));
 
                     if (!dr.IsDBNull(dr.GetOrdinal("Custo_unitario")))
                         expense.Custo_unitario = dr.GetDecimal(dr.GetOrdinal("Custo_unitario"));
