@@ -70,7 +70,7 @@ namespace OBROTRA.BusinessEntities.File
                 verified = false;
                 if (FileManagerModo == EnumFileManagerModo.DOCUMENT_LIBRARY)
                 {
-                    if (spsFiles != null && string.IsNullOrEmpty(spsFiles.SiteWeb))
+                    if (spsFiles != null && !string.IsNullOrEmpty(spsFiles.SiteWeb))
                     {
                         if (oFile.MetaData.Count > 0)
                         {
@@ -1709,22 +1709,21 @@ namespace OBROTRA.BusinessEntities.File
                     }
 
                     spsFiles.AddDefaultMetaData(oFile.Name, sEntityDescription, sFolderDescription, sCaseDescription);
-                    // In this method the arguments to AddFieldInformation are the value first,
-                    // then the field name. In UploadFile the order is field name first, then
-                    // value.
-                    spsFiles.AddFieldInformation(oFile.IDFile.ToString(), "IDFile");
+                    // In this method the arguments to AddFieldInformation are the field name
+                    // first, then the value, as in UploadFile.
+                    spsFiles.AddFieldInformation("IDFile", oFile.IDFile.ToString());
 
                     if (oMetaEntity != null)
                     {
-                        spsFiles.AddFieldInformation(oMetaEntity.IDRegister.ToString(), "IDEntity");
+                        spsFiles.AddFieldInformation("IDEntity", oMetaEntity.IDRegister.ToString());
                     }
                     if (oMetaFolder != null)
                     {
-                        spsFiles.AddFieldInformation(oMetaFolder.IDRegister.ToString(), "IDKLFolder");
+                        spsFiles.AddFieldInformation("IDKLFolder", oMetaFolder.IDRegister.ToString());
                     }
                     if (oMetaCase != null)
                     {
-                        spsFiles.AddFieldInformation(oMetaCase.IDRegister.ToString(), "IDKLCase");
+                        spsFiles.AddFieldInformation("IDKLCase", oMetaCase.IDRegister.ToString());
                     }
                 }
 
