@@ -37,7 +37,8 @@ namespace OBROTRA.BusinessEntities.File
         /// </summary>
         public static bool Insert(objFile oFile, bool bInCrossTransaction)
         {
-            return Insert(_dbOBROTRA, oFile, bInCrossTransaction, ConnectionManager.GetInstance().Transaction);
+            DbTransaction currentTrans = ConnectionManager.GetInstance().Transaction;
+            return Insert(_dbOBROTRA, oFile, bInCrossTransaction || currentTrans != null, currentTrans);
         }
 
         /// <summary>
