@@ -1424,12 +1424,12 @@ namespace OBROTRA.BusinessEntities.Folder
                 iRetorno = FolderDataAccess.InsertFolderHCC(myCNInstance.DBKSIInstance(), myCNInstance.Transaction, myFolder, iIDUser);
 
                 // The cases are reassigned while the folder insert transaction is still open. An
-                // exception from any case therefore rolls back that insert. oCase.IDKLFolder is
-                // set to the new ID, while the update call receives myFolder.IDKLFolder.Value.
+                // exception from any case therefore rolls back that insert. oCase.IDKLFolder and
+                // the update call both use the new ID.
                 foreach (objCase oCase in myFolder.Cases)
                 {
                     oCase.IDKLFolder = iRetorno;
-                    CaseBusinessRules.UpdateCaseIDKLFolder(oCase.IDKLCase, myFolder.IDKLFolder.Value, iIDUser);
+                    CaseBusinessRules.UpdateCaseIDKLFolder(oCase.IDKLCase, iRetorno, iIDUser);
                 }
                 myCNInstance.CommitTransaction();
             }
