@@ -113,8 +113,7 @@ namespace OBROTRA.BusinessEntities.PKI
         }
 
         /// <summary>
-        /// Saves each value against its item id only. Year and calculated value are not passed, so
-        /// several values of one item write to the same id, in list order.
+        /// Saves each value against its own value id. Year and calculated value are not passed.
         /// </summary>
         public static void SaveItems(Hashtable myItems)
         {
@@ -122,7 +121,7 @@ namespace OBROTRA.BusinessEntities.PKI
             {
                 foreach (PKIItemValue Value in Item.Values)
                 {
-                    PKIDataAccess.SaveItem(Item.IDItem, Value.Value);
+                    PKIDataAccess.SaveItem(Value.IDPKIItemValue, Value.Value);
                 }
             }
         }
