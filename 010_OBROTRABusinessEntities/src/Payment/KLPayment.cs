@@ -200,9 +200,9 @@ namespace OBROTRA.BusinessEntities.Payment
             {
                 if (notPaidValue <= 0)
                 {
-                    // Nothing is owed here, so unpaid entries at index countInstalments or lower
-                    // are dropped, not those above it.
-                    Instalments.RemoveAll(inst => inst.PaidValue == 0 && Instalments.IndexOf(inst) <= countInstalments);
+                    // Nothing is owed here, so unpaid entries at index countInstalments or higher
+                    // are dropped.
+                    Instalments.RemoveAll(inst => inst.PaidValue == 0 && Instalments.IndexOf(inst) >= countInstalments);
                 }
                 else
                 {
@@ -231,14 +231,18 @@ namespace OBROTRA.BusinessEntities.Payment
             {
                 if (instSum != notPaidValue)
                 {
-                    // The remainder goes on the last instalment, or on the one before it when the
-                    // last has a fixed amount, so the fixed value stays exact.
-                    var indexInst = Instalments.Count - 1;
-                    if (lastInstallmentAmmout != null)
+                    // The remainder goes on the last unpaid instalment, or on the unpaid one before
+                    // it when the last has a fixed amount, so the fixed value stays exact.
+                    var indexInst = Instalments.FindLastIndex(inst => inst.PaidValue == 0);
+                    if (lastInstallmentAmmout != null && indexInst == Instalments.Count - 1 && indexInst > 0)
                     {
-                        indexInst--;
+                        var prevInst = Instalments.FindLastIndex(indexInst - 1, inst => inst.PaidValue == 0);
+                        if (prevInst >= 0) indexInst = prevInst;
                     }
-                    Instalments[indexInst].Value += (notPaidValue - instSum);
+                    if (indexInst >= 0)
+                    {
+                        Instalments[indexInst].Value += (notPaidValue - instSum);
+                    }
                 }
                 if (beginDate != null && monthFrequency != null)
                 {
@@ -315,15 +319,25 @@ namespace OBROTRA.BusinessEntities.Payment
                 countDueIntalments = Instalments.FindAll(inst => inst.PaidValue == 0).Count;
                 if (countDueIntalments > 0)
                 {
-                    instalmentValue = Math.Round(notPaidValue / countDueIntalments, 2);
-                    Instalments.ForEach(inst =>
+                    var othersCount = countDueIntalments;
+                    var othersValue = notPaidValue;
+                    if (Instalments.Contains(instalment) && instalment.PaidValue == 0)
                     {
-                        if (inst.PaidValue == 0)
+                        othersCount--;
+                        othersValue -= instalment.Value;
+                    }
+                    if (othersCount > 0)
+                    {
+                        instalmentValue = Math.Round(othersValue / othersCount, 2);
+                        Instalments.ForEach(inst =>
                         {
-                            if (inst != instalment)
-                                inst.Value = instalmentValue;
-                        }
-                    });
+                            if (inst.PaidValue == 0)
+                            {
+                                if (inst != instalment)
+                                    inst.Value = instalmentValue;
+                            }
+                        });
+                    }
                 }
                 else
                 {
@@ -337,9 +351,11 @@ namespace OBROTRA.BusinessEntities.Payment
                 });
                 if (instSum != notPaidValue)
                 {
-                    // The rounding difference always goes to the last instalment, even when that
-                    // is the given one or is already paid.
-                    Instalments[Instalments.Count - 1].Value += (notPaidValue - instSum);
+                    // The rounding difference goes to the last unpaid instalment other than the
+                    // given one; when there is none, to the last instalment.
+                    var indexInst = Instalments.FindLastIndex(inst => inst.PaidValue == 0 && inst != instalment);
+                    if (indexInst < 0) indexInst = Instalments.Count - 1;
+                    Instalments[indexInst].Value += (notPaidValue - instSum);
                 }
             }
             else
