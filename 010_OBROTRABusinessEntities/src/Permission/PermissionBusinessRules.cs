@@ -87,10 +87,11 @@ namespace OBROTRA.BusinessEntities.Permission
         }
 
         /// <summary>
-        /// Filled once on first use and never refreshed. It is built for the first user that
-        /// reaches GetCompanies, and every later user gets that same list.
+        /// Holds the companies of the last user that reached GetCompanies. It is reloaded when a
+        /// different user is passed.
         /// </summary>
         private static List<int> listCompanies = null;
+        private static int listCompaniesUser;
 
         /// <summary>
         /// Tries the -1 check first, then each company in turn, stopping at the first that grants
@@ -133,13 +134,16 @@ namespace OBROTRA.BusinessEntities.Permission
         }
 
         /// <summary>
-        /// The iIDUser argument is used only on the first call. After that, the stored list is
-        /// returned whatever user is passed.
+        /// The stored list is returned only when it was built for the same iIDUser; otherwise it
+        /// is reloaded for that user.
         /// </summary>
         private static List<int> GetCompanies(int iIDUser)
         {
-            if (listCompanies == null)
-                listCompanies = EntityBusinessRules.GetAllCompanyIDs(true, iIDUser);            
+            if (listCompanies == null || listCompaniesUser != iIDUser)
+            {
+                listCompanies = EntityBusinessRules.GetAllCompanyIDs(true, iIDUser);
+                listCompaniesUser = iIDUser;
+            }
             return listCompanies;
         }
 
