@@ -138,9 +138,9 @@ namespace OBROTRA.BusinessEntities.Search
                     inParameters.Add("@Name", null);
                     inParameters.Add("@IDKLFolder", null);
                     inParameters.Add("@InternalReference", null);
-                    // This key is spelled "@IDentity", while the filter below writes "@IDEntity".
-                    // Hashtable keys are case-sensitive, so both entries can end up in the table.
-                    inParameters.Add("@IDentity", null);
+                    // This key is spelled "@IDEntity", as the filter below writes it.
+                    // Hashtable keys are case-sensitive, so both must match for one entry.
+                    inParameters.Add("@IDEntity", null);
                     inParameters.Add("@IDKLCase", null);
 
                     if (hFilterFields.ContainsKey("IDAttributeCustomer"))
