@@ -108,16 +108,17 @@ namespace OBROTRA.BusinessEntities.WorkFlow
         }
 
         /// <summary>
-        /// Rules are reloaded only when the actual status changes. Calling again with the same
-        /// status but a different attribute value does not switch the object type.
+        /// The available status list is emptied when the actual status changes. The object type
+        /// is selected from the attribute value on every call.
         /// </summary>
         public void Load(int iAttributeValue, int iActualStatus)
         {
             if (iIDActualStatus != iActualStatus)
             {
                 iIDActualStatus = iActualStatus;
-                LoadOjectTypeStateRules(actualWObject.IDWClass, iAttributeValue);
+                listAvaliableWObjectStatusType.Clear();
             }
+            LoadOjectTypeStateRules(actualWObject.IDWClass, iAttributeValue);
         }
 
         public void LoadCurrentWObject(int iIDRegister)
@@ -201,7 +202,7 @@ namespace OBROTRA.BusinessEntities.WorkFlow
         }
 
         /// <summary>
-        /// Cached until the object type changes. With no current status or no rule for it, every
+        /// Cached until the object type or the actual status changes. With no current status or no rule for it, every
         /// status is allowed. Otherwise only rule targets from the current status are allowed, plus
         /// the current status itself. Requires an active object type.
         /// </summary>
@@ -209,8 +210,8 @@ namespace OBROTRA.BusinessEntities.WorkFlow
         {
             if (listAvaliableWObjectStatusType.Count == 0)
             {
-                // Load changes IDActualStatus without clearing this list, so while the object type
-                // stays the same, the list still reflects the earlier status.
+                // Load empties this list when IDActualStatus changes, so it is rebuilt for the
+                // current status.
                 if (IDActualStatus > 0 && ActiveWObjectType.ListWRule.Count > 0
                     && ActiveWObjectType.ListWRule.Exists(delegate(objWRule oWRule) { return oWRule.IDActualStatus == IDActualStatus; }))
                 {
