@@ -269,9 +269,8 @@ namespace OBROTRA.BusinessObjects.Case
         public objCasePlayers Clone()
         {
             objCasePlayers oRes;
-            // CaseInsurer, CaseExecutionAgent, CaseInsolvencyAdmin and DeletedPlayers are not
-            // copied here, so the clone keeps the fresh empty lists and deletion tracker from the
-            // constructor.
+            // DeletedPlayers is not copied here, so the clone keeps the fresh deletion tracker
+            // from the constructor.
             oRes = new objCasePlayers()
             {
                 CaseExperts = new List<objCaseExperts>(CaseExperts),
@@ -286,6 +285,9 @@ namespace OBROTRA.BusinessObjects.Case
                 CaseManagers = new List<objCaseManagers>(CaseManagers),
                 CaseTeam = new List<objCaseTeam>(CaseTeam),
                 CaseGeneral = new List<objCaseGeneral>(CaseGeneral),
+                CaseInsurer = new List<objCaseInsurer>(CaseInsurer),
+                CaseExecutionAgent = new List<objCaseExecutionAgent>(CaseExecutionAgent),
+                CaseInsolvencyAdmin = new List<objCaseInsolvencyAdmin>(CaseInsolvencyAdmin),
                 CaseVersusRepresentationVersus = new List<objCaseVersusRepresentationVersus>(CaseVersusRepresentationVersus)
             };
             return oRes;
