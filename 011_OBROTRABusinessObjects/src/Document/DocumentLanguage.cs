@@ -11,9 +11,9 @@ namespace OBROTRA.BusinessObjects.Document
     public class DocumentLanguage
     {
         /// <summary>
-        /// IDDocument is the key and is marked database-generated, so at most one row per document.
+        /// IDDocument is the key and is supplied by the caller, so at most one row per document.
         /// </summary>
-        [Column(IsPrimaryKey = true, IsDbGenerated=true)]
+        [Column(IsPrimaryKey = true)]
         public int IDDocument { get; set; }
         [Column]
         public int IDLanguage { get; set; }
