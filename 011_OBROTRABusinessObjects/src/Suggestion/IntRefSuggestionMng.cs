@@ -28,7 +28,7 @@ namespace OBROTRA.BusinessObjects.Suggestion
             // are touched.
             if (suggestions == null)
                 return;
-            suggestions.ForEach(sg =>
+            suggestions.ToList().ForEach(sg =>
             {
                 // Each match rewrites both the list entry and sg. Later keys then find the updated
                 // text through IndexOf. Without the write-back to sg, IndexOf would miss the entry
