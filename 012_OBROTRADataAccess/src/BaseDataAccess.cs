@@ -1228,7 +1228,7 @@ namespace OBROTRA.DataAccess
                 // NULL ModifyDate is read as 1753-01-01, so such a row never counts as changed,
                 // even against the default date set above.
                 id = context.ExecuteQuery<int>(string.Format("select {1} from {0} where {1} in ({2}) and isnull(ModifyDate, '1753-1-1') > '{3}'",
-                    tableName, idTableName, idTable, modifiedDate.Value.ToString("yyyy-MM-dd HH:mm:ss.fff tt"))).FirstOrDefault();
+                    tableName, idTableName, idTable, modifiedDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", System.Globalization.CultureInfo.InvariantCulture))).FirstOrDefault();
                 if (id > 0)
                 {
                     throw new DBConcurrencyException(MsgConcurrencyUpdate);
