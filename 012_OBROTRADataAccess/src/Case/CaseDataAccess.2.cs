@@ -79,7 +79,7 @@ namespace OBROTRA.DataAccess.Case
             // Case.IDKLCase, so the last row wins. If no row comes back, Case.IDKLCase keeps the
             // value that was sent in. Every later step in this method keys on this value, so the
             // case insert must stay first.
-            using (IDataReader reader = db.ExecuteReader(dbCommand, dbTransaction))
+            using (IDataReader reader = dbTransaction != null ? db.ExecuteReader(dbCommand, dbTransaction) : db.ExecuteReader(dbCommand))
             {
                 while (reader.Read())
                 {
