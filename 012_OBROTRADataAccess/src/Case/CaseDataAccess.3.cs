@@ -94,6 +94,7 @@ namespace OBROTRA.DataAccess.Case
                         objParent.NewParent = dataReader.GetInt32(dataReader.GetOrdinal("IDKLLawArea"));
                         objParents.Add(objParent);
                     }
+                    dataReader.Close();
 
                 }
             }
