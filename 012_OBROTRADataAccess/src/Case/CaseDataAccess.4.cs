@@ -312,6 +312,13 @@ namespace OBROTRA.DataAccess.Case
                                 objCaseVersusRepresentationVersus.IDKLCaseVersus = iResult;
                             }
                         }
+                        foreach (objCaseVersusRepresentation objCaseVersusRepresentation in CasePlayers.CaseVersusRepresentation)
+                        {
+                            if (objCaseVersusRepresentation.IDKLCaseVersus == objCaseVersus.ID)
+                            {
+                                objCaseVersusRepresentation.IDKLCaseVersus = iResult;
+                            }
+                        }
                     }
                 }
             }
