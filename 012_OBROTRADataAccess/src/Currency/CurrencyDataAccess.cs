@@ -127,22 +127,27 @@ namespace OBROTRA.DataAccess.Currency
             // Changes shared state in the connection manager: while ZenleNor is "SyncLocalDB",
             // _dbOBROTRA resolves to the sync database for every caller in the process.
             OBROTRA.Util.ConnectionManager.GetInstance().ZenleNor = "SyncLocalDB";
-            bool c = OBROTRA.Util.ConnectionManager.GetInstance().ConnectionCanOpen(OBROTRA.Util.ConnectionManager.GetInstance().ZenleNor);
-
-            if (c == true)
+            try
             {
-                // If this call throws, the line restoring "OBROTRA01" is skipped and the sync
-                // database stays selected.
-                int value = ExistsCurrencyAtLocalDB(_dbOBROTRA, IDCurrency, Currency, Acronym);
-                OBROTRA.Util.ConnectionManager.GetInstance().ZenleNor = "OBROTRA01";
-                // Any positive count counts as existing; zero or a negative scalar returns false.
-                if (value > 0)
-                    return true;
+                bool c = OBROTRA.Util.ConnectionManager.GetInstance().ConnectionCanOpen(OBROTRA.Util.ConnectionManager.GetInstance().ZenleNor);
+
+                if (c == true)
+                {
+                    // The finally block restores "OBROTRA01" even if this call throws.
+                    int value = ExistsCurrencyAtLocalDB(_dbOBROTRA, IDCurrency, Currency, Acronym);
+                    // Any positive count counts as existing; zero or a negative scalar returns false.
+                    if (value > 0)
+                        return true;
+                    else
+                        return false;
+                }
                 else
                     return false;
             }
-            else
-                return false;
+            finally
+            {
+                OBROTRA.Util.ConnectionManager.GetInstance().ZenleNor = "OBROTRA01";
+            }
         }
         #endregion
         #region ExistCurrencyAtLocalDB(Database db)
@@ -164,24 +169,30 @@ namespace OBROTRA.DataAccess.Currency
         #region InsertCurrencyAtLocalDB()
 
         /// <summary>
-        /// Follows the same connection switch and restore as ExistsCurrencyAtLocalDB, with the same
-        /// limits when the insert throws or the connection cannot open.
+        /// Follows the same connection switch and restore as ExistsCurrencyAtLocalDB; the restore
+        /// also happens when the insert throws or the connection cannot open.
         /// </summary>
         public static Boolean InsertCurrencyAtLocalDB(int MoedaID, String DescMoeda, String CodigoMoeda, String FormatoMoeda, int CasasDecimais, int? CasasDecimaisGravar, int? ZonaEuro, String Simbolo, String ExtensoUnidade, String ExtensoDecimal)
         {
             OBROTRA.Util.ConnectionManager.GetInstance().ZenleNor = "SyncLocalDB";
-            bool c = OBROTRA.Util.ConnectionManager.GetInstance().ConnectionCanOpen(OBROTRA.Util.ConnectionManager.GetInstance().ZenleNor);
-
-            if (c == true)
+            try
             {
-                InsertCurrencyAtLocalDB(_dbOBROTRA, MoedaID, DescMoeda, CodigoMoeda, FormatoMoeda, CasasDecimais, CasasDecimaisGravar, ZonaEuro, Simbolo, ExtensoUnidade, ExtensoDecimal);
-                OBROTRA.Util.ConnectionManager.GetInstance().ZenleNor = "OBROTRA01";
-                // True only means the connection could be opened and the procedure ran without
-                // throwing; it does not report the affected row count.
-                return true;
+                bool c = OBROTRA.Util.ConnectionManager.GetInstance().ConnectionCanOpen(OBROTRA.Util.ConnectionManager.GetInstance().ZenleNor);
+
+                if (c == true)
+                {
+                    InsertCurrencyAtLocalDB(_dbOBROTRA, MoedaID, DescMoeda, CodigoMoeda, FormatoMoeda, CasasDecimais, CasasDecimaisGravar, ZonaEuro, Simbolo, ExtensoUnidade, ExtensoDecimal);
+                    // True only means the connection could be opened and the procedure ran without
+                    // throwing; it does not report the affected row count.
+                    return true;
+                }
+                else
+                    return false;
             }
-            else
-                return false;
+            finally
+            {
+                OBROTRA.Util.ConnectionManager.GetInstance().ZenleNor = "OBROTRA01";
+            }
         }
         #endregion
         #region InsertCurrencyAtLocalDB(Database db)
