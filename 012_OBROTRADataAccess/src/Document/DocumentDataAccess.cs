@@ -1177,7 +1177,7 @@ namespace OBROTRA.DataAccess.Document
             // Counts documents across FensatiaGest002 that carry a positive series id, returned as
             // a single integer.
             string sql = "select count(DocumentoID) from FensatiaGest002..doc_documento " +
-                         "where SerieID is not null and SerieID > 0 and (SerieLetra is not null or SerieLetra <> '')";
+                         "where SerieID is not null and SerieID > 0 and (SerieLetra is not null and SerieLetra <> '')";
 
             return SQLExecuteScalar(db, sql);            
         }
