@@ -106,8 +106,10 @@ namespace OBROTRA.DataAccess.Document
                 // stored IDDocumentFile is saved first and put back to keep the update pointed at
                 // the existing row.
                 var mantainKeyValue = updateDocumentFile.IDDocumentFile;
+                var mantainCreateDate = updateDocumentFile.CreateDate;
                 ConvertCollection.PropertiesCopy(documentFile, updateDocumentFile);
                 updateDocumentFile.IDDocumentFile = mantainKeyValue;
+                updateDocumentFile.CreateDate = mantainCreateDate;
                 // ModifyDate is set after the copy so the incoming value cannot overwrite it.
                 updateDocumentFile.ModifyDate = DateTime.Now;
 
