@@ -366,7 +366,7 @@ namespace OBROTRA.DataAccess.Documento
             _dbKB.AddInParameter(dbCommand, "@maquina", DbType.String, System.Environment.MachineName);
             _dbKB.AddInParameter(dbCommand, "@DocumentoID", DbType.String, documentoID);
             
-            SQLExecuteReader(_dbKB, dbCommand);
+            SQLExecuteNonQuery(_dbKB, dbCommand);
         }
 
         public static void UpdateATDocCode(int DocumentoId, string ATDocCodeID) 
@@ -443,7 +443,7 @@ namespace OBROTRA.DataAccess.Documento
         public static IDataReader DocumentoUpdateATDocCode(int documentoID, string ATDocCodeID) 
         {
             Database _dbKB = ConnectionManager.GetInstance().GetDatabase(EnumConnection.RemoteKGConnection);
-            DbCommand dbCommand = _dbKB.GetStoredProcCommand("spDoc_GetMovementDocumentLines");
+            DbCommand dbCommand = _dbKB.GetStoredProcCommand("spDoc_UpdateATDocCode");
             SPAddInParameter(_dbKB, dbCommand, "@DocumentoId", documentoID);
             SPAddInParameter(_dbKB, dbCommand, "@ATDocCodeID", ATDocCodeID);
             return _dbKB.ExecuteReader(dbCommand);
@@ -668,9 +668,10 @@ namespace OBROTRA.DataAccess.Documento
             //No caso do try falhar vai ser executada a query sql abaixo
             bool bExecuted = false;
             string sSqlString = "update dbo.Doc_documento set EstadoID = 0, Numerodocumento = " + iNumeroDocumento.ToString();
-            sSqlString = sSqlString + " ,NumeroEmissao = " + sNumeroEmissao;
+            sSqlString = sSqlString + " ,NumeroEmissao = @NumeroEmissao";
             sSqlString = sSqlString + " Where DocumentoID = " + documentoID.ToString();
             DbCommand dbCommand = db.GetSqlStringCommand(sSqlString);
+            db.AddInParameter(dbCommand, "@NumeroEmissao", DbType.String, sNumeroEmissao);
             try
             {
                 if (trans != null)

@@ -36,5 +36,18 @@ namespace OBROTRA.Tests.DataAccess
             Assert.Equal(before + 1, DocumentoDataAccess.getNumeroDocumentosSubmetidos());
             Assert.NotEqual(next, DocumentoDataAccess.getDocumentoASubmeter());
         }
+
+        [Fact]
+        public void RecordingARefusalMessageHandsItsConnectionBack()
+        {
+            ConnectionManager cm = ConnectionManager.GetInstance();
+            cm.CurrentDataBase = "FensatiaGest002";
+            var db = cm.GetDatabase(OBROTRA.Util.Enums.EnumConnection.RemoteKGConnection);
+            object before = db.ExecuteScalar(CommandType.Text, "SELECT CONNECTION_ID()");
+
+            // The sender records each refusal; the connection it used is free again for the next command.
+            DocumentoDataAccess.InsertEfacturaMessage("refused", "-3", null);
+            Assert.Equal(before, db.ExecuteScalar(CommandType.Text, "SELECT CONNECTION_ID()"));
+        }
     }
 }
