@@ -320,7 +320,7 @@ namespace OBROTRA.DataAccess.Dossier
             StringBuilder stbQuery = new StringBuilder();
             stbQuery.Append("SELECT * FROM KLFolder f ");
             stbQuery.Append("LEFT JOIN WObject o ON f.IDKLFolder = o.IDRegister ");
-            stbQuery.Append("LEFT JOIN WObjectStatus os ON o.IDWObject = os.IDWObjectStatus ");
+            stbQuery.Append("LEFT JOIN WObjectStatus os ON o.IDWObject = os.IDWObject ");
             stbQuery.Append("WHERE IDKLFolder = " + IDKLFolder.ToString());
             stbQuery.Append(" AND o.IDWObjectType = " + 1.ToString());
 
@@ -338,7 +338,7 @@ namespace OBROTRA.DataAccess.Dossier
         }
         public static IDataReader GetCaseById(Database db, int IDKLCase)
         {
-            String Query = "SELECT * WHERE IDKLCase = " + IDKLCase.ToString();
+            String Query = "SELECT * FROM KLCase WHERE IDKLCase = " + IDKLCase.ToString();
 
             return BaseDataAccess.SQLExecuteReader(db, Query);
         }
