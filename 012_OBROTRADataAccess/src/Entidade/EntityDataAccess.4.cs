@@ -691,7 +691,7 @@ namespace OBROTRA.DataAccess.Entidade
             sbSQL.Append(", ModifyDate = '" + OBROTRA.Util.DBUtils.FormatDate(Date) + "'");
 
             if (Address != null)
-                sbSQL.Append(", Address = @Address");
+                sbSQL.Append(", Address = @Address ");
 
             if (Local != null)
                 sbSQL.Append(", Local = @Local ");
