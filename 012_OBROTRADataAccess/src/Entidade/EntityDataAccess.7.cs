@@ -655,9 +655,9 @@ namespace OBROTRA.DataAccess.Entidade
             DbCommand dbCommand = db.GetStoredProcCommand("spEntityGetValueHourByIDKLFolderIDEntity");
             SPAddInParameter(db, dbCommand, "@IDKLFolder", iIDKLFolder);
             SPAddInParameter(db, dbCommand, "@IDEntityJurist", iIDEntity);
-            // Decimal output parameter with size 0. After the call the value is read back from the
-            // command's parameter collection.
-            db.AddOutParameter(dbCommand, "@HourValue", DbType.Decimal, 0);
+            // Currency output parameter with size 0, which keeps the fractional part of the rate.
+            // After the call the value is read back from the command's parameter collection.
+            db.AddOutParameter(dbCommand, "@HourValue", DbType.Currency, 0);
             db.ExecuteNonQuery(dbCommand);
             // A DBNull or non-decimal output value gives 0, so callers cannot tell a missing rate
             // from a rate of zero.
