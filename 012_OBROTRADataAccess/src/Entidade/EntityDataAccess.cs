@@ -563,10 +563,13 @@ namespace OBROTRA.DataAccess.Entidade
             System.Text.StringBuilder sbSQL = new System.Text.StringBuilder();
             sbSQL.Append("DELETE FROM Entity ");
             // Rows in tables that reference this entity are not removed here. Whether the delete
-            // succeeds depends on the database's foreign keys. It runs outside dbTransaction.
+            // succeeds depends on the database's foreign keys. It runs inside dbTransaction when one is given.
             sbSQL.Append("WHERE [IDEntity]  = " + IDEntity);
 
-            SQLExecuteNonQuery(database, sbSQL.ToString());
+            if (dbTransaction != null)
+                SQLExecuteNonQuery(database, dbTransaction, sbSQL.ToString());
+            else
+                SQLExecuteNonQuery(database, sbSQL.ToString());
         }
 
         /// <summary>
@@ -583,7 +586,7 @@ namespace OBROTRA.DataAccess.Entidade
             sbSQL.Append("WHERE [IDEntity] = " + IDEntity + " AND IDEntityRole = " + Role);
 
             // The link row is removed first, inside the caller's transaction. The attribute delete
-            // below runs through the overload without a transaction.
+            // below runs in the same transaction when one is given.
             SQLExecuteNonQuery(database, dbTransaction, sbSQL.ToString());
 
             sbSQL = new System.Text.StringBuilder();
@@ -597,7 +600,10 @@ namespace OBROTRA.DataAccess.Entidade
                 sbSQL.Append("DELETE FROM Attribute" + sType);
                 sbSQL.Append(" WHERE [IDEntity] = " + IDEntity);
 
-                SQLExecuteNonQuery(database, sbSQL.ToString());
+                if (dbTransaction != null)
+                    SQLExecuteNonQuery(database, dbTransaction, sbSQL.ToString());
+                else
+                    SQLExecuteNonQuery(database, sbSQL.ToString());
             }
         }
 
@@ -612,7 +618,10 @@ namespace OBROTRA.DataAccess.Entidade
             sbSQL.Append("DELETE FROM EntityContact ");
             sbSQL.Append("WHERE [IDEntity]  = " + IDEntity);
 
-            SQLExecuteNonQuery(database, sbSQL.ToString());
+            if (dbTransaction != null)
+                SQLExecuteNonQuery(database, dbTransaction, sbSQL.ToString());
+            else
+                SQLExecuteNonQuery(database, sbSQL.ToString());
         }
 
         /// <summary>
@@ -662,10 +671,9 @@ namespace OBROTRA.DataAccess.Entidade
             sbSQL.Append("UPDATE Entity SET ");
             sbSQL.Append(" ModifiedByUser = " + IDUser);
             sbSQL.Append(", ModifyDate = '" + OBROTRA.Util.DBUtils.FormatDate(Date) + "'");
-            // IDCountry and IDCurrency are written as given, so zero is stored as 0 rather than
-            // NULL. InsertEntity, by contrast, maps zero to NULL.
-            sbSQL.Append(", IDCountry = " + IDCountry);
-            sbSQL.Append(", IDCurrency = " + IDCurrency);
+            // Zero for IDCountry or IDCurrency is stored as NULL, as InsertEntity does.
+            sbSQL.Append(", IDCountry = " + (IDCountry == 0 ? "NULL" : IDCountry.ToString()));
+            sbSQL.Append(", IDCurrency = " + (IDCurrency == 0 ? "NULL" : IDCurrency.ToString()));
             // A null Name or VATNumber leaves the column unchanged, while an empty string
             // overwrites it with ''.
             if (Name != null)
