@@ -224,9 +224,11 @@ namespace OBROTRA.DataAccess.Expense
                 // Tipo_unidade and appended. Only the first row read is used. If no row matches,
                 // Read returns false and GetString throws, so the insert never runs.
                 string query = "SELECT Unidade FROM FensatiaGest002.dbo.Unidade WHERE IdUnidade = " + Tipo_unidade;
-                day = SQLExecuteReader(db, query);
-                day.Read();
-                tipo_unidade = day.GetString(day.GetOrdinal("Unidade"));
+                using (day = SQLExecuteReader(db, query))
+                {
+                    day.Read();
+                    tipo_unidade = day.GetString(day.GetOrdinal("Unidade"));
+                }
                 // The description gets " - ", the unit count, a space, the unit name and a quote,
                 // followed by a line break. For example, descricao "Travel", Unidades 3 and unit
                 // "km" become "Travel - 3 km'" plus a newline. The altered text is what gets
