@@ -79,7 +79,7 @@ namespace OBROTRA.DataAccess.File
 
             // This needs the id that Insert returned. Call Insert first.
             SPAddInParameter(db, cmd, "@IDFileReview", oFileReviewEntity.IDFileReview);
-            SPAddInParameterIntFK(db, cmd, "@IDEntity", oFileReviewEntity.CreatedByUser);
+            SPAddInParameterIntFK(db, cmd, "@IDEntity", oFileReviewEntity.IDEntity);
             SPAddInParameterIntFK(db, cmd, "@IDUser", oFileReviewEntity.CreatedByUser);
 
             return SQLExecuteScalar(db, trans, cmd);
