@@ -301,7 +301,7 @@ namespace OBROTRA.DataAccess.Folder
                         db.AddInParameter(commandSQL, "@StartDate", System.Data.DbType.DateTime, COST.StartDate);
                     }
 
-                    if ((COST.StartDate == DateTime.MinValue) || (COST.StartDate == DateTime.MaxValue))
+                    if ((COST.EndDate == DateTime.MinValue) || (COST.EndDate == DateTime.MaxValue))
                     {
                         db.AddInParameter(commandSQL, "@EndDate", System.Data.DbType.DateTime, null);
                     }
@@ -567,7 +567,7 @@ namespace OBROTRA.DataAccess.Folder
             // spFolderInsert returns the new key and the generated internal reference. If several
             // rows come back, the last one wins. If no row comes back, the passed IDKLFolder is
             // left unchanged.
-            using (reader = db.ExecuteReader(commandSQL, dbTransaction))
+            using (reader = (dbTransaction != null) ? db.ExecuteReader(commandSQL, dbTransaction) : db.ExecuteReader(commandSQL))
             {
                 while (reader.Read())
                 {
@@ -952,6 +952,7 @@ namespace OBROTRA.DataAccess.Folder
                         // The map stores the client-side id against the new database id.
                         row["IDParent"] = IDKLLocalization;
                         row["IDNewParent"] = reader.GetInt32(reader.GetOrdinal("IDKLLocalization"));
+                        reader.Close();
                         // The new id is written back into the caller's table, so the returned
                         // table carries real ids for inserted rows.
                         Tabela.Rows[i]["IDKLLocalization"] = row["IDNewParent"];
@@ -1839,7 +1840,7 @@ namespace OBROTRA.DataAccess.Folder
 
             #region obter o valor da PK
 
-            using (reader = db.ExecuteReader(commandSQL, dbTransaction))
+            using (reader = (dbTransaction != null) ? db.ExecuteReader(commandSQL, dbTransaction) : db.ExecuteReader(commandSQL))
             {
                 while (reader.Read())
                 {
@@ -2053,7 +2054,7 @@ namespace OBROTRA.DataAccess.Folder
                         db.AddInParameter(commandSQL, "@StartDate", System.Data.DbType.DateTime, COST.StartDate);
                     }
 
-                    if ((COST.StartDate == DateTime.MinValue) || (COST.StartDate == DateTime.MaxValue))
+                    if ((COST.EndDate == DateTime.MinValue) || (COST.EndDate == DateTime.MaxValue))
                     {
                         db.AddInParameter(commandSQL, "@EndDate", System.Data.DbType.DateTime, null);
                     }
