@@ -89,8 +89,8 @@ namespace OBROTRA.DataAccess.Group
 
         public static DataSet GroupEntityGetByEntity(Database db, int IDEntity)
         {
-            // This runs spGroupEntityDeleteByEntity and returns its result set.
-            using (var dbCommand = db.GetStoredProcCommand("spGroupEntityDeleteByEntity"))
+            // This runs spGroupEntityGetByEntity and returns its result set.
+            using (var dbCommand = db.GetStoredProcCommand("spGroupEntityGetByEntity"))
             {
                 SPAddInParameter(db, dbCommand, "@IDEntity", IDEntity);
                 return db.ExecuteDataSet(dbCommand);
