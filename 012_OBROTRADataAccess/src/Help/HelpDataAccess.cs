@@ -57,6 +57,10 @@ namespace OBROTRA.DataAccess.Help
 
                 // Copies the image into a new byte array that does not depend on the context,
                 // which is disposed next.
+                if (query == null)
+                {
+                    return new byte[0];
+                }
                 return query.OfType<byte>().ToArray();
             }
         }
