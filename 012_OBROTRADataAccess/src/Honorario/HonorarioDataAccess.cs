@@ -113,7 +113,7 @@ namespace OBROTRA.DataAccess.Honorario
 			sQuery.Append(", '");
 			sQuery.Append(sDescricao.Replace("'", ""));
 			sQuery.Append("', '");
-			sQuery.Append(dtData.ToString(System.Globalization.CultureInfo.InvariantCulture));
+			sQuery.Append(dtData.ToString("yyyy-MM-dd'T'HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture));
 			sQuery.Append("', 0, ");
 			sQuery.Append(dRetencaoValor.ToString(System.Globalization.CultureInfo.InvariantCulture));
 			sQuery.Append(", 1, 0, '");
@@ -212,7 +212,11 @@ namespace OBROTRA.DataAccess.Honorario
             StringBuilder sQuery = new StringBuilder();
 
             // actualiza os dados consoante os dados das tarefas
-            sQuery.Append(" Update Honorario left join ( ");
+            sQuery.Append(" Update Honorario ");
+            sQuery.Append(" set Honorario.valor = t.TarefaValor, ");
+            sQuery.Append(" Honorario.Iva = t.Iva, ");
+            sQuery.Append(" Honorario.Retencao = t.Retencao ");
+            sQuery.Append(" from Honorario left join ( ");
             sQuery.Append(" select TarefaID,  ");
             sQuery.Append(" case when ValorHora is null then 0 ");
             sQuery.Append(" when TipoDuracao = 'minutos' then cast(cast(round(cast(DuracaoTempo as decimal(8,4))/60,2) as decimal(8,2)) * ValorHora as decimal(8,2)) ");
@@ -224,9 +228,6 @@ namespace OBROTRA.DataAccess.Honorario
             sQuery.Append(" as retencao from Tarefa where tarefaid in ");
             sQuery.Append(sTarefasInClause);
             sQuery.Append(" ) as t on ( Honorario.tarefaid = t.tarefaid ) ");
-            sQuery.Append(" set Honorario.valor = t.TarefaValor, ");
-            sQuery.Append(" Honorario.Iva = t.Iva, ");
-            sQuery.Append(" Honorario.Retencao = t.Retencao ");
             sQuery.Append(" where Honorario.tarefaid in ");
             sQuery.Append(sTarefasInClause);
 
@@ -596,15 +597,15 @@ namespace OBROTRA.DataAccess.Honorario
 
             // actualiza os dados consoante os dados das tarefas
             sQuery.Append(" Update DossieControlaHonorarios ");
-            sQuery.Append(" left join ( ");
+            sQuery.Append(" set DossieControlaHonorarios.honorarioID = h.HonorarioID, ");
+            sQuery.Append(" DossieControlaHonorarios.TarefaPaiID = h.TarefaPaiID ");
+            sQuery.Append(" from DossieControlaHonorarios left join ( ");
             sQuery.Append(" select HonorarioID, TarefaID, ");
             sQuery.Append(tarefaPaiID.ToString());
             sQuery.Append(" as TarefaPaiID from Honorario ");
             sQuery.Append(" where tarefaid in ");
             sQuery.Append(sTarefasInClause);
             sQuery.Append(" ) as h on ( DossieControlaHonorarios.tarefaid = h.tarefaid ) ");
-            sQuery.Append(" set DossieControlaHonorarios.honorarioID = h.HonorarioID, ");
-            sQuery.Append(" DossieControlaHonorarios.TarefaPaiID = h.TarefaPaiID ");
             sQuery.Append(" where DossieControlaHonorarios.tarefaid in ");
             sQuery.Append(sTarefasInClause);
 
@@ -684,15 +685,15 @@ namespace OBROTRA.DataAccess.Honorario
 
             // actualiza os dados consoante os dados das tarefas
             sQuery.Append(" Update KL_DossieControlaHonorarios ");
-            sQuery.Append(" left join ( ");
+            sQuery.Append(" set KL_DossieControlaHonorarios.honorarioID = h.HonorarioID, ");
+            sQuery.Append(" KL_DossieControlaHonorarios.TarefaPaiID = h.TarefaPaiID ");
+            sQuery.Append(" from KL_DossieControlaHonorarios left join ( ");
             sQuery.Append(" select HonorarioID, TarefaID, ");
             sQuery.Append(tarefaPaiID.ToString());
             sQuery.Append(" as TarefaPaiID from KL_Honorario ");
             sQuery.Append(" where tarefaid in ");
             sQuery.Append(sTarefasInClause);
             sQuery.Append(" ) as h on ( KL_DossieControlaHonorarios.tarefaid = h.tarefaid ) ");
-            sQuery.Append(" set KL_DossieControlaHonorarios.honorarioID = h.HonorarioID, ");
-            sQuery.Append(" KL_DossieControlaHonorarios.TarefaPaiID = h.TarefaPaiID ");
             sQuery.Append(" where KL_DossieControlaHonorarios.tarefaid in ");
             sQuery.Append(sTarefasInClause);
 
@@ -1040,7 +1041,11 @@ namespace OBROTRA.DataAccess.Honorario
             StringBuilder sQuery = new StringBuilder();
 
             // actualiza os dados consoante os dados das tarefas
-            sQuery.Append(" Update KL_Honorario left join ( ");
+            sQuery.Append(" Update KL_Honorario ");
+            sQuery.Append(" set KL_Honorario.valor = t.TarefaValor, ");
+            sQuery.Append(" KL_Honorario.Iva = t.Iva, ");
+            sQuery.Append(" KL_Honorario.Retencao = t.Retencao ");
+            sQuery.Append(" from KL_Honorario left join ( ");
             sQuery.Append(" select TarefaID,  ");
             sQuery.Append(" case when ValorHora is null then 0 ");
             sQuery.Append(" when TipoDuracao = 'minutos' then cast(cast(round(cast(DuracaoTempo as decimal(8,4))/60,2) as decimal(8,2)) * ValorHora as decimal(8,2)) ");
@@ -1051,11 +1056,8 @@ namespace OBROTRA.DataAccess.Honorario
             sQuery.Append(dRetencaoValor.ToString(System.Globalization.CultureInfo.InvariantCulture));
             sQuery.Append(" as retencao from KL_Tarefa where tarefaid in ");
             sQuery.Append(sTarefasInClause);
-            sQuery.Append(" ) as t on ( Honorario.tarefaid = t.tarefaid ) ");
-            sQuery.Append(" set Honorario.valor = t.TarefaValor, ");
-            sQuery.Append(" Honorario.Iva = t.Iva, ");
-            sQuery.Append(" Honorario.Retencao = t.Retencao ");
-            sQuery.Append(" where Honorario.tarefaid in ");
+            sQuery.Append(" ) as t on ( KL_Honorario.tarefaid = t.tarefaid ) ");
+            sQuery.Append(" where KL_Honorario.tarefaid in ");
             sQuery.Append(sTarefasInClause);
 
             if (trans != null)
