@@ -225,8 +225,10 @@ namespace OBROTRA.DataAccess.Interest
         }
         private static void InterestCalculateDelete(DataContext context, KLInterestCalculate obj)
         {
-            // Child rows run first, so rows missing from obj's lists are removed before the parent
-            // row. Rows still listed on obj stay and may be updated.
+            // Child rows run first. obj's lists are emptied, so every stored child row is removed
+            // before the parent row.
+            obj.KLInterestCalculateInterest = new List<KLInterestCalculateInterest>();
+            obj.KLInterestCalculateApport = new List<KLInterestCalculateApport>();
             InterestCalculateSave(context, obj);
             KLInterestCalculate recordInterest = context.GetTable<KLInterestCalculate>().Single(oform => oform.IDKLInterestCalculate == obj.IDKLInterestCalculate);
             context.GetTable<KLInterestCalculate>().DeleteOnSubmit(recordInterest);
