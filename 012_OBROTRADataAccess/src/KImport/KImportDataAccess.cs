@@ -53,11 +53,12 @@ namespace OBROTRA.DataAccess.KImport
         public static void CreateDataBase(string dir, string name)
         {
             String sql = String.Format("IF EXISTS (SELECT * FROM sys.databases WHERE name = N'{0}' ) " +
-                                           "BACKUP DATABASE {0} TO DISK = '{1}\\{0}_{2:yyyyMMdd_HHmm}.bak' WITH FORMAT; " +
-                                            "ELSE CREATE DATABASE {0} ON PRIMARY " +
-                                        "(NAME = {0}_Data, FILENAME = '{1}\\{0}.mdf', SIZE = 10MB, FILEGROWTH =10%) " +
-                                        "LOG ON (NAME ={0}_log, FILENAME = '{1}\\{0}_log.ldf', SIZE = 10MB, FILEGROWTH =10%) " +
-                                        "COLLATE Latin1_General_CI_AI; ", name, dir, DateTime.Now);
+                                           "BACKUP DATABASE {3} TO DISK = '{1}\\{0}_{2:yyyyMMdd_HHmm}.bak' WITH FORMAT; " +
+                                            "ELSE CREATE DATABASE {3} ON PRIMARY " +
+                                        "(NAME = {4}, FILENAME = '{1}\\{0}.mdf', SIZE = 10MB, FILEGROWTH =10%) " +
+                                        "LOG ON (NAME ={5}, FILENAME = '{1}\\{0}_log.ldf', SIZE = 10MB, FILEGROWTH =10%) " +
+                                        "COLLATE Latin1_General_CI_AI; ", (name ?? string.Empty).Replace("'", "''"), (dir ?? string.Empty).Replace("'", "''"), DateTime.Now,
+                                        QuoteIdentifier(name), QuoteIdentifier(name + "_Data"), QuoteIdentifier(name + "_log"));
 
             SQLExecuteNonQuery(_dbOBROTRA, sql);
 
@@ -106,10 +107,10 @@ namespace OBROTRA.DataAccess.KImport
             FileInfo file = new FileInfo(fullpath);
             DbCommand cmd = db.GetSqlStringCommand(FileManager.FileRead(file));
 
+            //Adiciona timeout de 24h.
+            int timeOld = ConnectionManager.GetInstance().CommandTimeOut;
             try
             {
-                //Adiciona timeout de 24h.
-                int timeOld = ConnectionManager.GetInstance().CommandTimeOut;
                 ConnectionManager.GetInstance().CommandTimeOut = 86400;
                 if (trans == null)
                 {
@@ -119,12 +120,16 @@ namespace OBROTRA.DataAccess.KImport
                 {
                     SQLExecuteNonQuery(db, cmd, trans);
                 }
-                //Volta timeout
-                ConnectionManager.GetInstance().CommandTimeOut = timeOld;
             }
             catch (Exception ex)
             {
                 Logger.append(ex.Message + " from RunSQLFile method. File : " + System.IO.Path.GetFileName(fullpath) + "\n " + cmd.CommandText, Logger.ALL);
+                throw;
+            }
+            finally
+            {
+                //Volta timeout
+                ConnectionManager.GetInstance().CommandTimeOut = timeOld;
             }
 
             Logger.append("File " + System.IO.Path.GetFileName(fullpath) + " executado com sucesso.", Logger.ALL);
@@ -137,22 +142,26 @@ namespace OBROTRA.DataAccess.KImport
         /// <param name="spName"></param>
         public static void RunStoreProcedure(string pathFile, string spName)
         {
+            //Adiciona timeout de 24h.
+            int timeOld = ConnectionManager.GetInstance().CommandTimeOut;
             try
             {
-                //Adiciona timeout de 24h.
-                int timeOld = ConnectionManager.GetInstance().CommandTimeOut;
                 ConnectionManager.GetInstance().CommandTimeOut = 86400;
                 RunSQLFile(_dbKImp, null, pathFile);
                 if (!string.IsNullOrEmpty(spName))
                 {
                     SQLExecuteNonQuery(_dbKImp, spName);
                 }
-                //Volta timeout
-                ConnectionManager.GetInstance().CommandTimeOut = timeOld;
             }
             catch (Exception ex)
             {
                 Logger.append(ex.Message + " from RunStoreProcedure method.", Logger.ALL);
+                throw;
+            }
+            finally
+            {
+                //Volta timeout
+                ConnectionManager.GetInstance().CommandTimeOut = timeOld;
             }
         }
 
@@ -175,6 +184,7 @@ namespace OBROTRA.DataAccess.KImport
             catch (Exception ex)
             {
                 Logger.append(ex.Message + " from ExecuteSQLScript method.", Logger.ALL);
+                throw;
             }
         }
 
@@ -311,21 +321,25 @@ namespace OBROTRA.DataAccess.KImport
         public static DataSet RunQuery(string fPath)
         {
             DataSet ds = new DataSet();
+            //Adiciona timeout de 24h.
+            int timeOld = ConnectionManager.GetInstance().CommandTimeOut;
             try
             {
                 FileInfo file = new FileInfo(fPath);
                 DbCommand cmd = _dbKImp.GetSqlStringCommand(FileManager.FileRead(file));
 
-                //Adiciona timeout de 24h.
-                int timeOld = ConnectionManager.GetInstance().CommandTimeOut;
                 ConnectionManager.GetInstance().CommandTimeOut = 86400;
                 ds = SQLExecuteDataSet(_dbKImp, cmd);
-                //Volta timeout
-                ConnectionManager.GetInstance().CommandTimeOut = timeOld;
             }
             catch (Exception ex)
             {
                 Logger.append(ex.Message + " from RunStoreProcedure method.", Logger.ALL);
+                throw;
+            }
+            finally
+            {
+                //Volta timeout
+                ConnectionManager.GetInstance().CommandTimeOut = timeOld;
             }
 
             return ds;
