@@ -107,7 +107,7 @@ namespace OBROTRA.DataAccess.KLConsole
             {
                 foreach (KeyValuePair<string, string> kvPair in parameters)
                 {
-                    sql.Replace(kvPair.Key, kvPair.Value);
+                    sql = sql.Replace(kvPair.Key, kvPair.Value);
                 }
                 cmd = db.GetSqlStringCommand(sql);
             }
