@@ -185,8 +185,10 @@ namespace OBROTRA.DataAccess.Mapa
             _dbConfig.AddInParameter(dbCommand, "IDMapLayout", DbType.Int32, iIDMapLayout);
             _dbConfig.AddInParameter(dbCommand, "IDNewMapLayoutParent", DbType.Int32, iIDParent);
             _dbConfig.AddInParameter(dbCommand, "DiferenceLevel", DbType.Int32, iDiferenceLevel);
-            // The reader returned here is not read or closed.
-            _dbConfig.ExecuteReader(dbCommand);
+            // The reader returned here is not read, only closed.
+            using (IDataReader reader = _dbConfig.ExecuteReader(dbCommand))
+            {
+            }
         }
 
         public static void UpdateMapLayout(int iIDMapLayout, byte[] layout)
