@@ -48,8 +48,8 @@ namespace OBROTRA.DataAccess.Module
             DbCommand dbCommand = db.GetStoredProcCommand("spModuleUpdate");
             SPAddInParameter(db, dbCommand, "@ModuleKey", sModuleKey);
             SPAddInParameter(db, dbCommand, "@Active", bActive);
-            // Runs through ExecuteReader, and the returned reader is never read or closed.
-            db.ExecuteReader(dbCommand);
+            // Runs through ExecuteNonQuery, so no reader is left open.
+            db.ExecuteNonQuery(dbCommand);
         }
 
         public static bool ShowByCompany(int idObject)
