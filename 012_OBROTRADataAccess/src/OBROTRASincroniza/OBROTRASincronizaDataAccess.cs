@@ -239,9 +239,18 @@ namespace OBROTRA.DataAccess.OBROTRASincroniza
             Database db = Util.ConnectionManager.GetInstance().DBInstance();
             return NextTransactionID(db);
         }
+        private static readonly object transactionIdLock = new object();
+        private static int lastTransactionID;
+
         public static int NextTransactionID(Database db)
         {
-            return SQLExecuteScalar(db, " Select IsNull(max(SingleTransactionID),0)+1 From OBROTRASincroniza ");
+            lock (transactionIdLock)
+            {
+                int next = SQLExecuteScalar(db, " Select IsNull(max(SingleTransactionID),0)+1 From OBROTRASincroniza ");
+                if (next <= lastTransactionID) next = lastTransactionID + 1;
+                lastTransactionID = next;
+                return next;
+            }
         }
 
         public static int CountRemaining()
