@@ -227,8 +227,16 @@ namespace OBROTRA.DataAccess.Opcoes
             int eFaturaAuto)
         {
             // limit to one line
-            db.ExecuteNonQuery(CommandType.Text, @"UPDATE [Opc_Opcoes] SET EFaturaAuto =" + eFaturaAuto +
-                " where id = (select top 1 id from opc_opcoes)");
+            string sql = @"UPDATE [Opc_Opcoes] SET EFaturaAuto =" + eFaturaAuto +
+                " where id = (select top 1 id from opc_opcoes)";
+            if (trans != null)
+            {
+                db.ExecuteNonQuery(trans, CommandType.Text, sql);
+            }
+            else
+            {
+                db.ExecuteNonQuery(CommandType.Text, sql);
+            }
         }
 
         #region Option Billing
