@@ -507,9 +507,8 @@ namespace OBROTRA.DataAccess.Processo
             if (InternalReference != "" && InternalReference != null)
                 gSQLQuery.Append(", InternalReference = '" + EscapeSql(InternalReference) + "'");
 
-            // ClientReference is skipped only when it is empty. A null value reaches EscapeSql,
-            // and its null is concatenated into the literal as ''.
-            if (ClientReference != "")
+            // ClientReference is skipped when it is null or empty.
+            if (ClientReference != "" && ClientReference != null)
                 gSQLQuery.Append(", ClientReference = '" + EscapeSql(ClientReference) + "'");
 
             if (Description != "" && Description != null)
