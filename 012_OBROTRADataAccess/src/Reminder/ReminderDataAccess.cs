@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
 using OBROTRA.BusinessObjects.Reminder;
@@ -50,9 +52,14 @@ namespace OBROTRA.DataAccess.Reminder
         }
         private static void DeleteAllReminders(Database db, int idUser)
         {
-            DbCommand c = db.GetStoredProcCommand("spReminderDeleteByID");
-            SPAddInParameter(db, c, "@IDUser", idUser);
-            db.ExecuteNonQuery(c);
+            List<int> ids = new List<int>();
+            using (IDataReader r = GetRemindersByIDUser(db, idUser))
+            {
+                while (r.Read())
+                    ids.Add(Convert.ToInt32(r["IDReminder"]));
+            }
+            foreach (int id in ids)
+                DeleteReminderByID(db, id);
         }
 
         public static void RefreshData(int IDUser)
