@@ -131,11 +131,11 @@ namespace OBROTRA.DataAccess.Tarefa
 			sql.Append(",'");
 			sql.Append(DBUtils.ReplacePlica(sDescricao));
 			sql.Append("' , '");
-			sql.Append(dtEfectuarEm.ToString(CultureInfo.InvariantCulture));
+			sql.Append(dtEfectuarEm.ToString("yyyy-MM-dd'T'HH:mm:ss", CultureInfo.InvariantCulture));
 			sql.Append("' , @EfectuarHora, '");
-			sql.Append(dtEfectuarEmAte.ToString(CultureInfo.InvariantCulture));
+			sql.Append(dtEfectuarEmAte.ToString("yyyy-MM-dd'T'HH:mm:ss", CultureInfo.InvariantCulture));
 			sql.Append("' , @EfectuarAteHora, '");
-			sql.Append(dtLimite.ToString(CultureInfo.InvariantCulture));
+			sql.Append(dtLimite.ToString("yyyy-MM-dd'T'HH:mm:ss", CultureInfo.InvariantCulture));
 			sql.Append("' , @LimiteHora , @Avisa , ");
 			sql.Append(iDuracaoTempo.ToString());
 			sql.Append(" , @TipoDuracao ,");
@@ -148,7 +148,7 @@ namespace OBROTRA.DataAccess.Tarefa
             if (dtConcluidaA > DateTime.MinValue)
             {
                 sql.Append(" '");
-                sql.Append(dtConcluidaA.ToString(CultureInfo.InvariantCulture));
+                sql.Append(dtConcluidaA.ToString("yyyy-MM-dd'T'HH:mm:ss", CultureInfo.InvariantCulture));
                 sql.Append("' ");
             }
             else
@@ -195,11 +195,11 @@ namespace OBROTRA.DataAccess.Tarefa
             sql.Append(",'");
             sql.Append(DBUtils.ReplacePlica(sDescricao));
             sql.Append("' , '");
-            sql.Append(dtEfectuarEm.ToString(CultureInfo.InvariantCulture));
+            sql.Append(dtEfectuarEm.ToString("yyyy-MM-dd'T'HH:mm:ss", CultureInfo.InvariantCulture));
             sql.Append("' , @EfectuarHora, '");
-            sql.Append(dtEfectuarEmAte.ToString(CultureInfo.InvariantCulture));
+            sql.Append(dtEfectuarEmAte.ToString("yyyy-MM-dd'T'HH:mm:ss", CultureInfo.InvariantCulture));
             sql.Append("' , @EfectuarAteHora, '");
-            sql.Append(dtLimite.ToString(CultureInfo.InvariantCulture));
+            sql.Append(dtLimite.ToString("yyyy-MM-dd'T'HH:mm:ss", CultureInfo.InvariantCulture));
             sql.Append("' , @LimiteHora , @Avisa , ");
             sql.Append(iDuracaoTempo.ToString());
             sql.Append(" , @TipoDuracao ,");
@@ -212,7 +212,7 @@ namespace OBROTRA.DataAccess.Tarefa
             if (dtConcluidaA > DateTime.MinValue)
             {
                 sql.Append(" '");
-                sql.Append(dtConcluidaA.ToString(CultureInfo.InvariantCulture));
+                sql.Append(dtConcluidaA.ToString("yyyy-MM-dd'T'HH:mm:ss", CultureInfo.InvariantCulture));
                 sql.Append("' ");
             }
             else
@@ -303,27 +303,27 @@ namespace OBROTRA.DataAccess.Tarefa
 			if (dtEfectuarEm > DateTime.MinValue)
 			{
 				sql.Append(" EfectuarEm='");
-				sql.Append(dtEfectuarEm.ToString(CultureInfo.InvariantCulture));
+				sql.Append(dtEfectuarEm.ToString("yyyy-MM-dd'T'HH:mm:ss", CultureInfo.InvariantCulture));
 				sql.Append("' , ");
 			}
 			if (sEfectuarEmHora.Length > 0)
 			{
-				sql.Append(" EfectuarEmHora=@EfectuarEmHora , ");
+				sql.Append(" EfectuarHora=@EfectuarEmHora , ");
 			}
 			if (dtEfectuarEmAte > DateTime.MinValue)
 			{
-				sql.Append(" EfectuarEmAte='");
-				sql.Append(dtEfectuarEmAte.ToString(CultureInfo.InvariantCulture));
+				sql.Append(" EfectuarAteEm='");
+				sql.Append(dtEfectuarEmAte.ToString("yyyy-MM-dd'T'HH:mm:ss", CultureInfo.InvariantCulture));
 				sql.Append("' , ");
 			}
 			if (sEfectuarEmAteHora.Length > 0)
 			{
-				sql.Append(" EfectuarEmAteHora=@EfectuarEmAteHora , ");
+				sql.Append(" EfectuarAteHora=@EfectuarEmAteHora , ");
 			}
 			if (dtLimite > DateTime.MinValue)
 			{
 				sql.Append(" Limite='");
-				sql.Append(dtLimite.ToString(CultureInfo.InvariantCulture));
+				sql.Append(dtLimite.ToString("yyyy-MM-dd'T'HH:mm:ss", CultureInfo.InvariantCulture));
 				sql.Append("' , ");
 			}
 			if (sLimiteHora.Length > 0)
@@ -333,7 +333,7 @@ namespace OBROTRA.DataAccess.Tarefa
 			if (dtConcluidaA > DateTime.MinValue)
 			{
 				sql.Append(" ConcluidaA='");
-				sql.Append(dtConcluidaA.ToString(CultureInfo.InvariantCulture));
+				sql.Append(dtConcluidaA.ToString("yyyy-MM-dd'T'HH:mm:ss", CultureInfo.InvariantCulture));
 				sql.Append("' , ");
 			}
 			if (sDuracaoTipo.Length > 0)
@@ -382,7 +382,7 @@ namespace OBROTRA.DataAccess.Tarefa
 				sql.Append(" IncluidaNaFactura=");
 				sql.Append(incluidaNaFactura.ToString());
 				sql.Append(" , DataFacturada='");
-				sql.Append(dtDataFacturada.ToString(CultureInfo.InvariantCulture));
+				sql.Append(dtDataFacturada.ToString("yyyy-MM-dd'T'HH:mm:ss", CultureInfo.InvariantCulture));
 				sql.Append("' , ");
 			}
 
@@ -807,7 +807,7 @@ namespace OBROTRA.DataAccess.Tarefa
 
         public static DataSet GetTasksLaunchByIDKLCase(Database db, int iIDKLCase, object currentCultureKey)
         {
-            DbCommand cmd = db.GetStoredProcCommand("spTaskGetAllByFolder");
+            DbCommand cmd = db.GetStoredProcCommand("spTaskGetAllByCase");
             SPAddInParameter(db, cmd, "@IDKLCase", iIDKLCase);
             SPAddInParameter(db, cmd, "@CultureKey", currentCultureKey);
 
@@ -1200,9 +1200,11 @@ namespace OBROTRA.DataAccess.Tarefa
             StringBuilder sql = new StringBuilder();
 
             sql.Append(" EXEC spTarefasCategoriaGetByDescription ");
-            sql.Append(sDescription) ;
+            sql.Append("@Description") ;
 
-            return SQLExecuteScalar(db, sql.ToString());
+            DbCommand cmd = db.GetSqlStringCommand(sql.ToString());
+            db.AddInParameter(cmd, "@Description", DbType.String, sDescription ?? string.Empty);
+            return SQLExecuteScalar(db, cmd);
         }
 
         #endregion "spTarefaAdvogadosGetAll"
@@ -1287,7 +1289,7 @@ namespace OBROTRA.DataAccess.Tarefa
                                    "when TipoDuracaoF = 'minutos' "+
                                        "then TempoF "+
                                    "when TipoDuracaoF = 'horas' "+
-                                       "then TempoF*60 " + 
+                                       "then TempoF " + 
                                    "else TempoF end as nvarchar(50)) + ' ' + TipoDuracaoF as Tempo "+    
                                     "FROM KL_Tarefa "+
                                     "WHERE IDKLFee = " + iIDKLFee.ToString() ;
@@ -1443,11 +1445,11 @@ namespace OBROTRA.DataAccess.Tarefa
             sql.Append(" , @tarefaID, '");
             sql.Append(DBUtils.ReplacePlica(sDescricao));
             sql.Append("' , '");
-            sql.Append(dtEfectuarEm.ToString(CultureInfo.InvariantCulture));
+            sql.Append(dtEfectuarEm.ToString("yyyy-MM-dd'T'HH:mm:ss", CultureInfo.InvariantCulture));
             sql.Append("' , @EfectuarHora, '");
-            sql.Append(dtEfectuarEmAte.ToString(CultureInfo.InvariantCulture));
+            sql.Append(dtEfectuarEmAte.ToString("yyyy-MM-dd'T'HH:mm:ss", CultureInfo.InvariantCulture));
             sql.Append("' , @EfectuarAteHora, '");
-            sql.Append(dtLimite.ToString(CultureInfo.InvariantCulture));
+            sql.Append(dtLimite.ToString("yyyy-MM-dd'T'HH:mm:ss", CultureInfo.InvariantCulture));
             sql.Append("' , @LimiteHora , @Avisa , ");
             sql.Append(iDuracaoTempo.ToString());
             sql.Append(" , @TipoDuracao ,");
@@ -1460,7 +1462,7 @@ namespace OBROTRA.DataAccess.Tarefa
             if (dtConcluidaA > DateTime.MinValue)
             {
                 sql.Append(" '");
-                sql.Append(dtConcluidaA.ToString(CultureInfo.InvariantCulture));
+                sql.Append(dtConcluidaA.ToString("yyyy-MM-dd'T'HH:mm:ss", CultureInfo.InvariantCulture));
                 sql.Append("' ");
             }
             else
