@@ -122,12 +122,12 @@ namespace OBROTRA.DataAccess.Template
             return CanDeleteTemplateDeadline(_dbOBROTRA, IDKSITemplateDeadline);
         }
         /// <summary>
-        /// Calls spTemplateExpenseCanDelete with a deadline id parameter. The verdict comes back as
+        /// Calls spTemplateDeadlineCanDelete with a deadline id parameter. The verdict comes back as
         /// a reader the caller must read and dispose, not as a bool.
         /// </summary>
         public static IDataReader CanDeleteTemplateDeadline(Database db, int IDKSITemplateDeadline)
         {
-            DbCommand command = db.GetStoredProcCommand("spTemplateExpenseCanDelete");
+            DbCommand command = db.GetStoredProcCommand("spTemplateDeadlineCanDelete");
             SPAddInParameter(db, command, "@IDKSITemplateDeadline", IDKSITemplateDeadline);
             
             return SQLExecuteReader(db, command);
