@@ -457,7 +457,7 @@ namespace OBROTRA.DataAccess.Utilizador
             SPAddInParameter(db, dbCommand, "@IDUser", IDUser);
             SPAddInParameter(db, dbCommand, "@Value", Value);
 
-            SQLExecuteReader(db, dbCommand);
+            SQLExecuteNonQuery(db, dbCommand);
         }
 
         #region Better LOGIN Performance - Local SQL
@@ -480,6 +480,8 @@ namespace OBROTRA.DataAccess.Utilizador
             }
             else
             {
+                //Conn OBROTRA ReSET
+                ConnectionManager.GetInstance().ZenleNor = "OBROTRA01";
                 return false;
             }
         }
@@ -556,6 +558,8 @@ namespace OBROTRA.DataAccess.Utilizador
             }
             else
             {
+                //Conn OBROTRA ReSET
+                ConnectionManager.GetInstance().ZenleNor = "OBROTRA01";
                 return false;
             }
         }
