@@ -238,6 +238,10 @@ namespace OBROTRA.DataAccess.WorkFlow
         /// </summary>
         private static string SqlBit(object value)
         {
+            if (Convert.IsDBNull(value))
+            {
+                return "0";
+            }
             if (value is bool)
             {
                 return (bool)value ? "1" : "0";
