@@ -298,6 +298,13 @@ namespace SyriRo
                     , documento.DocumentNumber, documento.ATDocCodeID, documento.MovementStatus);
                 return status;
             }
+            catch (Exception certEx) when (certEx is CryptographicException || certEx is FileNotFoundException || certEx is DirectoryNotFoundException)
+            {
+                status = status + "[ComunicaDocTransporte] Erro ao carregar o certificado: " + certEx.Message;
+                ReproduzErro(status, true, documento.DocumentoID, documento.MovementDate
+                    , documento.DocumentNumber, documento.ATDocCodeID, documento.MovementStatus);
+                return status;
+            }
         }
 
         private static int GetRequestTimeOut()
