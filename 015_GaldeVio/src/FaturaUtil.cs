@@ -98,9 +98,9 @@ namespace GaldeVio
                                 //Caso 2
                                 int iniErr = res_Request.IndexOf("faultstring");
                                 docSendError.ErrorCode = "500";
-                                // With no ReturnCode and no faultcode, the body is assumed to hold
-                                // a faultstring, and the code is forced to 500.
-                                docSendError.Problem = res_Request.Substring(iniErr + 12, res_Request.IndexOf("</faultstring>") - (iniErr + 12));
+                                // With no ReturnCode and no faultcode, the faultstring is used if
+                                // present, else the whole reply, and the code is forced to 500.
+                                docSendError.Problem = iniErr != -1 ? res_Request.Substring(iniErr + 12, res_Request.IndexOf("</faultstring>") - (iniErr + 12)) : res_Request;
                             }
                         }
                         #endregion
@@ -202,9 +202,8 @@ namespace GaldeVio
                 // Only the digits of the tax number are sent.
                 xmlText += "<TaxRegistrationNumber>" + OBROTRA.Util.Converter.removeNonNumericCharacter(document.NIFEmitente) + "</TaxRegistrationNumber>";
                 xmlText += "<ns2:InvoiceNo>" + document.invoiceNo + "</ns2:InvoiceNo>";
-                // The date is converted to UTC before formatting, so a local midnight can fall on
-                // the previous day.
-                xmlText += "<ns2:InvoiceDate>" + document.InvoiceDate.ToUniversalTime().ToString("yyyy-MM-dd") + "</ns2:InvoiceDate>";
+                // The date is formatted as stored, so a local midnight stays on the same day.
+                xmlText += "<ns2:InvoiceDate>" + document.InvoiceDate.ToString("yyyy-MM-dd") + "</ns2:InvoiceDate>";
                 xmlText += "<ns2:InvoiceType>" + document.InvoiceType + "</ns2:InvoiceType>";
                 xmlText += "<ns2:InvoiceStatus>" + document.InvoiceStatus + "</ns2:InvoiceStatus>";
 
@@ -550,6 +549,10 @@ namespace GaldeVio
                         }
                     }
                     #endregion
+                }
+                catch (Exception certEx) when (certEx is CryptographicException || certEx is FileNotFoundException || certEx is DirectoryNotFoundException)
+                {
+                    ValorResponse = certEx.Message;
                 }
 
             } while (timeOut && timeout_count < 3);
