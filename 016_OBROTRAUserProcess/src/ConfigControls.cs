@@ -776,7 +776,8 @@ namespace OBROTRA.UserProcess
                 }
 
                 if (!OBROTRA.BusinessEntities.Permission.PermissionBusinessRules.
-                         HasVisiblePermission("viewTaskFinancial", IDUtilizador) && mapaColumnFormat.FinancialField)
+                         HasVisiblePermission("viewTaskFinancial", IDUtilizador) && mapaColumnFormat.FinancialField &&
+                    mapaColumnFormat.Index < uBand.Columns.Count && mapaColumnFormat.Index >= 0)
                 {
                     uBand.Columns[mapaColumnFormat.Index].Hidden = true;
                     uBand.Columns[mapaColumnFormat.Index].ExcludeFromColumnChooser = Infragistics.Win.UltraWinGrid.ExcludeFromColumnChooser.True;
