@@ -82,6 +82,11 @@ namespace OBROTRA.UserProcess
             // 15.
             int iHourEnd = minutes.IndexOf('h');
             int iMinutesEnd = minutes.IndexOf('m');
+            if (iMinutesEnd < 0)
+            {
+                return 0;
+            }
+
             return int.Parse(minutes.Substring(iHourEnd +1, (iMinutesEnd - iHourEnd) -1).Trim());
         }
     }
