@@ -84,18 +84,18 @@ namespace OBROTRA.UserProcess
                     // Converting the numerator to decimal keeps the fraction. Example: close 30,
                     // pending 20 and open 40 give 30 / 60 * 100 = 50. FolderClose is shared by
                     // both the DtA and DtR formulas.
-                    sum = (Convert.ToDecimal(totalClose) / (totalPendingDtA + totalOpenDtA)) * 100;
+                    sum = (totalPendingDtA + totalOpenDtA) == 0 ? 0 : (Convert.ToDecimal(totalClose) / (totalPendingDtA + totalOpenDtA)) * 100;
                     break;
                 case "PERCCLOSEDTR":
-                    sum = (Convert.ToDecimal(totalClose) / (totalPendingDtR + totalOpenDtR)) * 100;
+                    sum = (totalPendingDtR + totalOpenDtR) == 0 ? 0 : (Convert.ToDecimal(totalClose) / (totalPendingDtR + totalOpenDtR)) * 100;
                     break;
                 case "PERCPENDINGDTA":
                     // Pending is the share not closed: with the same numbers, (60 - 30) / 60 * 100
                     // = 50.
-                    sum = (Convert.ToDecimal(totalPendingDtA + totalOpenDtA - totalClose) / (totalPendingDtA + totalOpenDtA)) * 100;
+                    sum = (totalPendingDtA + totalOpenDtA) == 0 ? 0 : (Convert.ToDecimal(totalPendingDtA + totalOpenDtA - totalClose) / (totalPendingDtA + totalOpenDtA)) * 100;
                     break;
                 case "PERCPENDINGDTR":
-                    sum = (Convert.ToDecimal(totalPendingDtR + totalOpenDtR - totalClose) / (totalPendingDtR + totalOpenDtR)) * 100;
+                    sum = (totalPendingDtR + totalOpenDtR) == 0 ? 0 : (Convert.ToDecimal(totalPendingDtR + totalOpenDtR - totalClose) / (totalPendingDtR + totalOpenDtR)) * 100;
                     break;
                 default:
                     break;
