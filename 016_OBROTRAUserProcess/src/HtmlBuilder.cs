@@ -60,17 +60,16 @@ namespace OBROTRA.UserProcess
         public static string GetConsoleDocument ( Enums.EnumUserProfile enumUserProfile, int idEntityLawyer )
         {
             string retHtml;
-            // The key is added only when absent, and the list is static. A later call with another
-            // idEntityLawyer keeps the first value until a history page replaces the list. The
-            // same holds for DateTimeNow.
+            // The list is static, so any earlier idEntityLawyer entry is removed before the value
+            // of this call is added. The same holds for DateTimeNow.
             KeyValuePair<string, string> kvpEntityLawyer = contextProps.Find ( item => item.Key.ToUpper ( ) == "idEntityLawyer".ToUpper ( ) );
-            if ( kvpEntityLawyer.Key == null )
+            if ( kvpEntityLawyer.Key == null || contextProps.Remove ( kvpEntityLawyer ) )
             {
                 contextProps.Add ( new KeyValuePair<string, string> ( "idEntityLawyer", idEntityLawyer.ToString ( ) ) );
             }
 
             KeyValuePair<string, string> kvpDateNow = contextProps.Find ( item => item.Key.ToUpper ( ) == "DateTimeNow".ToUpper ( ) );
-            if ( kvpDateNow.Key == null )
+            if ( kvpDateNow.Key == null || contextProps.Remove ( kvpDateNow ) )
             {
                 contextProps.Add ( new KeyValuePair<string, string> ( "DateTimeNow", DateTime.Now.ToLongDateString() ) );
             }
@@ -199,14 +198,16 @@ namespace OBROTRA.UserProcess
                                         // string.
                                         continue;
                                     case "INT":
-                                        newElement.innerText = dr.GetInt32 ( dr.GetOrdinal ( fieldName ) ).ToString ( ResourcesManager.CurrentCulture.NumberFormat );
+                                        if ( !dr.IsDBNull ( dr.GetOrdinal ( fieldName ) ) )
+                                            newElement.innerText = dr.GetInt32 ( dr.GetOrdinal ( fieldName ) ).ToString ( ResourcesManager.CurrentCulture.NumberFormat );
                                         continue;
                                     case "DECIMAL":
                                     case "MONEY":
                                         // The "0.00" format always shows two decimals with no
                                         // grouping, so 1234.5 becomes "1234.50". The separator
                                         // follows the current culture.
-                                        newElement.innerText = dr.GetDecimal ( dr.GetOrdinal ( fieldName ) ).ToString ( "0.00" );
+                                        if ( !dr.IsDBNull ( dr.GetOrdinal ( fieldName ) ) )
+                                            newElement.innerText = dr.GetDecimal ( dr.GetOrdinal ( fieldName ) ).ToString ( "0.00" );
                                         continue;
                                 }
 
