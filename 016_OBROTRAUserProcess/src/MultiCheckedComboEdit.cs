@@ -90,8 +90,8 @@ namespace OBROTRA.UserProcess
         /// </summary>
         public IList SelectedValues
         {
-            // Reflects ValueMember on each selected item, so it suits plain objects, not
-            // DataRowView rows. Null values are left out.
+            // Reads ValueMember from each selected item, by column for DataRowView rows and by
+            // reflection otherwise. Null values are left out.
             get
             {
 
@@ -100,7 +100,7 @@ namespace OBROTRA.UserProcess
                 object val;
                 foreach (object item in SelectedItems)
                 {
-                    val = item.GetType().GetProperty(ValueMember).GetValue(item, null);
+                    val = GetMemberValue(item);
 
                     if (val != null)
                     {
@@ -120,9 +120,10 @@ namespace OBROTRA.UserProcess
                 {
                     val = item;
 
-                    foreach (object item1 in (IEnumerable)_grid.DataSource)
+                    IEnumerable source = _grid.DataSource is DataTable ? (_grid.DataSource as DataTable).DefaultView : (IEnumerable)_grid.DataSource;
+                    foreach (object item1 in source)
                     {
-                        currentVal = item1.GetType().GetProperty(ValueMember).GetValue(item1, null);
+                        currentVal = GetMemberValue(item1);
 
                         if (val.ToString() == currentVal.ToString())
                         {
@@ -139,6 +140,14 @@ namespace OBROTRA.UserProcess
                 //update display text
                 Text = GetDisplayText();
             }
+        }
+
+        private object GetMemberValue(object item)
+        {
+            DataRowView rowView = item as DataRowView;
+            if (rowView != null)
+                return rowView[ValueMember];
+            return item.GetType().GetProperty(ValueMember).GetValue(item, null);
         }
 
         public AutoFilterCondition AutoFilterCondition
@@ -354,7 +363,7 @@ namespace OBROTRA.UserProcess
         public void RemoveAll()
         {
             // Copies the items first because removing from the list being enumerated would throw.
-            // The display text is not refreshed here.
+            // The display text is refreshed afterwards.
             List<DataRowView> lstSelectedItems = SelectedItems.Cast<DataRowView>().ToList();
 
             if (lstSelectedItems != null)
@@ -364,6 +373,7 @@ namespace OBROTRA.UserProcess
                     SelectedItems.Remove(item);
                 }
             }
+            this.Text = GetDisplayText();
         }
     }
 }
