@@ -95,7 +95,7 @@ namespace OBROTRA.UserProcess
                 }
 
                 //For basic list function
-                if(IsBasicList)
+                if(IsBasicList && base.DataSource != null)
                 {
                     // The two rows are added to the caller's own table or list, not to a copy.
                     // Assigning the same source twice adds them again.
