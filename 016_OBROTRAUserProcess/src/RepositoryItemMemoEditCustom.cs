@@ -44,7 +44,7 @@ namespace OBROTRA.UserProcess
 
         /// <summary>
         /// Copies base settings inside a BeginUpdate/EndUpdate pair so that change notifications
-        /// are batched. FieldDatabase is not copied, so clones lose it.
+        /// are batched. FieldDatabase is copied as well.
         /// </summary>
         public override void Assign(RepositoryItem item)
         {
@@ -56,6 +56,7 @@ namespace OBROTRA.UserProcess
                 // Items of another type still receive the base settings. The early return still
                 // runs EndUpdate through finally.
                 if (source == null) return;
+                FieldDatabase = source.FieldDatabase;
             }
             finally
             {
