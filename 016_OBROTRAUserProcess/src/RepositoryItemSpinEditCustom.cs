@@ -43,7 +43,7 @@ namespace OBROTRA.UserProcess
         }
 
         /// <summary>
-        /// Base settings are copied, but FieldDatabase and ScaleFontToFit are not carried over to
+        /// Base settings are copied, and FieldDatabase and ScaleFontToFit are carried over to
         /// clones.
         /// </summary>
         public override void Assign(RepositoryItem item)
@@ -54,6 +54,8 @@ namespace OBROTRA.UserProcess
                 base.Assign(item);
                 RepositoryItemSpinEditCustom source = item as RepositoryItemSpinEditCustom;
                 if (source == null) return;
+                FieldDatabase = source.FieldDatabase;
+                ScaleFontToFit = source.ScaleFontToFit;
             }
             finally
             {
