@@ -79,6 +79,7 @@ namespace OBROTRA.UserProcess
                 base.Assign(item);
                 var source = item as RepositoryItemDateEditCustom;
                 if (source == null) return;
+                FieldDatabase = source.FieldDatabase;
             }
             finally
             {

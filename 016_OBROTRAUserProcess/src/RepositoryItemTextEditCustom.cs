@@ -41,8 +41,8 @@ namespace OBROTRA.UserProcess
         }
 
         /// <summary>
-        /// Copies base settings inside a BeginUpdate/EndUpdate pair. FieldDatabase is not copied to
-        /// the target item.
+        /// Copies base settings inside a BeginUpdate/EndUpdate pair. FieldDatabase is copied to
+        /// the target item as well.
         /// </summary>
         public override void Assign(RepositoryItem item)
         {
@@ -52,6 +52,7 @@ namespace OBROTRA.UserProcess
                 base.Assign(item);
                 RepositoryItemTextEditCustom source = item as RepositoryItemTextEditCustom;
                 if (source == null) return;
+                FieldDatabase = source.FieldDatabase;
             }
             finally
             {
