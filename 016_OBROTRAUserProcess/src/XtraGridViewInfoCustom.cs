@@ -30,10 +30,10 @@ namespace OBROTRA.UserProcess
 
 		/// <summary>
 		/// Row heights come from the base calculation, with MinRowHeight passed in place of the
-		/// visible index.
+		/// minimum.
 		/// </summary>
 		public override int CalcRowHeight(Graphics graphics, int rowHandle, int rowVisibleIndex, int min, int level, bool useCache, GridColumnsInfo columns) {
-			return base.CalcRowHeight(graphics, rowHandle, MinRowHeight, min, level, useCache, columns);
+			return base.CalcRowHeight(graphics, rowHandle, rowVisibleIndex, MinRowHeight, level, useCache, columns);
 		}
 		/// <summary>
 		/// Two pixels below the base minimum makes rows more compact. For example, a base minimum
