@@ -412,7 +412,7 @@ namespace OBROTRA.Util
 
             try
             {
-                AppDomain.CurrentDomain.SetupInformation.ConfigurationFile = sFileName;
+                AppDomain.CurrentDomain.SetData("APP_CONFIG_FILE", sFileName);
             }
             catch
             {
@@ -574,7 +574,7 @@ namespace OBROTRA.Util
                     if (nav.OuterXml.Contains("key=\"CustomersSync\"") ||
                         nav.OuterXml.Contains("key=\"CustomersSyncAll\"") ||
                         nav.OuterXml.Contains("key=\"FolderSync\"")
-                        ) nav.DeleteSelf();
+                        ) { nav.DeleteSelf(); continue; }
                     if (nav.OuterXml.Contains("key=\"SuportAddress\""))
                     {
                         // If the entry has no value attribute, the navigator stays on the element
