@@ -18,8 +18,8 @@ namespace OBROTRA.Util
                 using (ApplicationInfo ApplicationInfo = new ApplicationInfo(System.Reflection.Assembly.GetCallingAssembly()))
                 {
                     AppContext.BuildDate = ApplicationInfo.AppBuildDate;
-                    // The build year is the first four characters of AppBuildDate.
-                    AppContext.BuildYear = Converter.Left(ApplicationInfo.AppBuildDate, 4);
+                    // The build year is the year part of AppBuildDate.
+                    AppContext.BuildYear = Convert.ToDateTime(ApplicationInfo.AppBuildDate).Year.ToString();
                     AppContext.BuildVersion = ApplicationInfo.AppFileVersion;
                 }
             }
