@@ -1233,6 +1233,8 @@ namespace OBROTRA.Util
                     result = socket.BeginConnect(host, port, null, null);
 
                     flag = result.AsyncWaitHandle.WaitOne(timeout, true);
+                    if (flag)
+                        socket.EndConnect(result);
                     socket.Close();
                 }
 
