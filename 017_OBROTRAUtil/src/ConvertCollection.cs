@@ -176,9 +176,9 @@ namespace OBROTRA.Util
             for (int i = 0; i < ps.Count; i++)
             {
                 PropertyDescriptor p = ps[i];
-                // Columns take the declared property types as they are, so T's Nullable<T>
-                // properties would be rejected by DataColumn.
-                table.Columns.Add(p.Name, p.PropertyType);
+                // Columns take the underlying type of T's Nullable<T> properties, which
+                // DataColumn would otherwise reject.
+                table.Columns.Add(p.Name, Nullable.GetUnderlyingType(p.PropertyType) ?? p.PropertyType);
             }
             // Rows.Add copies the array into the new row, so one buffer is refilled for every
             // item.
@@ -247,10 +247,10 @@ namespace OBROTRA.Util
                 PropertyInfo destinationPI = desType.GetProperty(pi.Name);
                 if (destinationPI == null) continue; //找不到指定的Property，繼續下一個
                 if (!destinationPI.CanWrite) continue;//沒有 set
-                // Skipping private setters first matters because the public-only GetSetMethod() on
-                // the next line returns null for a private setter.
+                // Private setters are skipped here; the static check on the next line also reads
+                // non-public setters.
                 if (destinationPI.GetSetMethod(true) != null && destinationPI.GetSetMethod(true).IsPrivate) continue; //private
-                if ((destinationPI.GetSetMethod().Attributes & MethodAttributes.Static) != 0) continue; //static
+                if ((destinationPI.GetSetMethod(true).Attributes & MethodAttributes.Static) != 0) continue; //static
 
                 // An int source can fill an int? destination, but an int? source cannot fill an
                 // int destination.
@@ -264,7 +264,7 @@ namespace OBROTRA.Util
         {
             // Type.GetType on a name that is not assembly-qualified resolves only types in the
             // calling assembly or mscorlib.
-            object objReturn = Activator.CreateInstance(Type.GetType(type.ToString()));
+            object objReturn = Activator.CreateInstance(Type.GetType(type.ToString()) ?? type.GetType());
             PropertyInfo Property;
             foreach (PropertyInfo item in obj.GetType().GetProperties())
             {
@@ -335,7 +335,7 @@ namespace OBROTRA.Util
             {
                 dcColumn = new DataColumn();
                 dcColumn.ColumnName = pi.Name;
-                dcColumn.DataType = pi.PropertyType;
+                dcColumn.DataType = Nullable.GetUnderlyingType(pi.PropertyType) ?? pi.PropertyType;
                 dtReturn.Columns.Add(dcColumn);
             }
             return dtReturn;
@@ -348,7 +348,7 @@ namespace OBROTRA.Util
         {
             var dr = dt.NewRow();
             foreach (PropertyInfo pi in properties)
-                dr[pi.Name] = pi.GetValue(o, null);
+                dr[pi.Name] = pi.GetValue(o, null) ?? DBNull.Value;
             dt.Rows.Add(dr);
         }
     }
