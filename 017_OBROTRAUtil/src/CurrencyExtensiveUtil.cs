@@ -125,15 +125,15 @@ namespace OBROTRA.Util
                                 }
                             }
 
-                            // The tail from this group onward, minus every occurrence of the
-                            // group's digits, less two characters, gives a length used to pick the
+                            // The tail from this group onward, minus the group's own leading
+                            // digits, less two characters, gives a length used to pick the
                             // scale word. For "000001000000" at index 1 the tail "001000000" plus
-                            // two decimals becomes "000000" after removing "001", so its length of
-                            // 4 falls in the thousands range. Because Replace removes every match,
-                            // repeated digit groups shorten the tail and can change the scale
+                            // two decimals becomes "00000000" after removing "001", so the length
+                            // of 6 falls in the millions range. Only the group's own three digits
+                            // are removed, so repeated digit groups do not change the scale
                             // chosen.
                             string strNoValue = NumStr.Substring(index * 3, NumStr.Length - (index * 3));
-                            strNoValue = strNoValue.Replace(strValue, "");
+                            strNoValue = strNoValue.Substring(strValue.Length);
                             strNoValue = strNoValue.Substring(0, strNoValue.Length - 2);
                             if (strNoValue.Length >= 9)
                                 if (Int32.Parse(strValue) == 1)
@@ -174,9 +174,9 @@ namespace OBROTRA.Util
                 {
                     // This compares the whole decimal string with the 11 to 19 range. With
                     // decPlace 2 that means cents 11 to 19. With three decimal places such values
-                    // start with 0, so dozen1 is indexed from the second digit.
+                    // start with 0, so dozen1 is indexed from the last digit.
                     if (Int32.Parse(strValue.Substring(0, decPlace)) > 10 && Int32.Parse(strValue.Substring(0, decPlace)) < 20)
-                        value_Extensive = value_Extensive + cardNumbers.dozen1[Int32.Parse(strValue.Substring(1, 1))];
+                        value_Extensive = value_Extensive + cardNumbers.dozen1[Int32.Parse(strValue.Substring(decPlace - 1, 1))];
                     else
                     {
                         value_Extensive = value_Extensive + cardNumbers.dozen2[Int32.Parse(strValue.Substring(0, 1))];
