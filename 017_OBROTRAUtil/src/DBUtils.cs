@@ -502,7 +502,7 @@ namespace OBROTRA.Util
                     case "SYSTEM.DATETIME":
                         if (isOleDB)
                         {
-                            return DateTime.Parse(value.ToString()).ToString().Substring(0, 10).Replace("/", "-");
+                            return DateTime.Parse(value.ToString()).ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture);
                         }
                         else
                         {
@@ -933,7 +933,7 @@ namespace OBROTRA.Util
                 }
 
                 int iCloseCommentary = sQuery.IndexOf("*/", iIndex + 1);
-                if (iCloseCommentary < iNextAND && iCloseCommentary >= 0)
+                if (iCloseCommentary >= 0 && (iNextAND < 0 || iCloseCommentary < iNextAND))
                 {
                     iIndexEnd = iCloseCommentary;
                 }
@@ -1409,7 +1409,7 @@ namespace OBROTRA.Util
                             else
                             {
                                 sql.Append("'");
-                                sql.Append(((DateTime)row[column]).ToString("yyyy-MM-dd"));
+                                sql.Append(((DateTime)row[column]).ToString("yyyy-MM-dd'T'HH:mm:ss.fff", System.Globalization.CultureInfo.InvariantCulture));
                                 sql.Append("'");
                             }
                             break;
@@ -1488,7 +1488,7 @@ namespace OBROTRA.Util
                                 else
                                 {
                                     s.Append("'");
-                                    s.Append(((DateTime)row[column]).ToString("yyyy-MM-dd"));
+                                    s.Append(((DateTime)row[column]).ToString("yyyy-MM-dd'T'HH:mm:ss.fff", System.Globalization.CultureInfo.InvariantCulture));
                                     s.Append("'");
                                 }
                                 break;
@@ -1504,10 +1504,13 @@ namespace OBROTRA.Util
                     }
                     else
                     {
-                        key.Append(" WHERE ");
+                        key.Append(key.Length == 0 ? " WHERE " : " AND ");
                         key.Append(column);
                         key.Append(" = ");
-                        key.Append(row[column]);
+                        if (column.DataType == typeof(string))
+                            key.Append("'" + row[column].ToString().Replace("'", "''") + "'");
+                        else
+                            key.Append(row[column]);
                     }
                 }
                 
@@ -1548,6 +1551,7 @@ namespace OBROTRA.Util
                     s.Append(" WHERE ");
                     s.Append(column.Caption);
                     s.Append(" IN (");
+                    break;
                 }
             }
 
@@ -1557,7 +1561,11 @@ namespace OBROTRA.Util
                 {
                     if (column.AutoIncrement || column.ColumnName == columnKey)
                     {
-                        keys.Append(row[column.ColumnName, DataRowVersion.Original]);
+                        object key = row[column.ColumnName, DataRowVersion.Original];
+                        if (key is string)
+                            keys.Append("'" + ((string)key).Replace("'", "''") + "'");
+                        else
+                            keys.Append(key);
                         keys.Append(", ");
                         break;
                     }
@@ -1579,7 +1587,7 @@ namespace OBROTRA.Util
                 s.Append(keys.ToString());
             }
 
-            return s.ToString();
+            return keys.Length > 2 ? s.ToString() : string.Empty;
         }
 
         /// <summary>
@@ -1907,7 +1915,7 @@ namespace OBROTRA.Util
         public static string TranslateMenuText(string sText, string sKey)
         {
             int iTest;
-            string sResult = DBUtils.GetResourceString(sKey);
+            string sResult = DBUtils.GetResourceString(sKey, string.Empty);
             if (string.IsNullOrEmpty(sResult))
             {
                 return sText;
