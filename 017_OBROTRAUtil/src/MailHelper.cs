@@ -79,12 +79,12 @@ namespace OBROTRA.Util
         }
 
         /// <summary>
-        /// Returns true only when the invocation list is empty. It throws when no handler was ever
-        /// added, because the delegate is then null.
+        /// Returns true only when a handler is attached to SendCompleted, and false when none was
+        /// ever added or all were removed.
         /// </summary>
         public static bool HasEventHandlerSigned()
         {
-            return onSendCompleted.GetInvocationList().Length == 0;
+            return onSendCompleted != null && onSendCompleted.GetInvocationList().Length > 0;
         }
         
         public static event EventHandler SendCompleted
