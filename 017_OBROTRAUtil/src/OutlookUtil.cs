@@ -264,14 +264,15 @@ namespace OBROTRA.Util
                 // Walks one calendar day at a time, inclusive of endDate's day. startDate is the
                 // loop variable itself, so times of day on it are kept and only its Date part is
                 // compared.
-                for (; startDate.Date <= endDate.Date; startDate = startDate.AddDays(1))
+                for (; startDate.Date <= endDate.Date && !(maxAppointments <= 0); startDate = startDate.AddDays(1))
                 {
                     listApp = new List<Microsoft.Office.Interop.Outlook.AppointmentItem>();
 
                     // The Restrict filter uses ToShortDateString, so it is built in the current
                     // culture's short date format and covers exactly one day, from midnight up to
-                    // the next midnight.
-                    p = "[Start] >= '" + startDate.ToShortDateString() + "' AND [Start] < '" + startDate.Date.AddDays(1).ToShortDateString() + "'";
+                    // the next midnight, plus every recurring master, whose own start may lie on
+                    // an earlier day.
+                    p = "([Start] >= '" + startDate.ToShortDateString() + "' AND [Start] < '" + startDate.Date.AddDays(1).ToShortDateString() + "') OR [IsRecurring] = True";
                     restrictedItems = items.Restrict(p);
 
                     // With IncludeRecurrences false, a recurring series shows up as its master
@@ -334,9 +335,9 @@ namespace OBROTRA.Util
                         modifiedInstance = a;
                         // The output times are this day's date plus the item's time of day. For
                         // example, a series begun on 1 March at 09:30 and seen on 5 March gives 5
-                        // March 09:30. An end that falls past midnight keeps the same day's date.
+                        // March 09:30. The end keeps the item's own duration after that start.
                         d1 = startDate.Date.Add(modifiedInstance.Start.TimeOfDay);
-                        d2 = startDate.Date.Add(modifiedInstance.End.TimeOfDay);
+                        d2 = d1.Add(modifiedInstance.End - modifiedInstance.Start);
 
                         if (modifiedInstance.IsRecurring)
                         {
@@ -365,10 +366,9 @@ namespace OBROTRA.Util
                         appointments.AppendChild(XMLappointment);
 
                         // A null maxAppointments stays null after the decrement and the comparison
-                        // is false, so there is no limit. With a value of n, the loop breaks after
-                        // n+1 appointments on a given day, and the limit carries across days
-                        // because the variable is shared.
-                        if (maxAppointments-- <= 0)
+                        // is false, so there is no limit. With a value of n, the loops stop after
+                        // n appointments in total, since the variable is shared across days.
+                        if (--maxAppointments <= 0)
                         {
                             break;
                         }
