@@ -53,8 +53,8 @@ namespace OBROTRA.Util
                 //获取HTML打开软件默认是IE
                 RegistryKey rkHtmlDefaultSoftPath = rkRoot.OpenSubKey(@"htmlfile\shell\open\command");
                 // If htmlfile\shell\open\command is missing, rkHtmlDefaultSoftPath is null and
-                // this throws. The outer catch then returns an empty table.
-                object Value = rkHtmlDefaultSoftPath.GetValue("");
+                // the default below is used.
+                object Value = rkHtmlDefaultSoftPath != null ? rkHtmlDefaultSoftPath.GetValue("") : null;
                 string strHtmlDefaultSoftPath;
                 if (Value != null)
                 {
@@ -79,7 +79,8 @@ namespace OBROTRA.Util
                 {
                     strHtmlDefaultSoftPath = "iexplore.exe";
                 }
-                rkHtmlDefaultSoftPath.Close();
+                if (rkHtmlDefaultSoftPath != null)
+                    rkHtmlDefaultSoftPath.Close();
                 rkHtmlDefaultSoftPath = null;
 
                 //Adobe Acrobate Reader的路径
