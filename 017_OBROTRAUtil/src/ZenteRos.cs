@@ -284,8 +284,8 @@ namespace OBROTRA.Util
                 => properties.Any(prop =>
                 {
                     var x = prop.GetValue(item, null);
-                    // When value is not null, a property that holds null makes x.Equals throw.
-                    return value == null ? x == null : x.Equals(value);
+                    // When value is not null, a property that holds null does not match.
+                    return value == null ? x == null : x != null && x.Equals(value);
                 })
                 );
         }
@@ -329,9 +329,9 @@ namespace OBROTRA.Util
 
         public static IEnumerable<T> ToEnumerable<T>(this T obj)
         {
-            // The cast only works if obj already implements IEnumerable<T>; no wrapping is done,
-            // so any other object throws InvalidCastException.
-            return (IEnumerable<T>)(object)obj;
+            // An obj that already implements IEnumerable<T> is returned as is; any other object
+            // is wrapped in a one-item sequence.
+            return (object)obj as IEnumerable<T> ?? new T[] { obj };
         }
 
         /// <summary>
@@ -420,8 +420,7 @@ namespace OBROTRA.Util
                             else
                             {
                                 sbAll.Append("'");
-                                // Only the date part is written; the time of day is lost.
-                                sbAll.Append(((DateTime)drow[dcol]).ToString("yyyy-MM-dd"));
+                                sbAll.Append(((DateTime)drow[dcol]).ToString("yyyy-MM-dd'T'HH:mm:ss.fff", System.Globalization.CultureInfo.InvariantCulture));
                                 sbAll.Append("'");
                             }
                             break;
@@ -494,7 +493,7 @@ namespace OBROTRA.Util
                                 else
                                 {
                                     sbHeader.Append("'");
-                                    sbHeader.Append(((DateTime)drow[dcol]).ToString("yyyy-MM-dd"));
+                                    sbHeader.Append(((DateTime)drow[dcol]).ToString("yyyy-MM-dd'T'HH:mm:ss.fff", System.Globalization.CultureInfo.InvariantCulture));
                                     sbHeader.Append("'");
                                 }
                                 break;
@@ -509,12 +508,15 @@ namespace OBROTRA.Util
                     }
                     else
                     {
-                        // When several columns qualify, each adds another " WHERE" clause to the
-                        // same statement.
-                        sbWhere.Append(" WHERE ");
+                        // When several columns qualify, each adds another condition joined by
+                        // " AND" to the same statement.
+                        sbWhere.Append(sbWhere.Length == 0 ? " WHERE " : " AND ");
                         sbWhere.Append(dcol);
                         sbWhere.Append(" = ");
-                        sbWhere.Append(drow[dcol]);
+                        if (drow[dcol] is string)
+                            sbWhere.Append("'" + ((string)drow[dcol]).Replace("'", "''") + "'");
+                        else
+                            sbWhere.Append(drow[dcol]);
                     }
                 }
                 // remove last comma
@@ -540,8 +542,8 @@ namespace OBROTRA.Util
 
             foreach (DataColumn c in table.Columns)
             {
-                // Every matching column appends its own DELETE header, so there is one header per
-                // key or AutoIncrement column.
+                // Only the first key or AutoIncrement column gives the DELETE header, the same
+                // column that supplies each row's value below.
                 if (c.AutoIncrement || c.ColumnName == primaryKeyName)
                 {
                     sbHeader.Append("DELETE ");
@@ -549,6 +551,7 @@ namespace OBROTRA.Util
                     sbHeader.Append(" WHERE ");
                     sbHeader.Append(c.Caption);
                     sbHeader.Append(" IN (");
+                    break;
                 }
             }
 
@@ -560,7 +563,11 @@ namespace OBROTRA.Util
                     {
                         // Uses the Original version so rows already marked Deleted still give
                         // their key; this throws for Added rows, which have no original values.
-                        sbFooter.Append(row[c.ColumnName, DataRowVersion.Original]);
+                        object key = row[c.ColumnName, DataRowVersion.Original];
+                        if (key is string)
+                            sbFooter.Append("'" + ((string)key).Replace("'", "''") + "'");
+                        else
+                            sbFooter.Append(key);
                         sbFooter.Append(", ");
                         // Only the first matching column supplies a value for each row.
                         break;
@@ -568,7 +575,7 @@ namespace OBROTRA.Util
                 }
             }
 
-            // Without any rows the header is returned with its "IN (" left open.
+            // Without any rows nothing is returned.
             if (sbFooter.Length > 2)
             {
                 if (sbFooter.ToString().EndsWith(", "))
@@ -582,7 +589,7 @@ namespace OBROTRA.Util
 
                 sbHeader.Append(sbFooter.ToString());
             }
-            return sbHeader.ToString();
+            return sbFooter.Length > 2 ? sbHeader.ToString() : string.Empty;
         }
 
         public static T ObjectCopy<T>(this T source) where T : System.Windows.Forms.Control
