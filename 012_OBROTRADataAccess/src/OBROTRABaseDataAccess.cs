@@ -14,7 +14,7 @@ namespace OBROTRA.DataAccess
 			DataTable changes = dt.GetChanges(DataRowState.Added);
 			if (changes != null)
 			{
-				string sqlInsert = ZenteRos.BuildInsertSQL(changes);
+				string sqlInsert = ExtensionMethods.BuildInsertSQL(changes);
 				var sb = new StringBuilder();
 				sb.Append(sqlInsert);
 				BaseDataAccess.SQLExecuteNonQuery(db, Converter.ToStr(sb));
@@ -23,7 +23,7 @@ namespace OBROTRA.DataAccess
 			changes = dt.GetChanges(DataRowState.Modified);
 			if (changes != null)
 			{
-				string sqlUpdate = ZenteRos.BuildUpdateSQL(changes);
+				string sqlUpdate = ExtensionMethods.BuildUpdateSQL(changes);
 				var sb = new StringBuilder();
 				sb.Append(sqlUpdate);
 				BaseDataAccess.SQLExecuteNonQuery(db, Converter.ToStr(sb));
@@ -35,7 +35,7 @@ namespace OBROTRA.DataAccess
 			changes = dt.GetChanges(DataRowState.Deleted);
 			if (changes != null)
 			{
-				string sqlDelete = ZenteRos.BuildDeleteSQL(changes);
+				string sqlDelete = ExtensionMethods.BuildDeleteSQL(changes);
 				var sb = new StringBuilder();
 				sb.Append(sqlDelete);
 				BaseDataAccess.SQLExecuteNonQuery(db, Converter.ToStr(sb));

@@ -44,7 +44,7 @@ namespace OBROTRA.DataAccess.Bank
             // match the parameter order of spBankInsert exactly, and a reorder shifts the values
             // into the wrong columns without any error. The id is not sent, so the database
             // assigns it.
-            ZenteRos.ExecCommand(this, "exec spBankInsert", new object[]
+            ExtensionMethods.ExecCommand(this, "exec spBankInsert", new object[]
                                                                 {
                                                                     bank.Banco,
                                                                     bank.SiglaBanco,
@@ -74,7 +74,7 @@ namespace OBROTRA.DataAccess.Bank
             // Same positional contract as Insert, except that BancoID comes first so the procedure
             // can find the row. A new field has to be added here, to spBankUpdate and to
             // UpdatedGet in BankDataAccess.
-            ZenteRos.ExecCommand(this, "exec spBankUpdate", new object[]
+            ExtensionMethods.ExecCommand(this, "exec spBankUpdate", new object[]
                                                                 {
                                                                     bank.BancoID,
                                                                     bank.Banco,

@@ -36,7 +36,7 @@ namespace OBROTRA.DataAccess.BankAccount
 		{
 			// Arguments go to the procedure by position, so their order must match the procedure's
 			// parameter list; the ID is omitted because the database assigns it.
-			ZenteRos.ExecCommand(this, "exec spBankAccountInsert",
+			ExtensionMethods.ExecCommand(this, "exec spBankAccountInsert",
 				bankAccount.BancoID, bankAccount.BalcaoID, bankAccount.ContaNumero,
 				bankAccount.NIB, bankAccount.ClienteId, bankAccount.EmpresaId,
 				bankAccount.FornecedorId, bankAccount.ContaNome, bankAccount.IBAN,
@@ -47,7 +47,7 @@ namespace OBROTRA.DataAccess.BankAccount
 		public void Update(objBankAccount bankAccount, int modifiedByUser)
 		{
 			// Same order as Insert with ContaBancariaID placed first to identify the row.
-			ZenteRos.ExecCommand(this, "exec spBankAccountUpdate",
+			ExtensionMethods.ExecCommand(this, "exec spBankAccountUpdate",
 				bankAccount.ContaBancariaID, bankAccount.BancoID, bankAccount.BalcaoID,
 				bankAccount.ContaNumero, bankAccount.NIB, bankAccount.ClienteId,
 				bankAccount.EmpresaId, bankAccount.FornecedorId, bankAccount.ContaNome,

@@ -32,7 +32,7 @@ namespace OBROTRA.DataAccess.BankCounter
 		{
 			// Positional arguments must follow the procedure's parameter order; BalcaoID is left
 			// for the database to assign.
-			ZenteRos.ExecCommand(this, "exec spBankCounterInsert",
+			ExtensionMethods.ExecCommand(this, "exec spBankCounterInsert",
 				bankCounter.BancoID, bankCounter.Balcao, bankCounter.Morada,
 				bankCounter.Localidade, bankCounter.CodPostal, bankCounter.CodPostalLocal,
 				bankCounter.Telefone, bankCounter.Fax, bankCounter.Email, bankCounter.Obs,
@@ -42,7 +42,7 @@ namespace OBROTRA.DataAccess.BankCounter
 		public void Update(objBankCounter bankCounter, int modifiedByUser)
 		{
 			// BalcaoID is passed first to pick the row to update.
-			ZenteRos.ExecCommand(this, "exec spBankCounterUpdate",
+			ExtensionMethods.ExecCommand(this, "exec spBankCounterUpdate",
 				bankCounter.BalcaoID, bankCounter.BancoID, bankCounter.Balcao,
 				bankCounter.Morada, bankCounter.Localidade, bankCounter.CodPostal,
 				bankCounter.CodPostalLocal, bankCounter.Telefone, bankCounter.Fax,

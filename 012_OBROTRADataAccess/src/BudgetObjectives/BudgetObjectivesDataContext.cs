@@ -53,7 +53,7 @@ namespace OBROTRA.DataAccess.BudgetObjectives
         /// </summary>
         public void BudgetObjectivesInsert(BusinessObjects.BudgetObjectives.BudgetObjectives.objBudgetObjectives budgetObjectives, int createdByUser)
         {
-            ZenteRos.ExecCommand(this, "exec spBudgetObjectivesInsert", new object[]
+            ExtensionMethods.ExecCommand(this, "exec spBudgetObjectivesInsert", new object[]
                                                                             {
                                                                                 budgetObjectives.IDCostCenter,
                                                                                 budgetObjectives.IDEntityCustomer,
@@ -77,7 +77,7 @@ namespace OBROTRA.DataAccess.BudgetObjectives
         {
             // Same order as the insert, with the row key IDBudgetObjectives placed first. A new
             // column must be added to both lists and to both procedures in the same position.
-            ZenteRos.ExecCommand(this, "exec spBudgetObjectivesUpdate", new object[]
+            ExtensionMethods.ExecCommand(this, "exec spBudgetObjectivesUpdate", new object[]
                                                                             {
                                                                                 budgetObjectives.IDBudgetObjectives,                                                                                
                                                                                 budgetObjectives.IDCostCenter,
@@ -127,7 +127,7 @@ namespace OBROTRA.DataAccess.BudgetObjectives
         {
             // The first column of the procedure's first row is read as the new opportunity id. The
             // argument order must match spOpportunityInsert.
-            int rv = ZenteRos.ExecuteFirst<int>(this, "exec spOpportunityInsert", new object[]
+            int rv = ExtensionMethods.ExecuteFirst<int>(this, "exec spOpportunityInsert", new object[]
                                                                             {
                                                                                 opportunity.IDEntityCustomer,
                                                                                 opportunity.IDEntityCustomerPotential,
@@ -147,7 +147,7 @@ namespace OBROTRA.DataAccess.BudgetObjectives
         public void OpportunityUpdate(BudgetObjectives.objOpportunity opportunity, int modifiedByUser)
         {
             // The same order as the insert, with IDOpportunity first as the key.
-            ZenteRos.ExecCommand(this, "exec spOpportunityUpdate", new object[]
+            ExtensionMethods.ExecCommand(this, "exec spOpportunityUpdate", new object[]
                                                                             {
                                                                                 opportunity.IDOpportunity,                                                                                
                                                                                 opportunity.IDEntityCustomer,

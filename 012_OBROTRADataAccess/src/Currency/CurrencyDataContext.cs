@@ -46,7 +46,7 @@ namespace OBROTRA.DataAccess.Currency
         {
             // The values are positional and must follow the parameter order of spCurrencyInsert;
             // IDCurrency is left out because the row is new.
-            ZenteRos.ExecCommand(this, "exec spCurrencyInsert", currency.Currency, currency.Acronym, currency.Format, currency.DecimalPlace,
+            ExtensionMethods.ExecCommand(this, "exec spCurrencyInsert", currency.Currency, currency.Acronym, currency.Format, currency.DecimalPlace,
                 currency.DecimalPlaceSave, currency.EuroZone, currency.Symbol, currency.ExtensiveUnit, currency.ExtensiveDecimal, currency.DecimalSeparator, currency.CultureInfo, 
                                     createdByUser);
         }
@@ -54,7 +54,7 @@ namespace OBROTRA.DataAccess.Currency
         public void Update(objCurrency currency, int modifiedByUser)
         {
             // The same values as the insert, with IDCurrency first to pick the row.
-            ZenteRos.ExecCommand(this, "exec spCurrencyUpdate", currency.IDCurrency, currency.Currency, currency.Acronym, currency.Format, currency.DecimalPlace,
+            ExtensionMethods.ExecCommand(this, "exec spCurrencyUpdate", currency.IDCurrency, currency.Currency, currency.Acronym, currency.Format, currency.DecimalPlace,
                 currency.DecimalPlaceSave, currency.EuroZone, currency.Symbol, currency.ExtensiveUnit, currency.ExtensiveDecimal, currency.DecimalSeparator, currency.CultureInfo, 
                                     modifiedByUser);
         }

@@ -44,7 +44,7 @@ namespace OBROTRA.DataAccess.Document
         /// </summary>
         public void CanvasserCommissionInsert(objCanvasserCommission canvasserCommission, int createdByUser)
         {
-            ZenteRos.ExecCommand(this, "exec spCanvasserCommissionInsert", canvasserCommission.IDDocument, canvasserCommission.IDAttributeCustomer,
+            ExtensionMethods.ExecCommand(this, "exec spCanvasserCommissionInsert", canvasserCommission.IDDocument, canvasserCommission.IDAttributeCustomer,
                 canvasserCommission.IDKLFolder, canvasserCommission.IDEntityCanvasser, canvasserCommission.Amount, canvasserCommission.PercentageCanvasser,
                 canvasserCommission.AmountCanvasser, createdByUser);
         }
@@ -55,7 +55,7 @@ namespace OBROTRA.DataAccess.Document
         /// </summary>
         public void CanvasserCommissionUpdate(objCanvasserCommission canvasserCommission, int modifiedByUser)
         {
-            ZenteRos.ExecCommand(this, "exec spCanvasserCommissionUpdate", canvasserCommission.IDCanvasserCommission, canvasserCommission.IDDocument, canvasserCommission.IDAttributeCustomer,
+            ExtensionMethods.ExecCommand(this, "exec spCanvasserCommissionUpdate", canvasserCommission.IDCanvasserCommission, canvasserCommission.IDDocument, canvasserCommission.IDAttributeCustomer,
                 canvasserCommission.IDKLFolder, canvasserCommission.IDEntityCanvasser, canvasserCommission.Amount, canvasserCommission.PercentageCanvasser,
                 canvasserCommission.AmountCanvasser, modifiedByUser);
         }
@@ -73,17 +73,17 @@ namespace OBROTRA.DataAccess.Document
         {
             // The parameter name is written into the command text, so the value is appended after
             // "@IDDocument = " by ExecuteFirst.
-            return ZenteRos.ExecuteFirst<int>(this, "exec spKGSerieLetterExists @IDDocument = ", idDocument);
+            return ExtensionMethods.ExecuteFirst<int>(this, "exec spKGSerieLetterExists @IDDocument = ", idDocument);
         }
 
         public int ChecksRelations(int idDocument, int idDocumentType)
         {
-            return ZenteRos.ExecuteFirst<int>(this, "exec spDocumentoVerificaRelacoes", idDocument, idDocumentType);
+            return ExtensionMethods.ExecuteFirst<int>(this, "exec spDocumentoVerificaRelacoes", idDocument, idDocumentType);
         }
 
         public int DocumentValidateSerieLetter(int idDocumentType, string letter, bool yearly, int idSerie, int idNumberingFormat)
         {
-            return ZenteRos.ExecuteFirst<int>(this, "exec spTipoDocumentoValidaSerieLetra",
+            return ExtensionMethods.ExecuteFirst<int>(this, "exec spTipoDocumentoValidaSerieLetra",
                 idDocumentType, letter, yearly, idSerie, idNumberingFormat);
         }
 
@@ -93,7 +93,7 @@ namespace OBROTRA.DataAccess.Document
         /// </summary>
         public void SeriesClose(int idUser, string userName, string userWindows, int idDocumentType, int idSerie)
         {
-            ZenteRos.ExecCommand(this, "exec spDocumentoSetNewSerie", idUser,
+            ExtensionMethods.ExecCommand(this, "exec spDocumentoSetNewSerie", idUser,
                 userName, userWindows, idDocumentType, idSerie);
         }
 
@@ -104,13 +104,13 @@ namespace OBROTRA.DataAccess.Document
         public void ControlCloseSeries(int idDocumentType, int idSerie, string letter,
             bool yearly, string nextLetter, int idUser, string userName, string userWindows)
         {
-            ZenteRos.ExecCommand(this, "exec spSerieControloFechaSerie",
+            ExtensionMethods.ExecCommand(this, "exec spSerieControloFechaSerie",
                 idDocumentType, idSerie, letter, yearly, nextLetter, idUser, userName, userWindows);
         }
 
         public void RestoreHistoryInsert(string database, string restoreFile)
         {
-            ZenteRos.ExecCommand(this, "exec spRestoreHistoryInsert", database, restoreFile);
+            ExtensionMethods.ExecCommand(this, "exec spRestoreHistoryInsert", database, restoreFile);
         }
 
         /// <summary>
@@ -118,12 +118,12 @@ namespace OBROTRA.DataAccess.Document
         /// </summary>
         public int DocumentGetMaxID()
         {
-            return ZenteRos.ExecuteFirst<int>(this, "exec spDocumentGetMaxID");
+            return ExtensionMethods.ExecuteFirst<int>(this, "exec spDocumentGetMaxID");
         }
 
         public int DocumentGetLastIssueID()
         {
-            return ZenteRos.ExecuteFirst<int>(this, "exec spDocumentGetLastIssueID");
+            return ExtensionMethods.ExecuteFirst<int>(this, "exec spDocumentGetLastIssueID");
         }
 
     }

@@ -196,13 +196,13 @@ namespace OBROTRA.DataAccess.Entidade
         public void Insert(objEntityHourlyRate entityHourlyRate, int createdByUser)
         {
             // No key is sent; the procedure generates IDEntityHourlyRate.
-            ZenteRos.ExecCommand(this, "exec spEntityHourlyRateInsert", entityHourlyRate.IDEntity, entityHourlyRate.IDCurrency,
+            ExtensionMethods.ExecCommand(this, "exec spEntityHourlyRateInsert", entityHourlyRate.IDEntity, entityHourlyRate.IDCurrency,
                                         entityHourlyRate.Rate, createdByUser);
         }
 
         public void Update(objEntityHourlyRate entityHourlyRate, int modifiedByUser)
         {
-            ZenteRos.ExecCommand(this, "exec spEntityHourlyRateUpdate", entityHourlyRate.IDEntityHourlyRate, entityHourlyRate.IDEntity, entityHourlyRate.IDCurrency,
+            ExtensionMethods.ExecCommand(this, "exec spEntityHourlyRateUpdate", entityHourlyRate.IDEntityHourlyRate, entityHourlyRate.IDEntity, entityHourlyRate.IDCurrency,
                                         entityHourlyRate.Rate, modifiedByUser);
         }
 

@@ -55,7 +55,7 @@ namespace OBROTRA.DataAccess.Exchange
         {
             // The values are passed by position, so their order must match the parameter list of
             // spExchangeInsert; CambioID is not sent.
-            ZenteRos.ExecCommand(this, "exec spExchangeInsert",
+            ExtensionMethods.ExecCommand(this, "exec spExchangeInsert",
                 exchange.MoedaID, exchange.Cambio, exchange.Euro, exchange.CasasDecimais, exchange.CasasDecimaisGravar, exchange.ExchangeDate,
                                     createdByUser);
         }
@@ -63,7 +63,7 @@ namespace OBROTRA.DataAccess.Exchange
         public void Update(objExchange exchange, int modifiedByUser)
         {
             // The same values as the insert, led by CambioID so the procedure can find the row.
-            ZenteRos.ExecCommand(this, "exec spExchangeUpdate", exchange.CambioID,
+            ExtensionMethods.ExecCommand(this, "exec spExchangeUpdate", exchange.CambioID,
                 exchange.MoedaID, exchange.Cambio, exchange.Euro, exchange.CasasDecimais, exchange.CasasDecimaisGravar, exchange.ExchangeDate,
                                     modifiedByUser);
         }

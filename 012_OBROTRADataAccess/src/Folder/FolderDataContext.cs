@@ -34,14 +34,14 @@ namespace OBROTRA.DataAccess.Folder
         {
             // Values are positional and must match spFolderFinanceCapFeeInsert; the cap's own ID
             // is not sent.
-            ZenteRos.ExecCommand(this, "exec spFolderFinanceCapFeeInsert", folderFinanceCapFee.IDKLFolder, folderFinanceCapFee.DateStart,
+            ExtensionMethods.ExecCommand(this, "exec spFolderFinanceCapFeeInsert", folderFinanceCapFee.IDKLFolder, folderFinanceCapFee.DateStart,
                 folderFinanceCapFee.DateEnd, folderFinanceCapFee.InvoiceTaskAfterReachLimit, folderFinanceCapFee.BillFeeAfterReachLimit, createdByUser);
         }
 
         public void FolderFinanceCapFeeUpdate(objKLFolderFinanceCapFee folderFinanceCapFee, int modifiedByUser)
         {
             // The cap's ID comes first to pick the row, then the same fields as the insert.
-            ZenteRos.ExecCommand(this, "exec spFolderFinanceCapFeeUpdate", folderFinanceCapFee.IDKLFolderFinanceCapFee, folderFinanceCapFee.IDKLFolder, folderFinanceCapFee.DateStart,
+            ExtensionMethods.ExecCommand(this, "exec spFolderFinanceCapFeeUpdate", folderFinanceCapFee.IDKLFolderFinanceCapFee, folderFinanceCapFee.IDKLFolder, folderFinanceCapFee.DateStart,
                 folderFinanceCapFee.DateEnd, folderFinanceCapFee.InvoiceTaskAfterReachLimit, folderFinanceCapFee.BillFeeAfterReachLimit, modifiedByUser);
         }
 

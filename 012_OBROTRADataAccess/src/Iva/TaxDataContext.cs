@@ -53,7 +53,7 @@ namespace OBROTRA.DataAccess.Iva
         /// </summary>
         public void Insert(objTax tax, int createdByUser)
         {
-            ZenteRos.ExecCommand(this, "exec spTaxInsert", tax.Sigla, tax.Iva, tax.Descricao, tax.Obs, tax.Incluido,
+            ExtensionMethods.ExecCommand(this, "exec spTaxInsert", tax.Sigla, tax.Iva, tax.Descricao, tax.Obs, tax.Incluido,
                                                            tax.IVATipo, tax.IsDefault, tax.IDIVATipo, tax.IDIVARegiao, tax.Activo, createdByUser);
         }
 
@@ -62,7 +62,7 @@ namespace OBROTRA.DataAccess.Iva
         /// </summary>
         public void Update(objTax tax, int modifiedByUser)
         {
-            ZenteRos.ExecCommand(this, "exec spTaxUpdate", tax.IvaID, tax.Sigla, tax.Iva, tax.Descricao, tax.Obs, tax.Incluido,
+            ExtensionMethods.ExecCommand(this, "exec spTaxUpdate", tax.IvaID, tax.Sigla, tax.Iva, tax.Descricao, tax.Obs, tax.Incluido,
                                                            tax.IVATipo, tax.IsDefault, tax.IDIVATipo, tax.IDIVARegiao, tax.Activo, modifiedByUser);
         }
 

@@ -26,7 +26,7 @@ namespace OBROTRA.DataAccess.KLFieldMandatory
         /// <param name="createdByUser">id del usuario que realiza la inserción</param>
         public void Insert(objKLFieldMandatory fieldMandatory, int createdByUser)
         {
-            ZenteRos.ExecCommand(this, "exec spKLFieldMandatoryInsert",
+            ExtensionMethods.ExecCommand(this, "exec spKLFieldMandatoryInsert",
               fieldMandatory.IDWClass
               , fieldMandatory.KLFieldMandatory
               , fieldMandatory.IsFieldMandatory
@@ -41,7 +41,7 @@ namespace OBROTRA.DataAccess.KLFieldMandatory
         /// <param name="modifiedByUser">id del usuario que realiza la modificación</param>         
         public void Update(objKLFieldMandatory fieldMandatory, int modifiedByUser)
         {
-            ZenteRos.ExecCommand(this, "exec spKLFieldMandatoryUpdate",
+            ExtensionMethods.ExecCommand(this, "exec spKLFieldMandatoryUpdate",
               fieldMandatory.IDKLFieldMandatory
               , fieldMandatory.IDWClass
               , fieldMandatory.KLFieldMandatory

@@ -153,21 +153,21 @@ namespace OBROTRA.DataAccess.OpenRequest
                 {
                     dtOpeningForm.Rows[0]["ID"] = -openRequest.IDOpenRequest;                 
 
-                    commandText = ZenteRos.BuildInsertSQL(dtOpeningForm);
+                    commandText = ExtensionMethods.BuildInsertSQL(dtOpeningForm);
                     sqlCommand.Append(commandText);
                     BaseDataAccess.SQLExecuteNonQuery(_dbOBROTRA, sqlCommand.ToStr());
                 }
                 //update row param is deleted to restore and update
                 else if (dtOpeningForm.Rows[0]["ID"].ToInt() < 0 || dtOpeningForm.Rows[0]["ID"].ToInt() > 0)
                 {
-                    commandText = ZenteRos.BuildUpdateSQL(dtOpeningForm);
+                    commandText = ExtensionMethods.BuildUpdateSQL(dtOpeningForm);
                     sqlCommand.Append(commandText);
                    
                     BaseDataAccess.SQLExecuteNonQuery(_dbOBROTRA, sqlCommand.ToStr());
                 }
                 else
                 {
-                    commandText = ZenteRos.BuildDeleteSQL(dtOpeningForm);
+                    commandText = ExtensionMethods.BuildDeleteSQL(dtOpeningForm);
                     sqlCommand.Append(commandText);
                     BaseDataAccess.SQLExecuteNonQuery(_dbOBROTRA, sqlCommand.ToStr());
                 }

@@ -39,7 +39,7 @@ namespace OBROTRA.DataAccess.OpenRequest
 
         public int OpenRequestInsert(objOpenRequest openRequest, int createdByUser)
         {
-            int idOpenRequest = ZenteRos.ExecuteFirst<int>(this, "exec spOpenRequestInsert",
+            int idOpenRequest = ExtensionMethods.ExecuteFirst<int>(this, "exec spOpenRequestInsert",
                 openRequest.IDEntityCustomer
                 , openRequest.Description
                 , openRequest.Reference
@@ -60,7 +60,7 @@ namespace OBROTRA.DataAccess.OpenRequest
         public void OpenRequestUpdate(objOpenRequest openRequest, int modifiedByUser)
         {
             
-            ZenteRos.ExecCommand(this, "exec spOpenRequestUpdate",
+            ExtensionMethods.ExecCommand(this, "exec spOpenRequestUpdate",
                 openRequest.IDOpenRequest
                 , openRequest.IDEntityCustomer
                 , openRequest.Description
@@ -80,7 +80,7 @@ namespace OBROTRA.DataAccess.OpenRequest
 
         public void OpenRequestUpdateOpeningFormID(int idOpenRequest, int idOpeningForm, int modifiedByUser)
         {
-            ZenteRos.ExecCommand(this, "exec spOpenRequestUpdateOpeningFormID"
+            ExtensionMethods.ExecCommand(this, "exec spOpenRequestUpdateOpeningFormID"
                 , idOpenRequest
                 , idOpeningForm);
         }

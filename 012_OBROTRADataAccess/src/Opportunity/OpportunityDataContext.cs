@@ -48,7 +48,7 @@ namespace OBROTRA.DataAccess.Opportunity
         {
             // The raw command takes arguments by position only, so its order must match the
             // procedure's parameters.
-            var count = ZenteRos.ExecuteFirst<int>(this, "exec spOpportunityCountByYear");
+            var count = ExtensionMethods.ExecuteFirst<int>(this, "exec spOpportunityCountByYear");
             return Converter.ToInt(count);
         }
 
@@ -88,7 +88,7 @@ namespace OBROTRA.DataAccess.Opportunity
         {
             // Positional arguments: this order must match the parameters of spOpportunityInsert
             // exactly, including the user id in ninth place.
-            var IDOpportunity = ZenteRos.ExecuteFirst<int>(this, "exec spOpportunityInsert",
+            var IDOpportunity = ExtensionMethods.ExecuteFirst<int>(this, "exec spOpportunityInsert",
                      opportunity.IDEntityCustomer, opportunity.IDEntityCustomerPotential, opportunity.IDManager,
                      opportunity.IDCanvasser, opportunity.IDRevenueEstimate, opportunity.Opportunity, opportunity.Date,
                      opportunity.Value, createdByUser, opportunity.IDOpportunityType, opportunity.IDOpportunitySource,
@@ -104,7 +104,7 @@ namespace OBROTRA.DataAccess.Opportunity
         {
             // Update takes a different list from insert: the id comes first, and the folder id and
             // final-matter flag come between CreateMatter and MultipleMatter.
-            ZenteRos.ExecCommand(this, "exec spOpportunityUpdate", opportunity.IDOpportunity, opportunity.IDEntityCustomer,
+            ExtensionMethods.ExecCommand(this, "exec spOpportunityUpdate", opportunity.IDOpportunity, opportunity.IDEntityCustomer,
                                 opportunity.IDEntityCustomerPotential, opportunity.IDManager,
                                 opportunity.IDCanvasser, opportunity.IDRevenueEstimate, opportunity.Opportunity, opportunity.Date,
                                 opportunity.Value, modifiedByUser, opportunity.IDOpportunityType, opportunity.IDOpportunitySource,

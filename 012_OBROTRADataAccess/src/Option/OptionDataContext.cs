@@ -34,13 +34,13 @@ namespace OBROTRA.DataAccess.Option
         public void TeamRateUpdateAllRate()
         {
             // Runs a procedure with no arguments that applies to all team rates at once.
-            ZenteRos.ExecCommand(this, "exec spKLTeamRateUpdateAllRate");
+            ExtensionMethods.ExecCommand(this, "exec spKLTeamRateUpdateAllRate");
         }
 
         public void InsertTeamRate(objKLTeamRate teamRate, int createdByUser)
         {
             // Arguments are positional and must follow the parameter order of spTeamRateInsert.
-            ZenteRos.ExecCommand(this, "exec spTeamRateInsert",
+            ExtensionMethods.ExecCommand(this, "exec spTeamRateInsert",
                      teamRate.KLTeamRate, teamRate.PercRateUrgency, teamRate.DisplayOrder, teamRate.IsDefault, createdByUser);
 
             // The new id is taken as the highest id in the table after the insert, not from the
@@ -54,7 +54,7 @@ namespace OBROTRA.DataAccess.Option
 
         public void UpdateTeamRate(objKLTeamRate teamRate, int modifiedByUser)
         {
-            ZenteRos.ExecCommand(this, "exec spTeamRateUpdate", teamRate.IDKLTeamRate, teamRate.KLTeamRate, 
+            ExtensionMethods.ExecCommand(this, "exec spTeamRateUpdate", teamRate.IDKLTeamRate, teamRate.KLTeamRate, 
                                     teamRate.PercRateUrgency, teamRate.DisplayOrder, teamRate.IsDefault, modifiedByUser);
         }
 
@@ -62,7 +62,7 @@ namespace OBROTRA.DataAccess.Option
         {
             // Positional arguments in the order of spTeamRateValueInsert: rate id, currency, rate,
             // urgency rate, user.
-            ZenteRos.ExecCommand(this, "exec spTeamRateValueInsert",
+            ExtensionMethods.ExecCommand(this, "exec spTeamRateValueInsert",
                      teamRateValue.IDKLTeamRate, teamRateValue.IDCurrency,
                      teamRateValue.Rate, teamRateValue.RateUrgency, createdByUser);
 
@@ -77,7 +77,7 @@ namespace OBROTRA.DataAccess.Option
         public void UpdateTeamRateValue(objKLTeamRateValue teamRateValue, int modifiedByUser)
         {
             // The value id comes first, followed by the same fields as the insert.
-            ZenteRos.ExecCommand(this, "exec spTeamRateValueUpdate", teamRateValue.IDKLTeamRateValue, teamRateValue.IDKLTeamRate, 
+            ExtensionMethods.ExecCommand(this, "exec spTeamRateValueUpdate", teamRateValue.IDKLTeamRateValue, teamRateValue.IDKLTeamRate, 
                                 teamRateValue.IDCurrency, teamRateValue.Rate, teamRateValue.RateUrgency, modifiedByUser);
         }
 

@@ -38,7 +38,7 @@ namespace OBROTRA.DataAccess.PaymentMethod
         {
             // Arguments are passed by position, so their order must match the parameter order of
             // spPaymentMethodInsert.
-            ZenteRos.ExecCommand(this, "exec spPaymentMethodInsert",
+            ExtensionMethods.ExecCommand(this, "exec spPaymentMethodInsert",
                                  vatExemptionReason.FormaPagamento,
                                  vatExemptionReason.Utilizada,
                                  vatExemptionReason.Tempo,
@@ -61,7 +61,7 @@ namespace OBROTRA.DataAccess.PaymentMethod
         {
             // The identifier goes first here, and the remaining order must match
             // spPaymentMethodUpdate exactly.
-            ZenteRos.ExecCommand(this, "exec spPaymentMethodUpdate",
+            ExtensionMethods.ExecCommand(this, "exec spPaymentMethodUpdate",
                                  vatExemptionReason.FormaPagamentoID,
                                  vatExemptionReason.FormaPagamento,
                                  vatExemptionReason.Utilizada,

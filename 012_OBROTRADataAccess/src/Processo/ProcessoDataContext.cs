@@ -42,7 +42,7 @@ namespace OBROTRA.DataAccess.Processo
         [Function(Name = "dbo.spCaseCountByFolderID")]
         public int CountCasesByFolderID(int idKLFolder, int statusType)
         {
-            int ret = ZenteRos.ExecuteFirst<int>(this, "exec spCaseCountByFolderID", idKLFolder, statusType);
+            int ret = ExtensionMethods.ExecuteFirst<int>(this, "exec spCaseCountByFolderID", idKLFolder, statusType);
             return Converter.ToInt(ret);
         }
 

@@ -36,7 +36,7 @@ namespace OBROTRA.DataAccess.Produto
         /// </summary>
         public bool ProductIsBeingUsed(int idProduct)
         {
-            return ZenteRos.ExecuteFirst<bool>(this, "exec spProductIsBeingUsed", idProduct);
+            return ExtensionMethods.ExecuteFirst<bool>(this, "exec spProductIsBeingUsed", idProduct);
         }
 
         #endregion

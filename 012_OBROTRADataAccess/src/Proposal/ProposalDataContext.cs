@@ -62,7 +62,7 @@ namespace OBROTRA.DataAccess.Proposal
         {
             // Takes the first value of the first result; Converter.ToInt then turns it into the
             // count.
-            var result = ZenteRos.ExecuteFirst<int>(this, "exec spProposalCountByOpportunity", idOpportunity);
+            var result = ExtensionMethods.ExecuteFirst<int>(this, "exec spProposalCountByOpportunity", idOpportunity);
             return Converter.ToInt(result);
         }
 
@@ -76,7 +76,7 @@ namespace OBROTRA.DataAccess.Proposal
         {
             // Positional arguments must follow the parameter order of spProposalInsert;
             // createdByUser goes last.
-            var result = ZenteRos.ExecuteFirst<int>(this, "exec spProposalInsert",
+            var result = ExtensionMethods.ExecuteFirst<int>(this, "exec spProposalInsert",
                                                             proposal.IDOpportunity,
                                                             proposal.IDProposalStatus,
                                                             proposal.IDFileCalculator,
@@ -100,7 +100,7 @@ namespace OBROTRA.DataAccess.Proposal
         public void ProposalUpdate(objProposal proposal, int modifiedByUser)
         {
             // Same order as the insert, with IDProposal first and modifiedByUser last.
-            ZenteRos.ExecCommand(this, "exec spProposalUpdate", 
+            ExtensionMethods.ExecCommand(this, "exec spProposalUpdate", 
                                                             proposal.IDProposal,
                                                             proposal.IDOpportunity,
                                                             proposal.IDProposalStatus,

@@ -37,7 +37,7 @@ namespace OBROTRA.DataAccess.RetentionType
         {
             // The order must match spRetentionTypeInsert. No id is sent; the procedure supplies
             // it.
-            ZenteRos.ExecCommand(this, "exec spRetentionTypeInsert",
+            ExtensionMethods.ExecCommand(this, "exec spRetentionTypeInsert",
                                  retentionType.Sigla,
                                  retentionType.Descricao,
                                  retentionType.Taxa,
@@ -59,7 +59,7 @@ namespace OBROTRA.DataAccess.RetentionType
         {
             // The id goes first, then the same fields in the same order as the insert, then
             // modifiedByUser.
-            ZenteRos.ExecCommand(this, "exec spRetentionTypeUpdate",
+            ExtensionMethods.ExecCommand(this, "exec spRetentionTypeUpdate",
                                  retentionType.TiporetencaoID,
                                  retentionType.Sigla,
                                  retentionType.Descricao,

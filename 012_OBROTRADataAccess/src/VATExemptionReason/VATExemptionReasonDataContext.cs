@@ -27,7 +27,7 @@ namespace OBROTRA.DataAccess.VATExemptionReason
         /// </summary>
         public void Insert(OBROTRA.BusinessObjects.VATExemptionReason.objVATExemptionReason vatExemptionReason, int createdByUser)
         {
-            OBROTRA.Util.ZenteRos.ExecCommand(this, "exec spVATExemptionReasonInsert", vatExemptionReason.MotivoIsencao
+            OBROTRA.Util.ExtensionMethods.ExecCommand(this, "exec spVATExemptionReasonInsert", vatExemptionReason.MotivoIsencao
                                                                                  , vatExemptionReason.Ordem
                                                                                  , vatExemptionReason.Codigo
                                                                                  , vatExemptionReason.Normas
@@ -41,7 +41,7 @@ namespace OBROTRA.DataAccess.VATExemptionReason
         /// </summary>
         public void Update(OBROTRA.BusinessObjects.VATExemptionReason.objVATExemptionReason vatExemptionReason, int modifiedByUser)
         {
-            OBROTRA.Util.ZenteRos.ExecCommand(this, "exec spVATExemptionReasonUpdate", vatExemptionReason.IDMotivoIsencao
+            OBROTRA.Util.ExtensionMethods.ExecCommand(this, "exec spVATExemptionReasonUpdate", vatExemptionReason.IDMotivoIsencao
                                                                                  , vatExemptionReason.MotivoIsencao
                                                                                  , vatExemptionReason.Ordem
                                                                                  , vatExemptionReason.Codigo

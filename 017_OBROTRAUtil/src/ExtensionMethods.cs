@@ -27,7 +27,7 @@ namespace OBROTRA.Util
     /// Extension helpers for tables, controls, lists and LINQ to SQL stored procedure calls used
     /// across the client.
     /// </summary>
-    public static class ZenteRos
+    public static class ExtensionMethods
     {
         public static string EMAIL_REGEX = "[A-Za-z0-9._%-]+@[A-Za-z0-9.-]+\\.[A-Za-z]{2,4}";
 
