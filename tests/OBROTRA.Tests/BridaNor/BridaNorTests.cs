@@ -1,7 +1,7 @@
 using BridaNor;
 using Xunit;
 
-namespace OBROTRA.Tests.Brida
+namespace OBROTRA.Tests.BridaNor
 {
     public class BridaNorTests
     {
