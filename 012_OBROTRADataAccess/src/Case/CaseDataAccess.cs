@@ -195,7 +195,6 @@ namespace OBROTRA.DataAccess.Case
             SPAddInParameter(db, dbCommand, "@StatusDate", Case.CaseStatus.StatusDate);
             SPAddInParameter(db, dbCommand, "@Reason", Case.CaseStatus.Reason);
 
-            //Story 926047
             db.AddInParameter(dbCommand, "@PrescriptionAlert", DbType.Boolean, Case.Alerts.PrescriptionAlert);
             db.AddInParameter(dbCommand, "@PrescriptionAlertValue", DbType.Int32, Case.Alerts.PrescriptionAlertValue);
             db.AddInParameter(dbCommand, "@PrescriptionDate", DbType.DateTime, Case.Alerts.PrescriptionDate);
@@ -203,7 +202,6 @@ namespace OBROTRA.DataAccess.Case
             SPAddInParameter(db, dbCommand, "@AlertStatusChangeType", Case.Alerts.AlertStatusChangeType);
             SPAddInParameter(db, dbCommand, "@AlertChangeRiskValue", Case.Alerts.AlertChangeRiskValue);
             SPAddInParameter(db, dbCommand, "@AlertChangeRiskValueType", Case.Alerts.AlertChangeRiskValueType);
-            //Story 926047
 
 
 
@@ -220,7 +218,7 @@ namespace OBROTRA.DataAccess.Case
             db.AddInParameter(dbCommand, "@Field11", DbType.String, Case.AdditionalData.Field11);
             db.AddInParameter(dbCommand, "@IDUser", DbType.Int32, IDUser);
 
-            //Story 1358942 - Acciones Judiciales
+            // Acciones Judiciales
             SPAddInParameter(db, dbCommand, "@IDKLCaseActionAnalisys", Case.IDKLCaseActionAnalisys);
             SPAddInParameter(db, dbCommand, "@IDKLCaseReason", Case.IDKLCaseReason);
             SPAddInParameter(db, dbCommand, "@IDKLCaseResponsability", Case.IDKLCaseResponsability);
@@ -249,7 +247,6 @@ namespace OBROTRA.DataAccess.Case
             db.AddInParameter(dbCommand, "@Notes", DbType.String, Case.CaseCourt.Notes);
             db.AddInParameter(dbCommand, "@IDUser", DbType.Int32, IDUser);
 
-            //Story 927721
             SPAddInParameter(db, dbCommand, "@Judgment", Case.CaseCourt.Judgment);
             SPAddInParameter(db, dbCommand, "@Section", Case.CaseCourt.Section);
             SPAddInParameter(db, dbCommand, "@Tipstaff", Case.CaseCourt.Tipstaff);
@@ -377,7 +374,7 @@ namespace OBROTRA.DataAccess.Case
 
             #endregion
 
-            #region Story 892268
+            #region CaseOutsourcing
 
             // Outsourcing rows are written only while the team's Outsourcing flag is true. When
             // the flag is off, no rows are inserted, updated or deleted, so existing rows stay in
