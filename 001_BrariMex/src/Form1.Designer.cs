@@ -150,14 +150,12 @@ namespace BrariMex
 			set
 			{
 				EventHandler value2 = new EventHandler(this.btnStart_Click);
-				bool flag = this._btnStart != null;
-				if (flag)
+				if (this._btnStart != null)
 				{
 					this._btnStart.Click -= value2;
 				}
 				this._btnStart = value;
-				flag = (this._btnStart != null);
-				if (flag)
+				if (this._btnStart != null)
 				{
 					this._btnStart.Click += value2;
 				}
@@ -175,14 +173,12 @@ namespace BrariMex
 			set
 			{
 				EventHandler value2 = new EventHandler(this.btnClose_Click);
-				bool flag = this._btnClose != null;
-				if (flag)
+				if (this._btnClose != null)
 				{
 					this._btnClose.Click -= value2;
 				}
 				this._btnClose = value;
-				flag = (this._btnClose != null);
-				if (flag)
+				if (this._btnClose != null)
 				{
 					this._btnClose.Click += value2;
 				}
@@ -214,14 +210,12 @@ namespace BrariMex
 			set
 			{
 				EventHandler value2 = new EventHandler(this.btnSelFolder_Click);
-				bool flag = this._btnSelFolder != null;
-				if (flag)
+				if (this._btnSelFolder != null)
 				{
 					this._btnSelFolder.Click -= value2;
 				}
 				this._btnSelFolder = value;
-				flag = (this._btnSelFolder != null);
-				if (flag)
+				if (this._btnSelFolder != null)
 				{
 					this._btnSelFolder.Click += value2;
 				}
@@ -268,14 +262,12 @@ namespace BrariMex
 			set
 			{
 				EventHandler value2 = new EventHandler(this.Timer1_Tick);
-				bool flag = this._Timer1 != null;
-				if (flag)
+				if (this._Timer1 != null)
 				{
 					this._Timer1.Tick -= value2;
 				}
 				this._Timer1 = value;
-				flag = (this._Timer1 != null);
-				if (flag)
+				if (this._Timer1 != null)
 				{
 					this._Timer1.Tick += value2;
 				}

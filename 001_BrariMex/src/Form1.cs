@@ -21,8 +21,7 @@ namespace BrariMex
 	    {
 	        // Closing is refused while a run is in progress, so the window cannot be closed
 	        // halfway through a folder tree.
-	        bool cancel = !this.canClose;
-	        if (cancel)
+	        if (!this.canClose)
 	        {
 	            e.Cancel = true;
 	        }
@@ -35,13 +34,11 @@ namespace BrariMex
 	            // With no arguments this indexing throws, and the catch below swallows it, so the
 	            // form stays in manual mode with the default folder.
 	            string text = MyProject.Application.CommandLineArgs[0];
-	            bool flag = text != "";
-	            if (flag)
+	            if (text != "")
 	            {
 	                // "APP" is matched case-insensitively and means the folder the executable runs
 	                // from.
-	                bool flag2 = Operators.CompareString(text.ToUpper(), "APP", false) == 0;
-	                if (flag2)
+	                if (Operators.CompareString(text.ToUpper(), "APP", false) == 0)
 	                {
 	                    this.kgFolder = AppDomain.CurrentDomain.BaseDirectory;
 	                }
@@ -57,7 +54,6 @@ namespace BrariMex
 	        catch (global::System.Exception ex)
 	        {
 	            ProjectData.SetProjectError(ex);
-	            global::System.Exception ex2 = ex;
 	            ProjectData.ClearProjectError();
 	        }
 	    }
@@ -84,8 +80,7 @@ namespace BrariMex
 	    }
 	    private void Form1_Shown(object sender, EventArgs e)
 	    {
-	        bool flag = this.isAuto;
-	        if (flag)
+	        if (this.isAuto)
 	        {
 	            // The run is deferred to the timer so the form is painted before the blocking work
 	            // starts.
@@ -139,8 +134,7 @@ namespace BrariMex
 	        this.btnStart.Enabled = false;
 	        this.btnClose.Enabled = true;
 	        this.canClose = true;
-	        bool flag = this.isAuto;
-	        if (flag)
+	        if (this.isAuto)
 	        {
 	            this.Close();
 	        }
@@ -165,8 +159,7 @@ namespace BrariMex
 	        catch (global::System.Exception ex)
 	        {
 	            ProjectData.SetProjectError(ex);
-	            global::System.Exception ex2 = ex;
-	            this.st("!!!!! Erro ao criar as permissoes. " + ex2.Message);
+	            this.st("!!!!! Erro ao criar as permissoes. " + ex.Message);
 	            ProjectData.ClearProjectError();
 	        }
 	    }
@@ -186,8 +179,7 @@ namespace BrariMex
 			catch (global::System.Exception ex)
 			{
 				ProjectData.SetProjectError(ex);
-				global::System.Exception ex2 = ex;
-				this.st("!!!!! Erro ao criar as permissoes. " + ex2.Message);
+				this.st("!!!!! Erro ao criar as permissoes. " + ex.Message);
 				ProjectData.ClearProjectError();
 			}
 			// Counted even when the update failed, so the progress bar still reaches its maximum.
@@ -196,8 +188,7 @@ namespace BrariMex
 
 		private void updatePBar()
 		{
-			bool flag = this.nFolders > 0;
-			if (flag)
+			if (this.nFolders > 0)
 			{
 				this.pBar.Value = this.nFoldersDone;
 			}
@@ -240,15 +231,13 @@ namespace BrariMex
 	        catch (global::System.Exception ex)
 	        {
 	            ProjectData.SetProjectError(ex);
-	            global::System.Exception ex2 = ex;
-	            this.st("!!!!! Erro ao calcular pastas... " + ex2.Message);
+	            this.st("!!!!! Erro ao calcular pastas... " + ex.Message);
 	            ProjectData.ClearProjectError();
 	        }
 	    }
 	    private void btnSelFolder_Click(object sender, EventArgs e)
 	    {
-	        bool flag = this.folderBrowser.ShowDialog() == DialogResult.OK;
-	        if (flag)
+	        if (this.folderBrowser.ShowDialog() == DialogResult.OK)
 	        {
 	            this.kgFolder = this.folderBrowser.SelectedPath;
 	            this.lblFolder.Text = this.kgFolder;

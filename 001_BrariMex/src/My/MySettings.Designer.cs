@@ -15,8 +15,7 @@ namespace BrariMex.My
 		{
 			get
 			{
-				bool flag = !MySettings.addedHandler;
-				if (flag)
+				if (!MySettings.addedHandler)
 				{
 					object obj = MySettings.addedHandlerLockObject;
 					ObjectFlowControl.CheckForSyncLockOnValueType(obj);
@@ -24,8 +23,7 @@ namespace BrariMex.My
 					try
 					{
 						Monitor.Enter(obj, ref lockTaken);
-						bool flag2 = !MySettings.addedHandler;
-						if (flag2)
+						if (!MySettings.addedHandler)
 						{
 							MyProject.Application.Shutdown += new ShutdownEventHandler(MySettings.AutoSaveSettings);
 							MySettings.addedHandler = true;
@@ -33,8 +31,7 @@ namespace BrariMex.My
 					}
 					finally
 					{
-						bool flag3 = lockTaken;
-						if (flag3)
+						if (lockTaken)
 						{
 							Monitor.Exit(obj);
 						}
