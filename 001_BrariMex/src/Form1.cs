@@ -119,7 +119,7 @@ namespace BrariMex
 	        this.btnStart.Enabled = false;
 	        this.btnClose.Enabled = false;
 	        this.btnSelFolder.Enabled = false;
-	        st("A calcular pastas a modificar...");
+	        LogStatus("A calcular pastas a modificar...");
 	        this.CalcMaxFolders(this.kgFolder);
 	        // The root folder is also counted in nFoldersDone, hence the extra one: with 3
 	        // subfolders the maximum is 4 and the bar ends full after root plus 3.
@@ -127,7 +127,7 @@ namespace BrariMex
 	        // DirSearch only visits subfolders, so the root gets its own call.
 	        this.SetFolderPermissions(this.kgFolder);
 	        this.DirSearch(this.kgFolder);
-	        st("Terminado!");
+	        LogStatus("Terminado!");
 	        this.Cursor = Cursors.Default;
 	        // The start button stays disabled, so the counters are used for a single run per
 	        // session.
@@ -159,7 +159,7 @@ namespace BrariMex
 	        catch (global::System.Exception ex)
 	        {
 	            ProjectData.SetProjectError(ex);
-	            this.st("!!!!! Erro ao criar as permissoes. " + ex.Message);
+	            this.LogStatus("!!!!! Erro ao criar as permissoes. " + ex.Message);
 	            ProjectData.ClearProjectError();
 	        }
 	    }
@@ -167,7 +167,7 @@ namespace BrariMex
 		private void SetFolderPermissions(string FolderPath){
 		    try
 			{
-			    this.st("A criar permissões na pasta: " + FolderPath);
+			    this.LogStatus("A criar permissões na pasta: " + FolderPath);
 				DirectoryInfo directoryInfo = new DirectoryInfo(FolderPath);
 				DirectorySecurity directorySecurity = directoryInfo.GetAccessControl();
 				// The inherit flags with PropagationFlags.None make the rule apply to this folder,
@@ -179,7 +179,7 @@ namespace BrariMex
 			catch (global::System.Exception ex)
 			{
 				ProjectData.SetProjectError(ex);
-				this.st("!!!!! Erro ao criar as permissoes. " + ex.Message);
+				this.LogStatus("!!!!! Erro ao criar as permissoes. " + ex.Message);
 				ProjectData.ClearProjectError();
 			}
 			// Counted even when the update failed, so the progress bar still reaches its maximum.
@@ -197,7 +197,7 @@ namespace BrariMex
 				this.pBar.Style = global::System.Windows.Forms.ProgressBarStyle.Marquee;
 			}
 		}
-		private void st(string t)
+		private void LogStatus(string t)
 		{
 			// The selected folder prefix is replaced with a backslash to shorten messages,
 			// case-sensitively: with the default folder, "...\\FENSATIA\\Data" is logged as
@@ -231,7 +231,7 @@ namespace BrariMex
 	        catch (global::System.Exception ex)
 	        {
 	            ProjectData.SetProjectError(ex);
-	            this.st("!!!!! Erro ao calcular pastas... " + ex.Message);
+	            this.LogStatus("!!!!! Erro ao calcular pastas... " + ex.Message);
 	            ProjectData.ClearProjectError();
 	        }
 	    }
