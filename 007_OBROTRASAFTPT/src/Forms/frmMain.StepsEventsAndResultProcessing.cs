@@ -684,7 +684,7 @@ namespace OBROTRA.SAFTPT.Forms
             oTask.Sql = "";
             oTask.File = "";
             oTask.TableName = "";
-            oTask.TaskType = 0;
+            oTask.TaskType = (int)EnumWizardTaskType.None;
 
             return oTask;
         }
