@@ -130,9 +130,9 @@ namespace OBROTRA.SAFTPT.Forms {
             this.btnProcessResult = new System.Windows.Forms.Button();
             this.btnCorrigirCategoria = new System.Windows.Forms.Button();
             this.btnCorrigirStock = new System.Windows.Forms.Button();
-            ((System.Windows.Forms.Control)this.defaultStartStep).SuspendLayout();
-            ((System.Windows.Forms.Control)this.defaultIntermediateStep).SuspendLayout();
-            ((System.Windows.Forms.Control)this.stepCriarFicheiro).SuspendLayout();
+            this.defaultStartStep.SuspendLayout();
+            this.defaultIntermediateStep.SuspendLayout();
+            this.stepCriarFicheiro.SuspendLayout();
             this.pnlInventory.Panel1.SuspendLayout();
             this.pnlInventory.Panel2.SuspendLayout();
             this.pnlInventory.SuspendLayout();
@@ -140,13 +140,13 @@ namespace OBROTRA.SAFTPT.Forms {
             ((System.ComponentModel.ISupportInitialize)(this.dgProgress)).BeginInit();
             this.pnlResumo.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.pbxProgressCircle)).BeginInit();
-            ((System.Windows.Forms.Control)this.stepFinal).SuspendLayout();
+            this.stepFinal.SuspendLayout();
             this.pnlExtractInventory.SuspendLayout();
             this.pnlInventoryProgess.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).BeginInit();
             this.pnlDocTransporteResultado.SuspendLayout();
-            ((System.Windows.Forms.Control)this.stepPeriod).SuspendLayout();
-            ((System.Windows.Forms.Control)this.stepDestinationFolder).SuspendLayout();
+            this.stepPeriod.SuspendLayout();
+            this.stepDestinationFolder.SuspendLayout();
             this.pnlFicheiroResultado.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -171,31 +171,31 @@ namespace OBROTRA.SAFTPT.Forms {
             // 
             // defaultStartStep
             // 
-            ((System.Windows.Forms.Control)this.defaultStartStep).Controls.Add(this.lblConnecting);
+            this.defaultStartStep.Controls.Add(this.lblConnecting);
             this.defaultStartStep.Subtitle = "Este assistente vai ajudá-lo na criação do ficheiro de auditoria SAFT-PT.";
             this.defaultStartStep.Title = "Bem-vindo ao assistente SAFT-PT";
             // 
             // defaultIntermediateStep
             // 
-            ((System.Windows.Forms.Control)this.defaultIntermediateStep).Controls.Add(this.rdbPermanentInventory);
-            ((System.Windows.Forms.Control)this.defaultIntermediateStep).Controls.Add(this.rdbInventario);
-            ((System.Windows.Forms.Control)this.defaultIntermediateStep).Controls.Add(this.rdbImportarDocTransporte);
-            ((System.Windows.Forms.Control)this.defaultIntermediateStep).Controls.Add(this.rdbDocTransporte);
-            ((System.Windows.Forms.Control)this.defaultIntermediateStep).Controls.Add(this.rdbPeriodico);
-            ((System.Windows.Forms.Control)this.defaultIntermediateStep).Controls.Add(this.rdbIntegral);
-            ((System.Windows.Forms.Control)this.defaultIntermediateStep).Controls.Add(this.cboEmpresas);
-            ((System.Windows.Forms.Control)this.defaultIntermediateStep).Controls.Add(this.label1);
-            ((System.Windows.Forms.Control)this.defaultIntermediateStep).Controls.Add(this.lblEmpresa);
+            this.defaultIntermediateStep.Controls.Add(this.rdbPermanentInventory);
+            this.defaultIntermediateStep.Controls.Add(this.rdbInventario);
+            this.defaultIntermediateStep.Controls.Add(this.rdbImportarDocTransporte);
+            this.defaultIntermediateStep.Controls.Add(this.rdbDocTransporte);
+            this.defaultIntermediateStep.Controls.Add(this.rdbPeriodico);
+            this.defaultIntermediateStep.Controls.Add(this.rdbIntegral);
+            this.defaultIntermediateStep.Controls.Add(this.cboEmpresas);
+            this.defaultIntermediateStep.Controls.Add(this.label1);
+            this.defaultIntermediateStep.Controls.Add(this.lblEmpresa);
             this.defaultIntermediateStep.Subtitle = "Neste passo deverá indicar a empresa a ser exportada.";
             this.defaultIntermediateStep.Title = "Empresa a Exportar";
             // 
             // stepCriarFicheiro
             // 
             this.stepCriarFicheiro.BindingImage = global::OBROTRA.SAFTPT.Properties.Resources.Base02Header;
-            ((System.Windows.Forms.Control)this.stepCriarFicheiro).Controls.Add(this.pnlInventory);
-            ((System.Windows.Forms.Control)this.stepCriarFicheiro).Controls.Add(this.lblDetails);
-            ((System.Windows.Forms.Control)this.stepCriarFicheiro).Controls.Add(this.dgProgress);
-            ((System.Windows.Forms.Control)this.stepCriarFicheiro).Controls.Add(this.pnlResumo);
+            this.stepCriarFicheiro.Controls.Add(this.pnlInventory);
+            this.stepCriarFicheiro.Controls.Add(this.lblDetails);
+            this.stepCriarFicheiro.Controls.Add(this.dgProgress);
+            this.stepCriarFicheiro.Controls.Add(this.pnlResumo);
             this.stepCriarFicheiro.Name = "stepCriarFicheiro";
             this.stepCriarFicheiro.Subtitle = "O assistente está a recolher os dados e a criar o ficheiro SAFT-PT. Aguarde por " +
     "favor.";
@@ -678,14 +678,14 @@ namespace OBROTRA.SAFTPT.Forms {
             // 
             // stepFinal
             // 
-            ((System.Windows.Forms.Control)this.stepFinal).BackgroundImage = global::OBROTRA.SAFTPT.Properties.Resources.Base03;
-            ((System.Windows.Forms.Control)this.stepFinal).BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
-            ((System.Windows.Forms.Control)this.stepFinal).Controls.Add(this.pnlExtractInventory);
-            ((System.Windows.Forms.Control)this.stepFinal).Controls.Add(this.pnlDocTransporteResultado);
-            ((System.Windows.Forms.Control)this.stepFinal).Controls.Add(this.btnRelatorio);
-            ((System.Windows.Forms.Control)this.stepFinal).Controls.Add(this.lblFinalHeader);
-            ((System.Windows.Forms.Control)this.stepFinal).Controls.Add(this.lblFinalMensagem);
-            ((System.Windows.Forms.Control)this.stepFinal).Controls.Add(this.rTxtFinalDicas);
+            this.stepFinal.BackgroundImage = global::OBROTRA.SAFTPT.Properties.Resources.Base03;
+            this.stepFinal.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
+            this.stepFinal.Controls.Add(this.pnlExtractInventory);
+            this.stepFinal.Controls.Add(this.pnlDocTransporteResultado);
+            this.stepFinal.Controls.Add(this.btnRelatorio);
+            this.stepFinal.Controls.Add(this.lblFinalHeader);
+            this.stepFinal.Controls.Add(this.lblFinalMensagem);
+            this.stepFinal.Controls.Add(this.rTxtFinalDicas);
             this.stepFinal.Name = "stepFinal";
             // 
             // pnlExtractInventory
@@ -898,23 +898,23 @@ namespace OBROTRA.SAFTPT.Forms {
             // stepPeriod
             // 
             this.stepPeriod.BindingImage = global::OBROTRA.SAFTPT.Properties.Resources.Base02Header;
-            ((System.Windows.Forms.Control)this.stepPeriod).Controls.Add(this.dtpInventario);
-            ((System.Windows.Forms.Control)this.stepPeriod).Controls.Add(this.cboFormato);
-            ((System.Windows.Forms.Control)this.stepPeriod).Controls.Add(this.cboPeriodo);
-            ((System.Windows.Forms.Control)this.stepPeriod).Controls.Add(this.rdbAnoAnterior);
-            ((System.Windows.Forms.Control)this.stepPeriod).Controls.Add(this.rbMesAnterior);
-            ((System.Windows.Forms.Control)this.stepPeriod).Controls.Add(this.rdbNaData);
-            ((System.Windows.Forms.Control)this.stepPeriod).Controls.Add(this.rbPeriodo);
-            ((System.Windows.Forms.Control)this.stepPeriod).Controls.Add(this.txtFiscalYear);
-            ((System.Windows.Forms.Control)this.stepPeriod).Controls.Add(this.lblDataFim);
-            ((System.Windows.Forms.Control)this.stepPeriod).Controls.Add(this.lblUltimoPeriodo);
-            ((System.Windows.Forms.Control)this.stepPeriod).Controls.Add(this.lblPeriodo);
-            ((System.Windows.Forms.Control)this.stepPeriod).Controls.Add(this.lblFormato);
-            ((System.Windows.Forms.Control)this.stepPeriod).Controls.Add(this.lblFiscalYear);
-            ((System.Windows.Forms.Control)this.stepPeriod).Controls.Add(this.lblDataInicio);
-            ((System.Windows.Forms.Control)this.stepPeriod).Controls.Add(this.dtpDataFim);
-            ((System.Windows.Forms.Control)this.stepPeriod).Controls.Add(this.dtpDataInicio);
-            ((System.Windows.Forms.Control)this.stepPeriod).Controls.Add(this.rtbPeriodoRegras);
+            this.stepPeriod.Controls.Add(this.dtpInventario);
+            this.stepPeriod.Controls.Add(this.cboFormato);
+            this.stepPeriod.Controls.Add(this.cboPeriodo);
+            this.stepPeriod.Controls.Add(this.rdbAnoAnterior);
+            this.stepPeriod.Controls.Add(this.rbMesAnterior);
+            this.stepPeriod.Controls.Add(this.rdbNaData);
+            this.stepPeriod.Controls.Add(this.rbPeriodo);
+            this.stepPeriod.Controls.Add(this.txtFiscalYear);
+            this.stepPeriod.Controls.Add(this.lblDataFim);
+            this.stepPeriod.Controls.Add(this.lblUltimoPeriodo);
+            this.stepPeriod.Controls.Add(this.lblPeriodo);
+            this.stepPeriod.Controls.Add(this.lblFormato);
+            this.stepPeriod.Controls.Add(this.lblFiscalYear);
+            this.stepPeriod.Controls.Add(this.lblDataInicio);
+            this.stepPeriod.Controls.Add(this.dtpDataFim);
+            this.stepPeriod.Controls.Add(this.dtpDataInicio);
+            this.stepPeriod.Controls.Add(this.rtbPeriodoRegras);
             this.stepPeriod.Name = "stepPeriod";
             this.stepPeriod.Subtitle = "Neste passo deverá indicar o intervalo de tempo a ser exportado.";
             this.stepPeriod.SubtitleFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25F);
@@ -1095,10 +1095,10 @@ namespace OBROTRA.SAFTPT.Forms {
             // stepDestinationFolder
             // 
             this.stepDestinationFolder.BindingImage = global::OBROTRA.SAFTPT.Properties.Resources.Base02Header;
-            ((System.Windows.Forms.Control)this.stepDestinationFolder).Controls.Add(this.pnlFicheiroResultado);
-            ((System.Windows.Forms.Control)this.stepDestinationFolder).Controls.Add(this.btnFolder);
-            ((System.Windows.Forms.Control)this.stepDestinationFolder).Controls.Add(this.txtFolder);
-            ((System.Windows.Forms.Control)this.stepDestinationFolder).Controls.Add(this.lblFolder);
+            this.stepDestinationFolder.Controls.Add(this.pnlFicheiroResultado);
+            this.stepDestinationFolder.Controls.Add(this.btnFolder);
+            this.stepDestinationFolder.Controls.Add(this.txtFolder);
+            this.stepDestinationFolder.Controls.Add(this.lblFolder);
             this.stepDestinationFolder.Name = "stepDestinationFolder";
             this.stepDestinationFolder.Subtitle = "Deverá indicar a pasta para onde devem ser exportados os dados.";
             this.stepDestinationFolder.SubtitleFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25F);
@@ -1304,11 +1304,11 @@ namespace OBROTRA.SAFTPT.Forms {
             this.Text = "Assistente de Inventário e SAFT-PT";
             this.Load += new System.EventHandler(this.frmMain_Load);
             this.Shown += new System.EventHandler(this.frmMain_Shown);
-            ((System.Windows.Forms.Control)this.defaultStartStep).ResumeLayout(false);
-            ((System.Windows.Forms.Control)this.defaultIntermediateStep).ResumeLayout(false);
-            ((System.Windows.Forms.Control)this.defaultIntermediateStep).PerformLayout();
-            ((System.Windows.Forms.Control)this.stepCriarFicheiro).ResumeLayout(false);
-            ((System.Windows.Forms.Control)this.stepCriarFicheiro).PerformLayout();
+            this.defaultStartStep.ResumeLayout(false);
+            this.defaultIntermediateStep.ResumeLayout(false);
+            this.defaultIntermediateStep.PerformLayout();
+            this.stepCriarFicheiro.ResumeLayout(false);
+            this.stepCriarFicheiro.PerformLayout();
             this.pnlInventory.Panel1.ResumeLayout(false);
             this.pnlInventory.Panel2.ResumeLayout(false);
             this.pnlInventory.Panel2.PerformLayout();
@@ -1318,8 +1318,8 @@ namespace OBROTRA.SAFTPT.Forms {
             this.pnlResumo.ResumeLayout(false);
             this.pnlResumo.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.pbxProgressCircle)).EndInit();
-            ((System.Windows.Forms.Control)this.stepFinal).ResumeLayout(false);
-            ((System.Windows.Forms.Control)this.stepFinal).PerformLayout();
+            this.stepFinal.ResumeLayout(false);
+            this.stepFinal.PerformLayout();
             this.pnlExtractInventory.ResumeLayout(false);
             this.pnlExtractInventory.PerformLayout();
             this.pnlInventoryProgess.ResumeLayout(false);
@@ -1327,10 +1327,10 @@ namespace OBROTRA.SAFTPT.Forms {
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).EndInit();
             this.pnlDocTransporteResultado.ResumeLayout(false);
             this.pnlDocTransporteResultado.PerformLayout();
-            ((System.Windows.Forms.Control)this.stepPeriod).ResumeLayout(false);
-            ((System.Windows.Forms.Control)this.stepPeriod).PerformLayout();
-            ((System.Windows.Forms.Control)this.stepDestinationFolder).ResumeLayout(false);
-            ((System.Windows.Forms.Control)this.stepDestinationFolder).PerformLayout();
+            this.stepPeriod.ResumeLayout(false);
+            this.stepPeriod.PerformLayout();
+            this.stepDestinationFolder.ResumeLayout(false);
+            this.stepDestinationFolder.PerformLayout();
             this.pnlFicheiroResultado.ResumeLayout(false);
             this.pnlFicheiroResultado.PerformLayout();
             this.ResumeLayout(false);
