@@ -1002,12 +1002,6 @@ namespace OBROTRA.Util
                 mKSIDB = value;
             }
         }
-        /// <summary>The OBROTRA database name under its other name (the same field as OBROTRADataBase).</summary>
-        public string ZenleNor
-        {
-            get { return OBROTRADataBase; }
-            set { OBROTRADataBase = value; }
-        }
         public string KAlertsDataBase
         {
             get

@@ -124,12 +124,12 @@ namespace OBROTRA.DataAccess.Currency
 
         public static bool ExistsCurrencyAtLocalDB(int IDCurrency, String Currency, String Acronym)
         {
-            // Changes shared state in the connection manager: while ZenleNor is "SyncLocalDB",
+            // Changes shared state in the connection manager: while OBROTRADataBase is "SyncLocalDB",
             // _dbOBROTRA resolves to the sync database for every caller in the process.
-            OBROTRA.Util.ConnectionManager.GetInstance().ZenleNor = "SyncLocalDB";
+            OBROTRA.Util.ConnectionManager.GetInstance().OBROTRADataBase = "SyncLocalDB";
             try
             {
-                bool c = OBROTRA.Util.ConnectionManager.GetInstance().ConnectionCanOpen(OBROTRA.Util.ConnectionManager.GetInstance().ZenleNor);
+                bool c = OBROTRA.Util.ConnectionManager.GetInstance().ConnectionCanOpen(OBROTRA.Util.ConnectionManager.GetInstance().OBROTRADataBase);
 
                 if (c == true)
                 {
@@ -146,7 +146,7 @@ namespace OBROTRA.DataAccess.Currency
             }
             finally
             {
-                OBROTRA.Util.ConnectionManager.GetInstance().ZenleNor = "OBROTRA01";
+                OBROTRA.Util.ConnectionManager.GetInstance().OBROTRADataBase = "OBROTRA01";
             }
         }
         #endregion
@@ -174,10 +174,10 @@ namespace OBROTRA.DataAccess.Currency
         /// </summary>
         public static Boolean InsertCurrencyAtLocalDB(int MoedaID, String DescMoeda, String CodigoMoeda, String FormatoMoeda, int CasasDecimais, int? CasasDecimaisGravar, int? ZonaEuro, String Simbolo, String ExtensoUnidade, String ExtensoDecimal)
         {
-            OBROTRA.Util.ConnectionManager.GetInstance().ZenleNor = "SyncLocalDB";
+            OBROTRA.Util.ConnectionManager.GetInstance().OBROTRADataBase = "SyncLocalDB";
             try
             {
-                bool c = OBROTRA.Util.ConnectionManager.GetInstance().ConnectionCanOpen(OBROTRA.Util.ConnectionManager.GetInstance().ZenleNor);
+                bool c = OBROTRA.Util.ConnectionManager.GetInstance().ConnectionCanOpen(OBROTRA.Util.ConnectionManager.GetInstance().OBROTRADataBase);
 
                 if (c == true)
                 {
@@ -191,7 +191,7 @@ namespace OBROTRA.DataAccess.Currency
             }
             finally
             {
-                OBROTRA.Util.ConnectionManager.GetInstance().ZenleNor = "OBROTRA01";
+                OBROTRA.Util.ConnectionManager.GetInstance().OBROTRADataBase = "OBROTRA01";
             }
         }
         #endregion

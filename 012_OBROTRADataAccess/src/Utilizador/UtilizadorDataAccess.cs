@@ -465,14 +465,14 @@ namespace OBROTRA.DataAccess.Utilizador
         public static bool ExistsUserAtLocalDB(int IDUser, string Name, int IDEntity)
         {
             //Conn OBROTRA IN LocalDB
-            ConnectionManager.GetInstance().ZenleNor = "SyncLocalDB";
-            bool bEhLocalDBKSI = ConnectionManager.GetInstance().ConnectionCanOpen(ConnectionManager.GetInstance().ZenleNor); //localDB
+            ConnectionManager.GetInstance().OBROTRADataBase = "SyncLocalDB";
+            bool bEhLocalDBKSI = ConnectionManager.GetInstance().ConnectionCanOpen(ConnectionManager.GetInstance().OBROTRADataBase); //localDB
 
             if (bEhLocalDBKSI)
             {
                 int iExists = ExistsUserAtLocalDB(_dbOBROTRA, IDUser, Name, IDEntity);
                 //Conn OBROTRA ReSET
-                ConnectionManager.GetInstance().ZenleNor = "OBROTRA01";
+                ConnectionManager.GetInstance().OBROTRADataBase = "OBROTRA01";
 
                 if (iExists > 0) return true;
 
@@ -481,7 +481,7 @@ namespace OBROTRA.DataAccess.Utilizador
             else
             {
                 //Conn OBROTRA ReSET
-                ConnectionManager.GetInstance().ZenleNor = "OBROTRA01";
+                ConnectionManager.GetInstance().OBROTRADataBase = "OBROTRA01";
                 return false;
             }
         }
@@ -522,8 +522,8 @@ namespace OBROTRA.DataAccess.Utilizador
                             bool IsActive)
         {
             //Conn OBROTRA IN LocalDB
-            ConnectionManager.GetInstance().ZenleNor = "SyncLocalDB";
-            bool bEhLocalDBKSI = ConnectionManager.GetInstance().ConnectionCanOpen(ConnectionManager.GetInstance().ZenleNor); //localDB
+            ConnectionManager.GetInstance().OBROTRADataBase = "SyncLocalDB";
+            bool bEhLocalDBKSI = ConnectionManager.GetInstance().ConnectionCanOpen(ConnectionManager.GetInstance().OBROTRADataBase); //localDB
 
             if (bEhLocalDBKSI)
             {
@@ -552,14 +552,14 @@ namespace OBROTRA.DataAccess.Utilizador
                      IsActive);
 
                 //Conn OBROTRA ReSET
-                ConnectionManager.GetInstance().ZenleNor = "OBROTRA01";
+                ConnectionManager.GetInstance().OBROTRADataBase = "OBROTRA01";
 
                 return true;
             }
             else
             {
                 //Conn OBROTRA ReSET
-                ConnectionManager.GetInstance().ZenleNor = "OBROTRA01";
+                ConnectionManager.GetInstance().OBROTRADataBase = "OBROTRA01";
                 return false;
             }
         }
