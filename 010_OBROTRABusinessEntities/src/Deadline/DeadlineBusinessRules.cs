@@ -115,12 +115,9 @@ namespace OBROTRA.BusinessEntities.Deadline
                     {
                         myDeadline.SendToCustomerManager = dr.GetBoolean(dr.GetOrdinal("SendToCustomerManager"));
                     }
-                    // This branch reads the SendToFolderManager column but writes it into
-                    // SendToCustomerManager, so when both columns are non-null the folder value
-                    // replaces the customer value read just above.
                     if (!dr.IsDBNull(dr.GetOrdinal("SendToFolderManager")))
                     {
-                        myDeadline.SendToCustomerManager = dr.GetBoolean(dr.GetOrdinal("SendToFolderManager"));
+                        myDeadline.SendToFolderManager = dr.GetBoolean(dr.GetOrdinal("SendToFolderManager"));
                     }
                     if (!dr.IsDBNull(dr.GetOrdinal("IDLocalization")))
                     {
