@@ -31,7 +31,7 @@ namespace OBROTRA.BusinessEntities.Payment
             // Only ids above zero are stored rows. All other stored rows for this payment are
             // deleted before the saves that follow.
             List<int> instalmentlist = kLPayment.Instalments.ConvertAll<int>(inst => inst.IDKLPaymentDetail).FindAll(id => id > 0);
-            PaymentDataAccess.DeleteAllPaymentDetailButThis(kLPayment.IDKLPayment, DBUtils.BuildInclauseRange(instalmentlist));
+            PaymentDataAccess.DeleteAllPaymentDetailButThis(kLPayment.IDKLPayment, DBUtils.BuildInclauseRange(instalmentlist), dbTransaction);
             foreach (KLPaymentDetail instalment in kLPayment.Instalments)
             {
                 instalment.IDKLPayment = kLPayment.IDKLPayment;

@@ -293,11 +293,11 @@ namespace OBROTRA.DataAccess.Payment
         /// inClauseIDs is passed as a single string holding the ids of the instalments to keep.
         /// This overload always runs outside any transaction.
         /// </summary>
-        public static void DeleteAllPaymentDetailButThis(int idKLPayment, string inClauseIDs)
+        public static void DeleteAllPaymentDetailButThis(int idKLPayment, string inClauseIDs, DbTransaction dbTransaction)
         {
-            DeleteAllPaymentDetailButThis(PaymentDataAccess._dbOBROTRA, idKLPayment, inClauseIDs); 
+            DeleteAllPaymentDetailButThis(PaymentDataAccess._dbOBROTRA, idKLPayment, inClauseIDs, dbTransaction); 
         }
-        public static void DeleteAllPaymentDetailButThis(Database db, int idKLPayment, string inClauseIDs)
+        public static void DeleteAllPaymentDetailButThis(Database db, int idKLPayment, string inClauseIDs, DbTransaction dbTransaction)
         {
             DbCommand dbCommand = db.GetStoredProcCommand("spKLPaymentDetailDeleteAllButThis");
 
@@ -305,9 +305,11 @@ namespace OBROTRA.DataAccess.Payment
             SPAddInParameter(db, dbCommand, "@InClauseIDs", inClauseIDs);
             SPAddInParameter(db, dbCommand, "@IDKLPayment", idKLPayment);
 
-            // Not enlisted in a transaction, so if a surrounding save fails afterwards, these
-            // deletions are not rolled back with it.
-            SQLExecuteNonQuery(db, dbCommand);
+            // A null transaction runs the command on its own, as in SavePaymentDetail.
+            if (dbTransaction != null)
+                SQLExecuteNonQuery(db, dbCommand, dbTransaction);
+            else
+                SQLExecuteNonQuery(db, dbCommand);
         }
 
 
