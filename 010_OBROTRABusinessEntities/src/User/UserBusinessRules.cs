@@ -338,9 +338,7 @@ namespace OBROTRA.BusinessEntities.User
                     myUser.iIDUser = GetDRInt32(dr, "IDUser");
                     myUser.sName = GetDRString(dr, "Name");
                     myUser.IsActive = GetDRBoolean(dr, "IsActive");
-                    // IsActive is set twice, and the IsWebUser value overwrites the IsActive value
-                    // read just above.
-                    myUser.IsActive = GetDRBoolean(dr, "IsWebUser");
+                    myUser.IsWebUserOnly = GetDRBoolean(dr, "IsWebUser");
                     myUsersList.Add(myUser);
                 }
             }
