@@ -69,11 +69,10 @@ namespace ValraLia {
         }
 
         /// <summary>
-        /// This assigns the field directly, so no built-in key is picked here; a key must already
-        /// be set.
+        /// Goes through ProdutoName, so a built-in key is picked when no key is set yet.
         /// </summary>
         public string SigneInvoiceByProdutoName(string stringToHash, string sProdutoName) {
-            this.produtoName = sProdutoName;
+            this.ProdutoName = sProdutoName;
             return this.SigneInvoice(stringToHash);
         }
         
