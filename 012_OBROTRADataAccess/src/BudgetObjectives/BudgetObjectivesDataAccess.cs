@@ -160,14 +160,14 @@ namespace OBROTRA.DataAccess.BudgetObjectives
         }
 
         /// <summary>
-        /// Only the budget objective linked to the opportunity is removed here. The opportunity row
-        /// is not touched.
+        /// Removes the budget objective linked to the opportunity, then the opportunity row.
         /// </summary>
         public static void OpportunityDelete(int idOpportunity)
         {
             using (BudgetObjectivesDataContext dtc = new BudgetObjectivesDataContext(_dbOBROTRA.ConnectionString))
             {
                 dtc.BudgetObjectivesDeleteByIDOpportunity(idOpportunity);
+                dtc.OpportunityDelete(idOpportunity);
             }
         }
 
