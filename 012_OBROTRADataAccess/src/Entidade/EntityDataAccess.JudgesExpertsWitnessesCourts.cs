@@ -533,7 +533,7 @@ namespace OBROTRA.DataAccess.Entidade
             int iIDEntitySpouse,
             string sJobTitle,
             string sPassportNumber,
-            string sBirthplace,
+            string sNationality,
             string sCivilStatus,
             string sNotesEntityProfile,
             string sIdentificationNumber,
@@ -541,7 +541,7 @@ namespace OBROTRA.DataAccess.Entidade
             DateTime dtIdentificationEmissionDate,
             DateTime dtIdentificationDueDate,
             string sFiscalNumber,
-            string sNaturalization,
+            string sBirthplace,
             string sSex,
             DateTime dtBirthdate,
             string sSystemOfProperty,
@@ -570,8 +570,8 @@ namespace OBROTRA.DataAccess.Entidade
             if (sPassportNumber != null && sPassportNumber.Length > 0)
                 db.AddInParameter(theCommand, "@PassportNumber", System.Data.DbType.String, sPassportNumber);
 
-            if (sBirthplace != null && sBirthplace.Length > 0)
-                db.AddInParameter(theCommand, "@Birthplace", System.Data.DbType.String, sBirthplace);
+            if (sNationality != null && sNationality.Length > 0)
+                db.AddInParameter(theCommand, "@Nationality", System.Data.DbType.String, sNationality);
 
             if (sCivilStatus != null && sCivilStatus.Length > 0)
                 db.AddInParameter(theCommand, "@CivilStatus", System.Data.DbType.String, sCivilStatus);
@@ -596,6 +596,9 @@ namespace OBROTRA.DataAccess.Entidade
 
             if (sFiscalNumber != null && sFiscalNumber.Length > 0)
                 db.AddInParameter(theCommand, "@FiscalNumber", System.Data.DbType.String, sFiscalNumber);
+
+            if (sBirthplace != null && sBirthplace.Length > 0)
+                db.AddInParameter(theCommand, "@Birthplace", System.Data.DbType.String, sBirthplace);
 
             if (sSex != null && sSex.Length > 0)
                 db.AddInParameter(theCommand, "@Sex", System.Data.DbType.String, sSex);
