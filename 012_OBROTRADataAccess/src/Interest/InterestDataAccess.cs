@@ -105,6 +105,8 @@ namespace OBROTRA.DataAccess.Interest
             IQueryable<KLInterestCalculateApport> lstKLInterestCalculateApport = context.GetTable<KLInterestCalculateApport>().Where(ica => ica.IDKLInterestCalculate == idKLInterestCalculate);
 
             KLInterestCalculate recordKLInterestCalculate = lstInterestCalc.FirstOrDefault();
+            if (recordKLInterestCalculate == null)
+                return null;
             // The child lists are filled from their own tables, not loaded through associations.
             // The returned record therefore carries every interest and apportionment row of the
             // calculation.
