@@ -980,6 +980,7 @@ namespace OBROTRA.DataAccess.Expense
             prm = new SqlParameter();
             prm.ParameterName = "@expensesTotal";
             prm.SqlDbType = SqlDbType.Decimal;
+            prm.Scale = 5;
             prm.Direction = ParameterDirection.Output;
             cmd.Parameters.Add(prm);
             SQLExecuteScalarOrNull(db, cmd);

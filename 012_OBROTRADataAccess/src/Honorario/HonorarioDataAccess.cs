@@ -1664,6 +1664,7 @@ namespace OBROTRA.DataAccess.Honorario
             param = new SqlParameter();
             param.ParameterName = "@feesTotal";
             param.SqlDbType = SqlDbType.Decimal;
+            param.Scale = 5;
             param.Direction = ParameterDirection.Output;
             dbCommand.Parameters.Add(param);
 
