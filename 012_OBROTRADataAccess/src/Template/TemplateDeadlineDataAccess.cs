@@ -157,13 +157,13 @@ namespace OBROTRA.DataAccess.Template
             return CheckIfInternalReferenceIsUnique(_dbOBROTRA, IDKSITemplateDeadline, InternalReference);
         }
         /// <summary>
-        /// Calls spTemplateExpenseIsInternalReferenceUnique. The template id is passed along with
+        /// Calls spTemplateDeadlineIsInternalReferenceUnique. The template id is passed along with
         /// the reference, so the procedure can tell the template's own row apart from others that
         /// share the reference.
         /// </summary>
         public static bool CheckIfInternalReferenceIsUnique(Database db, int IDKSITemplateDeadline, string InternalReference)
         {
-            DbCommand command = db.GetStoredProcCommand("spTemplateExpenseIsInternalReferenceUnique");
+            DbCommand command = db.GetStoredProcCommand("spTemplateDeadlineIsInternalReferenceUnique");
             SPAddInParameter(db, command, "@IDKSITemplateDeadline", IDKSITemplateDeadline);
             SPAddInParameter(db, command, "@InternalReference", InternalReference);
 
