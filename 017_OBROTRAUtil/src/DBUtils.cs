@@ -1434,10 +1434,10 @@ namespace OBROTRA.Util
         /// Creates the SQL corresponding to the pending row's updates in a <see cref="DataTable" />
         /// </summary>
         /// <example>
-        /// UPDATE Table SET Column1 = 'Value', Column2 = Value ... ColumnN = 'Value' [WHERE KeyColumn = KeyValue ]
+        /// UPDATE Table SET Column1 = 'Value', Column2 = Value ... ColumnN = 'Value' WHERE KeyColumn = KeyValue
         /// </example>
         /// <param name="table">The <see cref="DataTable" /> to build the SQL</param>
-        /// <returns>The SQL built</returns>
+        /// <returns>The SQL built, empty when the table has neither a primary key nor an AutoIncrement column</returns>
         public static string BuildUpdateSQL(DataTable table)
         {
             StringBuilder s = new StringBuilder();
@@ -1513,6 +1513,7 @@ namespace OBROTRA.Util
                             key.Append(row[column]);
                     }
                 }
+                if (key.Length == 0) return string.Empty;
                 
                 s.Remove(s.Length - 2, 2);
                 s.AppendLine(key.ToString());

@@ -519,6 +519,9 @@ namespace OBROTRA.Util
                             sbWhere.Append(drow[dcol]);
                     }
                 }
+                // Without a key or AutoIncrement column there is no WHERE, so no UPDATE is given
+                // rather than one that would overwrite every row.
+                if (sbWhere.Length == 0) return string.Empty;
                 // remove last comma
                 sbHeader.Remove(sbHeader.Length - 2, 2);
                 sbHeader.AppendLine(sbWhere.ToString());
