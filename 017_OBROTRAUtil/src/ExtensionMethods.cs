@@ -595,7 +595,7 @@ namespace OBROTRA.Util
             return sbFooter.Length > 2 ? sbHeader.ToString() : string.Empty;
         }
 
-        public static T ObjectCopy<T>(this T source) where T : System.Windows.Forms.Control
+        public static T ObjectCopy<T>(this T source) where T : class
         {
             if (!typeof(T).IsSerializable)
             {
