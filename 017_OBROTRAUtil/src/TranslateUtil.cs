@@ -286,9 +286,15 @@ namespace OBROTRA.Util
             docType.Add(tP);
 
             tP = new TranslatedTerm();
+            tP.Key = "54";
+            tP.OriginalText = "Recibo Quitação";
+            tP.TranslatedText = DBUtils.GetResourceString("Document_Acronym2_" + tP.Key, tP.OriginalText);
+            docType.Add(tP);
+
+            tP = new TranslatedTerm();
             tP.Key = "2";
-            // "Recibo" is placed after "Factura/Recibo". Were it placed before, the combined label
-            // would be split and translated piecewise.
+            // "Recibo" is placed after "Factura/Recibo" and "Recibo Quitação". Were it placed before,
+            // the combined label would be split and translated piecewise.
             tP.OriginalText = "Recibo";
             tP.TranslatedText = DBUtils.GetResourceString("Document_Acronym2_" + tP.Key, tP.OriginalText);
             docType.Add(tP);
@@ -374,12 +380,6 @@ namespace OBROTRA.Util
             tP = new TranslatedTerm();
             tP.Key = "53";
             tP.OriginalText = "Nota Lançamento";
-            tP.TranslatedText = DBUtils.GetResourceString("Document_Acronym2_" + tP.Key, tP.OriginalText);
-            docType.Add(tP);
-
-            tP = new TranslatedTerm();
-            tP.Key = "54";
-            tP.OriginalText = "Recibo Quitação";
             tP.TranslatedText = DBUtils.GetResourceString("Document_Acronym2_" + tP.Key, tP.OriginalText);
             docType.Add(tP);
 
