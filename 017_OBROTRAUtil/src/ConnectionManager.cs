@@ -487,10 +487,10 @@ namespace OBROTRA.Util
             System.Collections.Hashtable hInfo = new System.Collections.Hashtable();
             try
             {
-                // This replaces the shared connection with a new, unopened one for the OBROTRA
-                // database.
-                mDbConnection = DBInstance(OBROTRADataBase).CreateConnection();
-                string[] aConnection = mDbConnection.ConnectionString.Split(';');
+                // A new, unopened connection for the OBROTRA database is read; the shared
+                // connection and its transaction are left as they are.
+                DbConnection cn = DBInstance(OBROTRADataBase).CreateConnection();
+                string[] aConnection = cn.ConnectionString.Split(';');
                 string[] aData = null;
                 foreach (string sData in aConnection)
                 {

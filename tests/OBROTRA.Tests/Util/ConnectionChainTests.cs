@@ -115,6 +115,22 @@ namespace OBROTRA.Tests.Util
         }
 
         [Fact]
+        public void ServerInfoKeepsTheSharedTransactionSoItsRollbackClosesTheConnection()
+        {
+            Database db = OBROTRA();
+            DbTransaction transaction = cm.BeginTransaction(db);
+            DbConnection connection = transaction.Connection;
+
+            string name = cm.OBROTRADataBase;
+            cm.OBROTRADataBase = "OBROTRA01";
+            Assert.Equal("OBROTRA01", cm.GetServerInfo()["DATABASE"]);
+            cm.OBROTRADataBase = name;
+            cm.RollBackTransaction();
+
+            Assert.Equal(ConnectionState.Closed, connection.State);
+        }
+
+        [Fact]
         public void ConnectionNamesOfTheJobsReachTheirDatabases()
         {
             // 014 registers the company being processed under FensatiaGestUtilizadores; its documents and options
