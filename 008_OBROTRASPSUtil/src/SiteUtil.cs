@@ -173,10 +173,12 @@ namespace OBROTRA.SPSUtil
                     {
                         lstDebug.Add("In RunWithElevatedPrivileges");
                         lstDebug.Add(sSiteUrl);
-                        using (SP.SPSite oSPSite = new SP.SPSite(sSiteUrl))
+                        // The site and web stay open: the list returned belongs to them, so the
+                        // caller uses it and then disposes them (list.ParentWeb.Site).
+                        SP.SPSite oSPSite = new SP.SPSite(sSiteUrl);
                         {
                             lstDebug.Add("In new SPSite(sSiteServer)");
-                            using (SP.SPWeb ParentWeb = oSPSite.OpenWeb())
+                            SP.SPWeb ParentWeb = oSPSite.OpenWeb();
                             {
                                 lstDebug.Add(ParentWeb.Url);
                                 foreach (SP.SPList oList in ParentWeb.GetListsOfType(SP.SPBaseType.DocumentLibrary))
