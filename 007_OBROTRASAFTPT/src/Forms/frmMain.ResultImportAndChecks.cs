@@ -38,9 +38,10 @@ namespace OBROTRA.SAFTPT.Forms
                     {
                         SourceDocumentsMovementOfGoodsStockMovement docTransporte = docs.First();
                         // The return code "0" and the fixed description are stored for each
-                        // document the authority accepted. A failed insert adds a report entry but
-                        // does not stop the loop.
-                        if (this.ProcessResultDocMovementUpdate(docTransporte, docInfo.ATDocCodeID, "0", "OK (Comunicado por SAFT)") == EnumStatusCode.Error)
+                        // document the authority accepted. A failed insert (UpdateData returns
+                        // Warning) or an unmapped number adds a report entry but does not stop
+                        // the loop.
+                        if (this.ProcessResultDocMovementUpdate(docTransporte, docInfo.ATDocCodeID, "0", "OK (Comunicado por SAFT)") != EnumStatusCode.Success)
                         {
                             ReportMessage objReportMessage = new ReportMessage();
                             objReportMessage.Order = drTask.TaskID;
@@ -96,48 +97,57 @@ namespace OBROTRA.SAFTPT.Forms
 
         private EnumStatusCode ProcessResultDocMovementUpdate(SourceDocumentsMovementOfGoodsStockMovement docTransporte, string sATDocCodeID, string sReturnCode, string sDescription)
         {
-            // DocumentNumber must have the form "type serie/number", for example "GT 1/123".
-            // Without a '/', sDocNum[1] throws IndexOutOfRangeException.
-            string[] sDocNum = docTransporte.DocumentNumber.Split('/');
-            StringBuilder sbQuery = new StringBuilder();
+            try
+            {
+                // DocumentNumber must have the form "type serie/number", for example "GT 1/123".
+                // Without a '/', sDocNum[1] throws IndexOutOfRangeException; the catch below then
+                // returns Error for this document alone.
+                string[] sDocNum = docTransporte.DocumentNumber.Split('/');
+                StringBuilder sbQuery = new StringBuilder();
 
-            sbQuery.Append(" exec [dbo].[spDocumentoSAFT_ATGTInsert] ");
-            // The type id is inserted without quotes. It comes from a fixed table of numbers, and
-            // an unknown prefix throws before any SQL runs.
-            sbQuery.Append(this.ProcessResulGetTipoDocumentoID(sDocNum[0]));
-            sbQuery.Append(", '");
-            // Invariant culture keeps the date text the same whatever the regional settings of the
-            // machine are.
-            sbQuery.Append(docTransporte.SystemEntryDate.ToString(System.Globalization.CultureInfo.InvariantCulture));
-            sbQuery.Append("', '");
-            sbQuery.Append(this.EscapeSqlValue(sDocNum[1]));
-            sbQuery.Append("', ");
-            // The customer/supplier id goes into one of two positional parameters, and the other
-            // one gets null, so the order of the arguments must match the procedure.
-            if (docTransporte.ItemElementName == ItemChoiceType.CustomerID)
-            {
-                sbQuery.Append("'");
-                sbQuery.Append(this.EscapeSqlValue(docTransporte.Item));
-                sbQuery.Append("', null, ");
-            }
-            else
-            {
-                sbQuery.Append("null, '");
-                sbQuery.Append(this.EscapeSqlValue(docTransporte.Item));
+                sbQuery.Append(" exec [dbo].[spDocumentoSAFT_ATGTInsert] ");
+                // The type id is inserted without quotes. It comes from a fixed table of numbers, and
+                // an unknown prefix throws before any SQL runs.
+                sbQuery.Append(this.ProcessResulGetTipoDocumentoID(sDocNum[0]));
+                sbQuery.Append(", '");
+                // Invariant culture keeps the date text the same whatever the regional settings of the
+                // machine are.
+                sbQuery.Append(docTransporte.SystemEntryDate.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                sbQuery.Append("', '");
+                sbQuery.Append(this.EscapeSqlValue(sDocNum[1]));
                 sbQuery.Append("', ");
-            }
-            // sReturnCode is inserted without quotes or escaping, so callers must pass numeric
-            // text.
-            sbQuery.Append(sReturnCode);
-            sbQuery.Append(", '");
-            sbQuery.Append(this.EscapeSqlValue(sDescription));
-            sbQuery.Append("', '");
-            sbQuery.Append(this.EscapeSqlValue(sATDocCodeID));
-            sbQuery.Append("', '");
-            sbQuery.Append(docTransporte.DocumentStatus.MovementStatus.ToString());
-            sbQuery.Append("'");
+                // The customer/supplier id goes into one of two positional parameters, and the other
+                // one gets null, so the order of the arguments must match the procedure.
+                if (docTransporte.ItemElementName == ItemChoiceType.CustomerID)
+                {
+                    sbQuery.Append("'");
+                    sbQuery.Append(this.EscapeSqlValue(docTransporte.Item));
+                    sbQuery.Append("', null, ");
+                }
+                else
+                {
+                    sbQuery.Append("null, '");
+                    sbQuery.Append(this.EscapeSqlValue(docTransporte.Item));
+                    sbQuery.Append("', ");
+                }
+                // sReturnCode is inserted without quotes or escaping, so callers must pass numeric
+                // text.
+                sbQuery.Append(sReturnCode);
+                sbQuery.Append(", '");
+                sbQuery.Append(this.EscapeSqlValue(sDescription));
+                sbQuery.Append("', '");
+                sbQuery.Append(this.EscapeSqlValue(sATDocCodeID));
+                sbQuery.Append("', '");
+                sbQuery.Append(docTransporte.DocumentStatus.MovementStatus.ToString());
+                sbQuery.Append("'");
 
-            return this.UpdateData(sbQuery.ToString());
+                return this.UpdateData(sbQuery.ToString());
+            }
+            catch (Exception exc)
+            {
+                this.sTaskReportMessage = "Erro ao actualizar dados. (" + exc.Message + ")";
+                return EnumStatusCode.Error;
+            }
         }
 
         /// <summary>
@@ -153,7 +163,7 @@ namespace OBROTRA.SAFTPT.Forms
         private string ProcessResulGetTipoDocumentoID(string sDocTypeAndSerie)
         {
             // Only series 1 and 2 of the GT/GR/GC/GD types are mapped. Any other prefix throws
-            // ArgumentOutOfRangeException.
+            // ArgumentOutOfRangeException, which the caller reports as a failure of that document.
             switch (sDocTypeAndSerie)
             {
                 case ("GT 1"):

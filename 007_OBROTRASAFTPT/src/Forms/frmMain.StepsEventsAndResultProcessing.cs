@@ -973,7 +973,7 @@ namespace OBROTRA.SAFTPT.Forms
                         // (Comunicado por SAFT)" appended are what get stored for the document. On
                         // failure the helper's detail, left in sTaskReportMessage, is appended to
                         // the report line.
-                        if (ProcessResultDocMovementUpdate(sourceDocMovimentRow1, "", type, errorInfo.ErrorMessage + " (Comunicado por SAFT)") == EnumStatusCode.Error)
+                        if (ProcessResultDocMovementUpdate(sourceDocMovimentRow1, "", type, errorInfo.ErrorMessage + " (Comunicado por SAFT)") != EnumStatusCode.Success)
                         {
                             oReportMessage.Message = oReportMessage.Message + " (" + sTaskReportMessage + ")";
                             eSc = EnumStatusCode.Error;

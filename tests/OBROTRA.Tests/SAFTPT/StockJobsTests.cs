@@ -46,7 +46,7 @@ namespace OBROTRA.Tests.SAFTPT
                 new XElement(ns + "Header", new XElement(ns + "AuditFileVersion", "1.02_01"), new XElement(ns + "TaxRegistrationNumber", nif)),
                 new XElement(ns + "SourceDocuments", new XElement(ns + "MovementOfGoods",
                     new XElement(ns + "NumberOfMovementLines", numbers.Length), new XElement(ns + "TotalQuantityIssued", numbers.Length),
-                    numbers.Select(n => new XElement(ns + "StockMovement", new XElement(ns + "DocumentNumber", "GT 1/" + n),
+                    numbers.Select(n => new XElement(ns + "StockMovement", new XElement(ns + "DocumentNumber", n),
                         new XElement(ns + "DocumentStatus", new XElement(ns + "MovementStatus", "N")),
                         new XElement(ns + "SystemEntryDate", "2024-03-15T10:30:00"), new XElement(ns + "CustomerID", "C" + n)))))).Save(path);
             return path;
@@ -72,7 +72,7 @@ namespace OBROTRA.Tests.SAFTPT
                     {
                         StartJob(form, "rdbImportarDocTransporte");
                         Assert.Equal("stepDestinationFolder", Step(form));
-                        Get<TextBox>(form, "txtFolder").Text = SubmittedFile(folder, nif, accepted.ToString(), refused.ToString());
+                        Get<TextBox>(form, "txtFolder").Text = SubmittedFile(folder, nif, "GT 1/" + accepted, "GT 1/" + refused);
                         Get<TextBox>(form, "txtFileResult").Text = answer;
                         Next(form);
                         List<DataSetTasks.DTTasksRow> tasks = Get<DataSetTasks.DTTasksDataTable>(form, "dtTasks").Rows.Cast<DataSetTasks.DTTasksRow>().ToList();
@@ -98,6 +98,40 @@ namespace OBROTRA.Tests.SAFTPT
             finally
             {
                 Sql("DELETE" + where + "; DELETE FROM Doc_Documento WHERE TipoDocumentoID = 6 AND NumeroDocumento IN (@p0, @p1)", accepted, refused);
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void ResultImportRecordsTheDocumentsAfterOneOfASeriesItCannotMap()
+        {
+            string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "saft-result-" + Guid.NewGuid().ToString("N"))).FullName;
+            int number = new Random().Next(100000, 900000);
+            Sql("INSERT INTO Doc_Documento (TipoDocumentoID, Serie, NumeroDocumento, DataEmissao) VALUES (6, '1', @p0, NOW())", number);
+            XNamespace ns = "urn:OECD:StandardAuditFile-Tax:PT_1.02_01";
+            string answer = Path.Combine(folder, "resposta.xml");
+            try
+            {
+                using (AnswerDialogs())
+                foreach (bool refused in new[] { false, true })
+                    using (frmMain form = new frmMain())
+                    {
+                        new XElement(ns + "FileProcResult", new[] { "GT 3/", "GT 1/" }.Select(serie => refused
+                            ? new XElement(ns + "Error", new XElement(ns + "LineNumber", 0), new XElement(ns + "ErrorMessage", serie + number + " - Data de carga inválida"))
+                            : new XElement(ns + "DocumentInfo", new XElement(ns + "DocumentNumber", serie + number), new XElement(ns + "ATDocCodeID", "AT" + number)))).Save(answer);
+                        StartJob(form, "rdbImportarDocTransporte");
+                        Get<TextBox>(form, "txtFolder").Text = SubmittedFile(folder, Sql("SELECT REPLACE(NC, ' ', '') FROM opc_OPCOES").ToString(), "GT 3/" + number, "GT 1/" + number);
+                        Get<TextBox>(form, "txtFileResult").Text = answer;
+                        Next(form);
+                        Assert.Equal(refused ? "Erros: 2 - Registados: 1 - Falhas: 1" : "Códigos: 2 - Importados: 1 - Falhas: 1",
+                            Get<DataSetTasks.DTTasksDataTable>(form, "dtTasks").Rows.Cast<DataSetTasks.DTTasksRow>().Single(t => t.TaskID == (refused ? 6 : 5)).Message);
+                    }
+                Assert.Equal("AT" + number + "|0,|-100", Sql("SELECT GROUP_CONCAT(CONCAT(ATDocCodeID, '|', ReturnCode) ORDER BY DocumentoATGTID) FROM doc_DocumentoATGT"
+                    + " WHERE TipoDocumentoID = 6 AND NumeroDocumento = @p0", number));
+            }
+            finally
+            {
+                Sql("DELETE FROM doc_DocumentoATGT WHERE NumeroDocumento = @p0; DELETE FROM Doc_Documento WHERE TipoDocumentoID = 6 AND NumeroDocumento = @p0", number);
                 Directory.Delete(folder, true);
             }
         }
