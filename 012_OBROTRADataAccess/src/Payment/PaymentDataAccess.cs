@@ -291,7 +291,7 @@ namespace OBROTRA.DataAccess.Payment
 
         /// <summary>
         /// inClauseIDs is passed as a single string holding the ids of the instalments to keep.
-        /// This overload always runs outside any transaction.
+        /// It runs in the caller's transaction, or on its own when that is null.
         /// </summary>
         public static void DeleteAllPaymentDetailButThis(int idKLPayment, string inClauseIDs, DbTransaction dbTransaction)
         {
