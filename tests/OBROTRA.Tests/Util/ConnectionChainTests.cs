@@ -123,9 +123,15 @@ namespace OBROTRA.Tests.Util
 
             string name = cm.OBROTRADataBase;
             cm.OBROTRADataBase = "OBROTRA01";
-            Assert.Equal("OBROTRA01", cm.GetServerInfo()["DATABASE"]);
-            cm.OBROTRADataBase = name;
-            cm.RollBackTransaction();
+            try
+            {
+                Assert.Equal("OBROTRA01", cm.GetServerInfo()["DATABASE"]);
+            }
+            finally
+            {
+                cm.OBROTRADataBase = name;
+                cm.RollBackTransaction();
+            }
 
             Assert.Equal(ConnectionState.Closed, connection.State);
         }
